@@ -1,0 +1,28 @@
+using Android.Content;
+using Android.Graphics;
+using Android.Support.V7.Widget;
+using Android.Views;
+
+namespace ObleRo.Droid.UI
+{
+    public class HorizontalGalleryItemDecoration : RecyclerView.ItemDecoration
+    {
+        private int space;
+
+        /// <summary>
+        /// The argument is a dimension resource id, resolved to pixels and truncated to int.
+        /// </summary>
+        public HorizontalGalleryItemDecoration(int space)
+        {
+            this.space = (int)ObleRo.Current.Resources.GetDimension(space);
+        }
+
+        public override void GetItemOffsets(Rect outRect, View view, RecyclerView parent, RecyclerView.State state)
+        {
+            int position = parent.GetChildLayoutPosition(view);
+
+            // Every item, including the last, gets trailing space on the right.
+            outRect.Right = space;
+        }
+    }
+}
