@@ -13,28 +13,28 @@ using Android.Provider;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using ObleRo.Droid.Adapter;
-using ObleRo.Droid.Base;
-using ObleRo.Droid.Database;
-using ObleRo.Droid.FrameWork;
-using ObleRo.Droid.Interface;
-using ObleRo.Droid.Job;
-using ObleRo.Droid.Position;
-using ObleRo.Droid.UI;
-using ObleRo;
-using ObleRo.Shared.Entities;
-using ObleRo.Shared.Application;
-using ObleRo.Shared.Application.Expressions;
-using ObleRo.Shared.Application.Model;
-using ObleRo.Shared;
-using ObleRo.Shared.Extensions;
+using SiProven.Droid.Adapter;
+using SiProven.Droid.Base;
+using SiProven.Droid.Database;
+using SiProven.Droid.FrameWork;
+using SiProven.Droid.Interface;
+using SiProven.Droid.Job;
+using SiProven.Droid.Position;
+using SiProven.Droid.UI;
+using SiProven.Droid;
+using SiProVen.Shared.Entities;
+using SiProVen.Shared.Application;
+using SiProVen.Shared.Application.Expressions;
+using SiProVen.Shared.Application.Model;
+using SiProVen.Shared;
+using SiProVen.Shared.Extensions;
 using Java.IO;
 using Java.Util;
-using Location = ObleRo.Droid.Position.Position;
-using Scope = ObleRo.Shared.Application.Scope;
+using Location = SiProven.Droid.Position.Position;
+using Scope = SiProVen.Shared.Application.Scope;
 using Uri = Android.Net.Uri;
 
-namespace ObleRo.Droid
+namespace SiProven.Droid
 {
 
     [Activity(ScreenOrientation=ScreenOrientation.Portrait)]
@@ -157,7 +157,7 @@ namespace ObleRo.Droid
             Show(Component.View.Progress);
 
             // open New Process-Activity
-            var position = ObleRo.Position;
+            var position = SiProVen.Position;
             if (Sender == null)
             {
                 var newSender = new ProcesoActividad
@@ -375,8 +375,8 @@ namespace ObleRo.Droid
             {
                 // Finishing requires the high-accuracy location setting. Without it, the settings
                 // prompt is shown and nothing is saved.
-                if (!ObleRo.Current.IsHighAccuracyConfig) {
-                    ObleRo.ShowSettingsAlert(this);
+                if (!SiProVen.Current.IsHighAccuracyConfig) {
+                    SiProVen.ShowSettingsAlert(this);
                     return;
                 }
                 Finalize(true);
@@ -479,7 +479,7 @@ namespace ObleRo.Droid
                     SaveWithOutValidation();
                     if (Sender != null)
                     {
-                        var currentPosition = ObleRo.Position;
+                        var currentPosition = SiProVen.Position;
                         Sender.is_complete = 1;
                         // Completion records the end time, coordinates and location indicator
                         // taken at the moment of finishing.
@@ -723,7 +723,7 @@ namespace ObleRo.Droid
                             if (string.IsNullOrEmpty(answer) && !leaving && question.IsObligatorio || string.IsNullOrEmpty(answer) && leaving && question.IsObligatorio)
                             {
                                 valid = false;
-                                question.Error(true, ObleRo.Current.GetString(Resource.String.questions_empty));
+                                question.Error(true, SiProVen.Current.GetString(Resource.String.questions_empty));
                             }
                             else
                             {
@@ -739,7 +739,7 @@ namespace ObleRo.Droid
                                 if (string.IsNullOrEmpty(answer) && question.IsObligatorio)
                                 {
                                     valid = false;
-                                    question.Error(true, ObleRo.Current.GetString(Resource.String.questions_empty));
+                                    question.Error(true, SiProVen.Current.GetString(Resource.String.questions_empty));
                                 }
                                 else
                                 {
@@ -777,7 +777,7 @@ namespace ObleRo.Droid
                                         valid = false;
                                         // An empty required answer shows the empty message. Any
                                         // other failure shows the out-of-range message.
-                                        question.Error(true, ObleRo.Current.GetString(string.IsNullOrEmpty(answer) && question.IsObligatorio ? Resource.String.questions_empty : Resource.String.qst_if_rule_rango_not_verify));
+                                        question.Error(true, SiProVen.Current.GetString(string.IsNullOrEmpty(answer) && question.IsObligatorio ? Resource.String.questions_empty : Resource.String.qst_if_rule_rango_not_verify));
                                     }
                                     else
                                     {
@@ -796,7 +796,7 @@ namespace ObleRo.Droid
                                         (isEmpty && isObligatorio && (leaving || (!leaving && hasAnsweredQuestions))))
                                     {
                                         valid = false;
-                                        question.Error(true, ObleRo.Current.GetString(Resource.String.questions_empty));
+                                        question.Error(true, SiProVen.Current.GetString(Resource.String.questions_empty));
 
                                     }
                                     else
@@ -853,7 +853,7 @@ namespace ObleRo.Droid
                                     else if (!opciones.Any())
                                     {
                                         valid = false;
-                                        question.Error(true, ObleRo.Current.GetString(Resource.String.check_item_for_continue));
+                                        question.Error(true, SiProVen.Current.GetString(Resource.String.check_item_for_continue));
                                     }
                                     else
                                     {
@@ -872,7 +872,7 @@ namespace ObleRo.Droid
                                     if (!opciones.Any() && question.IsObligatorio)
                                     {
                                         valid = false;
-                                        question.Error(true, ObleRo.Current.GetString(Resource.String.questions_empty));
+                                        question.Error(true, SiProVen.Current.GetString(Resource.String.questions_empty));
 
                                     }
                                     else

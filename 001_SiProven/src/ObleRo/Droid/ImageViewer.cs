@@ -3,12 +3,12 @@ using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
-using ObleRo.Droid.FrameWork;
+using SiProven.Droid.FrameWork;
 using Bumptech.Glide;
 using Bumptech.Glide.Request;
 using Android.Widget;
 
-namespace ObleRo.Droid
+namespace SiProven.Droid
 {
     [Activity(ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     public class ImageViewer : Base.BaseActivity

@@ -15,7 +15,7 @@ using Android.Provider;
 using Android.Telephony;
 using Android.Util;
 
-using SiProven.Shared.Application;
+using SiProVen.Shared.Application;
 using SiProVen.Shared.Application;
 using SiProven.Droid.FrameWork;
 using SiProven.Droid.Base;

@@ -10,7 +10,7 @@ using SiProven.Droid.Helper;
 using SiProven.Droid.PopUp;
 using SiProVen.Shared;
 using SiProVen.Shared.Entities;
-using SiProven.Shared.Extensions;
+using SiProVen.Shared.Extensions;
 using SiProVen.Shared.Queries;
 using SiProVen.Shared.Requests;
 using SiProVen.Shared.Status;

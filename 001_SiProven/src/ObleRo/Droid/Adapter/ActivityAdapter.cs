@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using Android.Content;
 using Android.Support.V7.Widget;
 using Android.Views;
-using ObleRo.Shared.Entities;
-using ObleRo.Shared.Queries;
-using ObleRo.Droid.Base;
-using ObleRo.Droid.FrameWork;
-using ObleRo.Droid.Holder;
+using SiProVen.Shared.Entities;
+using SiProVen.Shared.Queries;
+using SiProven.Droid.Base;
+using SiProven.Droid.FrameWork;
+using SiProven.Droid.Holder;
 using Filter = Android.Widget.Filter;
 
-namespace ObleRo.Droid.Adapter
+namespace SiProven.Droid.Adapter
 {
     /// <summary>
     /// Rows are a flat list mixing DateHeader and ActividadListado items; GroupByDate builds that
@@ -121,11 +121,11 @@ namespace ObleRo.Droid.Adapter
             {
                 // The first item gets a header even when its own date is null or empty.
                 if (string.IsNullOrEmpty(date))
-                    list.Add(new DateHeader(item.fecha_planeada.ToObleRoFormat()));
+                    list.Add(new DateHeader(item.fecha_planeada.ToSiProVenFormat()));
 
 
                 if (!string.IsNullOrEmpty(date) && !date.Equals(item.fecha_planeada))
-                    list.Add(new DateHeader(item.fecha_planeada.ToObleRoFormat()));
+                    list.Add(new DateHeader(item.fecha_planeada.ToSiProVenFormat()));
 
 
                 date = item.fecha_planeada;

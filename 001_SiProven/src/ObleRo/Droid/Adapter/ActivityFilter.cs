@@ -4,11 +4,11 @@ using System.Linq;
 using Android.Runtime;
 using Android.Widget;
 using Java.Lang;
-using ObleRo.Shared.Queries;
-using ObleRo.Droid.FrameWork;
+using SiProVen.Shared.Queries;
+using SiProven.Droid.FrameWork;
 using Exception = System.Exception;
 
-namespace ObleRo.Droid.Adapter
+namespace SiProven.Droid.Adapter
 {
     public class ActivityFilter : Filter
     {

@@ -5,9 +5,9 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using Java.Lang;
-using ObleRo.Shared.Entities;
+using SiProVen.Shared.Entities;
 
-namespace ObleRo.Droid.Adapter
+namespace SiProven.Droid.Adapter
 {
     public class ArchivosAdapter : ArrayAdapter<string>
     {

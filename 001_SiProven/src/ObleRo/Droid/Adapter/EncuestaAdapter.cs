@@ -2,15 +2,15 @@ using Android.App;
 using Android.Content;
 using Android.Support.V7.Widget;
 using Android.Views;
-using ObleRo.Droid.Events;
-using ObleRo.Droid.FrameWork;
-using ObleRo.Droid.Helper;
-using ObleRo.Droid.Holder;
-using ObleRo.Shared.Application;
-using ObleRo.Shared.Application.Expressions;
-using ObleRo.Shared.Entities;
-using ObleRo.Shared.Entities;
-using ObleRo.Shared.Extensions;
+using SiProven.Droid.Events;
+using SiProven.Droid.FrameWork;
+using SiProven.Droid.Helper;
+using SiProven.Droid.Holder;
+using SiProVen.Shared.Application;
+using SiProVen.Shared.Application.Expressions;
+using SiProVen.Shared.Entities;
+using SiProVen.Shared.Entities;
+using SiProVen.Shared.Extensions;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,11 +18,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using static Android.Views.View;
 using ZXing.Mobile;
-using ObleRo.Droid.Database;
-using ObleRo.Droid.PopUp;
-using ObleRo.Droid.UI;
+using SiProven.Droid.Database;
+using SiProven.Droid.PopUp;
+using SiProven.Droid.UI;
 
-namespace ObleRo.Droid.Adapter
+namespace SiProven.Droid.Adapter
 {
     /// <summary>
     /// Adapter for the survey screen. Each question in Items gets one row, and the row's holder is
@@ -73,11 +73,11 @@ namespace ObleRo.Droid.Adapter
             {
                 case Pregunta.Type.Alfanumerico:
                     {
-                        return new AlphaNumericHolder(GetInflatedView(Resource.Layout.recycler_alfanumerico, parent), ActivityId, new ObleRoTextListener());
+                        return new AlphaNumericHolder(GetInflatedView(Resource.Layout.recycler_alfanumerico, parent), ActivityId, new SiProVenTextListener());
                     }
                 case Pregunta.Type.Numerico:
                     {
-                        return new NumericHolder(GetInflatedView(Resource.Layout.recycler_item_numerico, parent), ActivityId, new ObleRoTextListener(true, OnExpressionItemChanged));
+                        return new NumericHolder(GetInflatedView(Resource.Layout.recycler_item_numerico, parent), ActivityId, new SiProVenTextListener(true, OnExpressionItemChanged));
                     }
                 case Pregunta.Type.SiNo:
                     {

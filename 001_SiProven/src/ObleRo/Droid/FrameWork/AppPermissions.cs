@@ -6,7 +6,7 @@ using Android.Support.V4.App;
 using Android.Support.V4.Content;
 using Android.Views;
 
-namespace ObleRo.Droid.FrameWork
+namespace SiProven.Droid.FrameWork
 {
     public abstract class AppPermissions
     {

@@ -4,9 +4,9 @@ using Android.Graphics;
 using Android.Support.V4.Util;
 
 using Java.Lang;
-using ObleRo.Shared.Application.Component;
+using SiProVen.Shared.Application.Component;
 
-namespace ObleRo.Droid.FrameWork
+namespace SiProven.Droid.FrameWork
 {
 	public class Cls_FontFactory
 	{

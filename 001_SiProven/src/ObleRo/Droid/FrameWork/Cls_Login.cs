@@ -1,18 +1,18 @@
 using System;
 using System.Threading.Tasks;
-using ObleRo;
-using ObleRo.Shared.Application;
-using ObleRo.Shared.WebServices;
-using ObleRo.Droid.Base;
-using ObleRo.Shared.Entities;
+using SiProven.Droid;
+using SiProVen.Shared.Application;
+using SiProVen.Shared.WebServices;
+using SiProven.Droid.Base;
+using SiProVen.Shared.Entities;
 using Android.Widget;
-using ObleRo.Droid.Job;
+using SiProven.Droid.Job;
 using Android.Content;
-using ObleRo.Shared.Requests;
+using SiProVen.Shared.Requests;
 using System.Threading;
-using ObleRo.Droid.FrameWork.Helpers;
+using SiProven.Droid.FrameWork.Helpers;
 
-namespace ObleRo.Droid.FrameWork
+namespace SiProven.Droid.FrameWork
 {
 	public class Cls_Login : Auth
     {

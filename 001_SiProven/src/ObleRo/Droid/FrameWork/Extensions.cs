@@ -1,6 +1,6 @@
 using Java.Lang;
 
-namespace ObleRo.Droid.FrameWork
+namespace SiProven.Droid.FrameWork
 {
     /// <summary>
     /// Wraps a .NET object so it can pass through APIs that take Java.Lang.Object.

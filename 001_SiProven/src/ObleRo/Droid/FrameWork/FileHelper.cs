@@ -3,18 +3,18 @@ using Android.App;
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Widget;
-using ObleRo.Droid.Database;
-using ObleRo.Droid.Adapter;
-using ObleRo.Shared.Application;
-using ObleRo.Shared.Entities;
-using ObleRo.Shared.Extensions;
+using SiProven.Droid.Database;
+using SiProven.Droid.Adapter;
+using SiProVen.Shared.Application;
+using SiProVen.Shared.Entities;
+using SiProVen.Shared.Extensions;
 using System.IO;
 using System.Threading.Tasks;
-using ObleRo.Shared.WebServices;
-using ObleRo.Droid.Base;
+using SiProVen.Shared.WebServices;
+using SiProven.Droid.Base;
 using Android.Graphics;
 
-namespace ObleRo.Droid.FrameWork
+namespace SiProven.Droid.FrameWork
 {
 	public class FileHelper
 	{

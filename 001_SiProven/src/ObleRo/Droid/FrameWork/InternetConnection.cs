@@ -1,7 +1,7 @@
 using Android.Content;
 using Android.Net;
 
-namespace ObleRo.Droid.FrameWork
+namespace SiProven.Droid.FrameWork
 {
     public class InternetConnection
     {

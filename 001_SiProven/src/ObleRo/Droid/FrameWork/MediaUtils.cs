@@ -1,7 +1,7 @@
 using Android.Graphics;
 using System;
 
-namespace ObleRo.Droid.FrameWork
+namespace SiProven.Droid.FrameWork
 {
     public class MediaUtils
     {

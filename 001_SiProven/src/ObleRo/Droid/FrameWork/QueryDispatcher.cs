@@ -1,9 +1,9 @@
 using System;
 using Android.Content;
 using Android.Locations;
-using ObleRo.Shared.Entities;
+using SiProVen.Shared.Entities;
 
-namespace ObleRo.Droid.FrameWork
+namespace SiProven.Droid.FrameWork
 {
     public abstract class QueryDispatcher
     {

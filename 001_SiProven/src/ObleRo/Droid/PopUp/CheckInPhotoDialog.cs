@@ -9,12 +9,12 @@ using Android.Widget;
 using Bumptech.Glide;
 using Bumptech.Glide.Request;
 using Java.IO;
-using ObleRo.Droid.Base;
-using ObleRo.Droid.Domain;
-using ObleRo.Droid.FrameWork;
-using ObleRo.Droid.Interface;
+using SiProven.Droid.Base;
+using SiProven.Droid.Domain;
+using SiProven.Droid.FrameWork;
+using SiProven.Droid.Interface;
 
-namespace ObleRo.Droid.PopUp
+namespace SiProven.Droid.PopUp
 {
     public class CheckInPhotoDialog : Android.Support.V4.App.DialogFragment, IChoosableImage
     {
@@ -133,8 +133,8 @@ namespace ObleRo.Droid.PopUp
             var activity = ((CheckInActivity)Activity).Item;
             var builder = new AlertDialog.Builder(Activity)
             .SetTitle(Resource.String.confirm_checkin)
-            .SetMessage(string.Format(ObleRo.Current.GetString(Resource.String.confirm_actividad), string.IsNullOrWhiteSpace(activity.nombre) ? "-" : activity.nombre, string.IsNullOrWhiteSpace(activity.sucursal) ? "-" : activity.sucursal))
-            .SetPositiveButton(ObleRo.Current.GetString(Android.Resource.String.Ok), (a, b) => { })
+            .SetMessage(string.Format(SiProVen.Current.GetString(Resource.String.confirm_actividad), string.IsNullOrWhiteSpace(activity.nombre) ? "-" : activity.nombre, string.IsNullOrWhiteSpace(activity.sucursal) ? "-" : activity.sucursal))
+            .SetPositiveButton(SiProVen.Current.GetString(Android.Resource.String.Ok), (a, b) => { })
             .SetNegativeButton(Resource.String.cancel, (a, b) => { })
             .SetCancelable(false)
             .SetView(view)

@@ -4,10 +4,10 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using ObleRo.Droid.Base;
-using ObleRo.Droid.FrameWork;
+using SiProven.Droid.Base;
+using SiProven.Droid.FrameWork;
 
-namespace ObleRo.Droid.PopUp
+namespace SiProven.Droid.PopUp
 {
     public class ForceCheckOutDialog : Android.Support.V4.App.DialogFragment
     {

@@ -7,17 +7,17 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Android.Support.V7.Widget;
-using ObleRo.Droid.Base;
-using ObleRo.Droid.FrameWork;
-using ObleRo.Shared.Queries;
+using SiProven.Droid.Base;
+using SiProven.Droid.FrameWork;
+using SiProVen.Shared.Queries;
 using Android.Runtime;
-using ObleRo.Shared.Entities;
-using ObleRo.Droid.Events;
-using ObleRo.Droid.UI;
-using ObleRo.Shared.Application;
-using ObleRo.Droid.Adapter;
+using SiProVen.Shared.Entities;
+using SiProven.Droid.Events;
+using SiProven.Droid.UI;
+using SiProVen.Shared.Application;
+using SiProven.Droid.Adapter;
 
-namespace ObleRo.Droid.PopUp
+namespace SiProven.Droid.PopUp
 {
     public class PredictiveSearchDialog : BaseDialog
     {

@@ -1,9 +1,9 @@
 using System;
 using Android.Content;
-using ObleRo.Droid.FrameWork;
-using ObleRo.Droid.FrameWork.Helpers;
+using SiProven.Droid.FrameWork;
+using SiProven.Droid.FrameWork.Helpers;
 
-namespace ObleRo.Droid.Position
+namespace SiProven.Droid.Position
 {
     public class PositionUtils
     {

@@ -5,7 +5,7 @@ using Android.Util;
 using Android.Widget;
 using Java.Lang;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Registered under this Java name so layouts can reference oblero.droid.ui.AutoCompleteView.

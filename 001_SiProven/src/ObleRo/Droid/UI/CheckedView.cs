@@ -4,11 +4,11 @@ using Android.Runtime;
 using Android.Util;
 using Android.Widget;
 using Android.Graphics;
-using ObleRo.Shared.Application.Component;
-using ObleRo.Droid.FrameWork;
+using SiProVen.Shared.Application.Component;
+using SiProven.Droid.FrameWork;
 using Android.Support.V7.Widget;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Checkbox whose typeface comes from the TypefaceAssetCheckedView attribute.

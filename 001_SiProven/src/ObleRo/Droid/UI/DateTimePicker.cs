@@ -3,12 +3,12 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using ObleRo.Droid.Events;
-using ObleRo.Shared.Entities;
+using SiProven.Droid.Events;
+using SiProVen.Shared.Entities;
 using System;
-using Cls_Utils = ObleRo.Droid.FrameWork.Cls_Utils;
+using Cls_Utils = SiProven.Droid.FrameWork.Cls_Utils;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Dialog for date or date-time answers. OK raises SelectDate with the chosen value and the

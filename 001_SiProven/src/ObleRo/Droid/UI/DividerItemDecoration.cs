@@ -7,7 +7,7 @@ using Android.Support.V7.Widget;
 using Android.Util;
 using Android.Views;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Draws a divider below every visible child, spanning the list width minus horizontal padding.

@@ -4,10 +4,10 @@ using Android.Graphics;
 using Android.Runtime;
 using Android.Support.V7.Widget;
 using Android.Util;
-using ObleRo.Shared.Application.Component;
-using ObleRo.Droid.FrameWork;
+using SiProVen.Shared.Application.Component;
+using SiProven.Droid.FrameWork;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Edit field whose typeface comes from the TypefaceAssetEditText attribute.

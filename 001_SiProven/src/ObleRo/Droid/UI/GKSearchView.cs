@@ -4,9 +4,9 @@ using Android.Runtime;
 using Android.Support.V7.Widget;
 using Android.Util;
 using Android.Widget;
-using ObleRo.Droid.FrameWork;
+using SiProven.Droid.FrameWork;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Support SearchView with styling for use on a dark toolbar.

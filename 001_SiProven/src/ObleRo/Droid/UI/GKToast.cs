@@ -5,7 +5,7 @@ using Android.Widget;
 using Android.Graphics;
 using Android.Views;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Toast centred on screen, showing a message in the layout_toast view.

@@ -2,7 +2,7 @@ using Android.Graphics;
 using Android.Support.V7.Widget;
 using Android.Views;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Spacing for a grid: every item gets left and bottom space, first-row items also top space.

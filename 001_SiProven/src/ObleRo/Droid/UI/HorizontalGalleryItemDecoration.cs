@@ -3,7 +3,7 @@ using Android.Graphics;
 using Android.Support.V7.Widget;
 using Android.Views;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     public class HorizontalGalleryItemDecoration : RecyclerView.ItemDecoration
     {
@@ -14,7 +14,7 @@ namespace ObleRo.Droid.UI
         /// </summary>
         public HorizontalGalleryItemDecoration(int space)
         {
-            this.space = (int)ObleRo.Current.Resources.GetDimension(space);
+            this.space = (int)SiProVen.Current.Resources.GetDimension(space);
         }
 
         public override void GetItemOffsets(Rect outRect, View view, RecyclerView parent, RecyclerView.State state)

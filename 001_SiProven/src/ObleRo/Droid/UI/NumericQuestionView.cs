@@ -5,7 +5,7 @@ using Android.Views;
 using Android.Widget;
 using System;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Numeric question: a decimal text field plus a caret button, inflated from the

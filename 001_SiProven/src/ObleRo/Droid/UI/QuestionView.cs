@@ -2,7 +2,7 @@ using Android.Content;
 using Android.Util;
 using Android.Widget;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     /// <summary>
     /// Base for question widgets. Subclasses inflate in OnCreate, look up views in Bind and

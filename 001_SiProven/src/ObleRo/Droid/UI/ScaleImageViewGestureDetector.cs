@@ -1,7 +1,7 @@
 using Android.Content;
 using Android.Views;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     public class ScaleImageViewGestureDetector : GestureDetector.SimpleOnGestureListener
     {

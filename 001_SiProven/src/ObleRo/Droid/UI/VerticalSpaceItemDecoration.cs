@@ -2,7 +2,7 @@ using Android.Graphics;
 using Android.Support.V7.Widget;
 using Android.Views;
 
-namespace ObleRo.Droid.UI
+namespace SiProven.Droid.UI
 {
     public class VerticalSpaceItemDecoration : RecyclerView.ItemDecoration
     {
@@ -21,7 +21,7 @@ namespace ObleRo.Droid.UI
             }
             set
             {
-                spaceDimension = (int)ObleRo.Current.Resources.GetDimension(value);
+                spaceDimension = (int)SiProVen.Current.Resources.GetDimension(value);
             }
         }
 

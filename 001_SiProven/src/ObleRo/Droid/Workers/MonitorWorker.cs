@@ -2,12 +2,12 @@ using Android.Content;
 using Android.Util;
 using AndroidX.Work;
 using Java.Util.Concurrent;
-using ObleRo.Droid.Job;
-using ObleRo.Shared.Entities;
+using SiProven.Droid.Job;
+using SiProVen.Shared.Entities;
 using System;
 using System.Collections.Generic;
 
-namespace ObleRo.Droid.Workers
+namespace SiProven.Droid.Workers
 {
     /// <summary>
     /// Runs each time the periodic work fires and records one location entry through
@@ -22,7 +22,7 @@ namespace ObleRo.Droid.Workers
 
         public override ListenableWorker.Result DoWork()
         {
-            MonitorJob.Tick(ApplicationContext, Monitor.Type.Monitoreo, ObleRo.Position, false);          
+            MonitorJob.Tick(ApplicationContext, Monitor.Type.Monitoreo, SiProVen.Position, false);          
             Log.Debug(Tag, "Se inserta localización");
             // For periodic work a success result still leaves the next period scheduled.
             return Result.InvokeSuccess();

@@ -5,7 +5,7 @@ using Android.Support.V7.App;
 using Android.Views;
 using Android.Widget;
 using Java.IO;
-using SiProven.Droid.Core;
+using SiProven.Droid;
 using SiProven.Droid.FrameWork;
 using System;
 using System.Text;

@@ -2,7 +2,7 @@ using Android.OS;
 
 using Android.Support.V4.Content;
 
-using SiProven.Droid.Core;
+using SiProven.Droid;
 
 using System;
 using System.IO;

@@ -4,9 +4,9 @@ using SiProVen.Shared.Entities;
 
 using SiProVen.Shared.Requests;
 
-using SiProven.Droid.Core;
+using SiProven.Droid;
 
-using SiProven.Shared.Entities;
+using SiProVen.Shared.Entities;
 
 using SQLite;
 
@@ -245,7 +245,7 @@ namespace SiProven.Droid.Database
 					}
 				}
 
-				SiProven.SiProVen.Log(SiProven.Shared.Application.EnumLogLevel.Info, $"Nuevo ID Temporal asignado: {finalId}");
+				SiProVen.Log(SiProVen.Shared.Application.EnumLogLevel.Info, $"Nuevo ID Temporal asignado: {finalId}");
 
 				return finalId;
 			}

@@ -25,7 +25,7 @@ using Android.Views.Animations;
 using Android.Widget;
 using Java.Lang;
 using SiProVen.Shared.Application.Expressions;
-using SiProvenApp;
+using SiProven.Droid;
 using SiProven.Droid.Database;
 using SiProven.Droid.Position;
 using AlertDialog = Android.App.AlertDialog;

@@ -8,9 +8,9 @@ using Android.Runtime;
 using Android.Gms.Location;
 using SiProven.Droid.Controller;
 using SiProven.Droid.Dao;
-using SiProven.Shared.Entities;
+using SiProVen.Shared.Entities;
 using SiProven.Droid.Base;
-using SiProven.Shared.Helper;
+using SiProVen.Shared.Helper;
 
 namespace SiProven.Droid.Position
 {

@@ -1,7 +1,7 @@
 using Android.Content;
 using SiProven.Droid.Helper;
 using Android.App;
-using SiProven.Shared.Entities;
+using SiProVen.Shared.Entities;
 
 namespace SiProven.Droid.Receiver
 {
