@@ -25,7 +25,6 @@ using SiProven.Droid;
 using SiProVen.Shared.Entities;
 using SiProVen.Shared.Application;
 using SiProVen.Shared.Application.Expressions;
-using SiProVen.Shared.Application.Model;
 using SiProVen.Shared;
 using SiProVen.Shared.Extensions;
 using Java.IO;
@@ -677,7 +676,7 @@ namespace SiProven.Droid
                         if (ids.Any())
                         {
                             q.Opciones = await Repository.Instance.Connection.Table<Opcion>()
-                                        .Where(o => ids.Contains(o.opcion_id))
+                                        .Where(o => ids.Contains((int)o.opcion_id))
                                         .ToListAsync();
 
                         }

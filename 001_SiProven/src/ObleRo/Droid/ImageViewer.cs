@@ -38,7 +38,7 @@ namespace SiProven.Droid
             IsSignature = savedInstanceState != null ? savedInstanceState.GetBoolean("ObleRo_IsSignature", false) : Intent.GetBooleanExtra("ObleRo_IsSignature", false);
 
             SetContentView(Resource.Layout.widget_viewer);
-            BackToolbar(Resource.Id.widget_viewer_tool_back);
+            BackToolbar(string.Empty);
 
             ImageView ImgviewerLv = FindViewById<ImageView>(Resource.Id.widget_viewer_imgscr);
 

@@ -120,7 +120,7 @@ namespace SiProven.Droid
                 var medics = await Get();
                 if (medics != null && medics.Count > 0)
                 {
-                    Adapter = new ActivityAdapter(this, medics);
+                    Adapter = new ActivityAdapter(this, medics, true);
                     Adapter.ItemClick += ItemClick;
                     Adapter.MarkItemClick += MarkItemClick;
                     Recycler.SetAdapter(Adapter);

@@ -187,7 +187,7 @@ namespace SiProven.Droid
                         // for it and the indicator is refreshed in case Current changed while it
                         // was hidden.
                         case Resource.Id.rdoPDVsSchedule:
-                            Cls_Utils.ShowAnimated(DateContainer);
+                            Cls_Utils.ShowAnimated(DateContainer, true);
                             UpdateDateIndicator();
                             Status = FilterStatus.Planeada;
                             break;

@@ -65,7 +65,7 @@ namespace SiProven.Droid
 			{
 				return;
 			}
-			await AlarmHelper.CheckMonitorTimer(); //Check Timer primero
+			await AlarmHelper.CheckMonitorTimer(false); //Check Timer primero
 			IsSynchronizing = true;
 			var userStatus = SyncResult.Success();
 			// Forced uploads for ids the server asks for run before the user check, the download

@@ -62,7 +62,8 @@ namespace Android.App
         {
             if (id == Android.Resource.Id.Content)
             {
-                return StandInContentView;
+                // The window's content frame exists before SetContentView, as on a device.
+                return StandInContentView ?? (StandInContentView = new Android.Widget.FrameLayout(this));
             }
             return StandInContentView?.FindViewById(id);
         }

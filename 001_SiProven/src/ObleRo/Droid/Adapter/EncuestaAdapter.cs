@@ -73,7 +73,7 @@ namespace SiProven.Droid.Adapter
             {
                 case Pregunta.Type.Alfanumerico:
                     {
-                        return new AlphaNumericHolder(GetInflatedView(Resource.Layout.recycler_alfanumerico, parent), ActivityId, new SiProVenTextListener());
+                        return new AlphaNumericHolder(GetInflatedView(Resource.Layout.recycler_alfanumerico, parent), ActivityId, new SiProVenTextListener(false, null));
                     }
                 case Pregunta.Type.Numerico:
                     {
@@ -365,7 +365,7 @@ namespace SiProven.Droid.Adapter
                 case Pregunta.Type.SubirFotoCarrete:
                     {
                         var fileHolder = holder as SubirArchivoHolder;
-                        fileHolder.Bind(Context, pregunta);
+                        fileHolder.Bind(Context, pregunta, false);
                         ToggleError(pregunta, fileHolder);
                         ToggleActivation(pregunta, fileHolder);
                         break;
@@ -1205,7 +1205,7 @@ namespace SiProven.Droid.Adapter
                 {
                     if (pregunta.TipoRespuesta == Pregunta.Type.SubirFotoCarrete)
                     {
-                        ImageViewer.Open(Context, filePath);
+                        ImageViewer.Open(Context, filePath, false);
                     }
                     else Cls_Utils.OpenFile(Context, filePath);
                 }

@@ -10,7 +10,6 @@ using Bumptech.Glide;
 using Bumptech.Glide.Request;
 using Java.IO;
 using SiProven.Droid.Base;
-using SiProven.Droid.Domain;
 using SiProven.Droid.FrameWork;
 using SiProven.Droid.Interface;
 
@@ -189,7 +188,7 @@ namespace SiProven.Droid.PopUp
 
         public void OnImage(BitmapWorkerTaskResult result)
         {
-            if (result.Status == BitmapWorkerTaskResult.TaskResult.OK)
+            if (result.Status == EnumImageCapturedStatus.Success)
                 SetImage(result.Path);
             else
                 Cls_Utils.SimpleAlert(Activity, result.Error, false, (a, b) => { }, true);

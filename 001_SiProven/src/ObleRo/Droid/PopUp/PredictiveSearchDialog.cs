@@ -237,7 +237,7 @@ namespace SiProven.Droid.PopUp
             };
         }
 
-        public static void Open(BaseActivity context, Pregunta question, EventHandler<PredictiveEventArgs> selectedHandler, EventHandler<DialogClickEventArgs> cancelHandler)
+        public static void Open(BaseActivity context, Pregunta question, EventHandler<PredictiveEventArgs> selectedHandler, EventHandler<DialogClickEventArgs> cancelHandler = null)
         {
             var dialog = new PredictiveSearchDialog(question, selectedHandler, cancelHandler);
             // For multiple choice the stored answer is split on commas and each piece parsed, e.g.

@@ -19,6 +19,8 @@ namespace SiProven.Droid.Base
 	/// </summary>
 	public class Base : AppCompatActivity
 	{
+		public static SiProVen Current { get { return SiProVen.Current; } }
+
 		public View RootLayout { get { return FindViewById(Resource.Id.root_layout); } }
 
 		protected CancellationTokenSource CancellationToken { get; set; }

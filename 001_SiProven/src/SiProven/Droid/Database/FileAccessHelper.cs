@@ -27,7 +27,7 @@ namespace SiProven.Droid.Database
 		/// </summary>
 		private static String ExternalDirectory1011 => 
 			ContextCompat
-			.GetExternalFilesDirs(Core.SiProVen.Current.ApplicationContext, null)[0].AbsolutePath;
+			.GetExternalFilesDirs(SiProVen.Current.ApplicationContext, null)[0].AbsolutePath;
 
 		/// <summary>
 		/// Below Android 10 this is the shared storage root. From Android 10 on it is the app's own

@@ -245,7 +245,7 @@ namespace SiProven.Droid.Database
 					}
 				}
 
-				SiProVen.Log(SiProVen.Shared.Application.EnumLogLevel.Info, $"Nuevo ID Temporal asignado: {finalId}");
+				SiProVen.Log(global::SiProVen.Shared.Application.EnumLogLevel.Info, $"Nuevo ID Temporal asignado: {finalId}");
 
 				return finalId;
 			}

@@ -721,7 +721,7 @@ namespace SiProven.Droid.FrameWork
             }
         }
 
-        public static string SanitizeFileUrl(string filename)
+        public static string SanitizeFileUrl(this string filename)
         {
             if (string.IsNullOrEmpty(filename))
                 return string.Empty;

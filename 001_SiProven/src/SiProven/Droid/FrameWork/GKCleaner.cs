@@ -1,6 +1,5 @@
 using SiProVen.Shared.Entities;
 using SiProVen.Shared.Queries;
-using SiProVen.Shared.QueryExecutor;
 using SiProven.Droid.Database;
 using SiProven.Droid.FrameWork.Helpers;
 using System;
@@ -86,7 +85,7 @@ namespace SiProven.Droid.FrameWork
 					{
 						// Each question's file is removed before its row, because the answer holds
 						// the path and is gone once the row is deleted.
-						List<Pregunta> lista = await EncuestaTareaActivity.InitEncuesta((int)actividad.actividad_id, (int)p.proceso_id, p.proceso_actividad, p.is_plantilla == 1);
+						List<Pregunta> lista = await EncuestaTareaActivity.InitEncuesta((int)actividad.actividad_id, (int)p.proceso_id, p.proceso_actividad, p.is_plantilla == 1, false);
 						foreach (Pregunta pregunta in lista)
 						{
 							if (pregunta.IsFile && !string.IsNullOrEmpty(pregunta.GetAnswer()))

@@ -63,7 +63,7 @@ namespace SiProven.Droid.Helper
 
                 // The row starts with size 0 and complete false; Complete later fills in the real
                 // size.
-                await Repository.Instance.Connection.InsertAsync(new Shared.Entities.Descarga
+                await Repository.Instance.Connection.InsertAsync(new global::SiProVen.Shared.Entities.Descarga
                 {
                     descarga_id = downloadID,
                     filename = pregunta.filename,
@@ -78,7 +78,7 @@ namespace SiProven.Droid.Helper
         /// </summary>
         public async void Remove(long id)
         {
-            var _descarga = await Repository.Instance.Connection.FindAsync<Shared.Entities.Descarga>(f => f.descarga_id.Equals(id));
+            var _descarga = await Repository.Instance.Connection.FindAsync<global::SiProVen.Shared.Entities.Descarga>(f => f.descarga_id.Equals(id));
             if (_descarga != null)
             {
                 await Repository.Instance.Connection.DeleteAsync(_descarga);
@@ -87,7 +87,7 @@ namespace SiProven.Droid.Helper
 
         public async void Complete(long id)
         {
-            var _descarga = await Repository.Instance.Connection.FindAsync<Shared.Entities.Descarga>(f => f.descarga_id.Equals(id));
+            var _descarga = await Repository.Instance.Connection.FindAsync<global::SiProVen.Shared.Entities.Descarga>(f => f.descarga_id.Equals(id));
             if (_descarga != null)
             {
                 // Becomes -1 when the manager no longer has an entry for this id.
@@ -135,20 +135,20 @@ namespace SiProven.Droid.Helper
         /// <summary>
         /// Matches on filename alone and returns the first row found, or null.
         /// </summary>
-        public async Task<Shared.Entities.Descarga> DownloadFor(Pregunta pregunta)
+        public async Task<global::SiProVen.Shared.Entities.Descarga> DownloadFor(Pregunta pregunta)
         {
             return await Repository.Instance.Connection
-                .FindAsync<Shared.Entities.Descarga>(f => f.filename.Equals(pregunta.filename));
+                .FindAsync<global::SiProVen.Shared.Entities.Descarga>(f => f.filename.Equals(pregunta.filename));
         }
 
         /// <summary>
         /// Null means no local record; false covers every other state, including pending, running
         /// and a missing manager entry.
         /// </summary>
-        public async Task<bool?> IsComplete(Shared.Entities.Descarga pregunta)
+        public async Task<bool?> IsComplete(global::SiProVen.Shared.Entities.Descarga pregunta)
         {
             var _descarga = await Repository.Instance.Connection
-                .FindAsync<Shared.Entities.Descarga>(f => f.filename.Equals(pregunta.filename));
+                .FindAsync<global::SiProVen.Shared.Entities.Descarga>(f => f.filename.Equals(pregunta.filename));
 
             if (_descarga != null)
             {
@@ -159,7 +159,7 @@ namespace SiProven.Droid.Helper
             return null;
         }
 
-        public long QueryBytesDownloadedBytes(Shared.Entities.Descarga _descarga)
+        public long QueryBytesDownloadedBytes(global::SiProVen.Shared.Entities.Descarga _descarga)
         {
             EnsureManager();
 
@@ -174,7 +174,7 @@ namespace SiProven.Droid.Helper
             return -1;
         }
 
-        public DownloadStatus QueryDownloadStatus(Shared.Entities.Descarga _descarga)
+        public DownloadStatus QueryDownloadStatus(global::SiProVen.Shared.Entities.Descarga _descarga)
         {
             EnsureManager();
 
@@ -190,7 +190,7 @@ namespace SiProven.Droid.Helper
             return DownloadStatus.Failed;
         }
 
-        public string QueryFilename(Shared.Entities.Descarga _descarga)
+        public string QueryFilename(global::SiProVen.Shared.Entities.Descarga _descarga)
         {
             EnsureManager();
 

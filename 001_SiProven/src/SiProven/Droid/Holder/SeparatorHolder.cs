@@ -4,7 +4,6 @@ using Android.Widget;
 
 using Newtonsoft.Json;
 
-using SiProven.Droid.Activity;
 using SiProven.Droid.Adapter;
 using SiProven.Droid.FrameWork;
 using SiProven.Droid.FrameWork.Helpers;

@@ -8,7 +8,6 @@ using Java.Lang;
 using SiProven.Droid.FrameWork;
 using SiProven.Droid.FrameWork.Helpers;
 using SiProVen.Shared.Entities;
-using SiProVen.Shared.Entities.Base;
 using System.Linq;
 
 using JavaSystem = Java.Lang.JavaSystem;
@@ -30,7 +29,7 @@ namespace SiProven.Droid.Job
         {
             // The job stays running until the sync callback records the checkpoint and calls
             // JobFinished without reschedule.
-            SiProVen.Current.InitService(sync: true, endSyncCallback: delegate
+            SiProVen.Current.InitService(true, delegate
             {
                 CheckPoint();
                 JobFinished(@params, false);
@@ -138,7 +137,7 @@ namespace SiProven.Droid.Job
         public static void Tick(Context context)
         {
             LogHelper.Instance.LogWrite("Sincronización", "Evento sincronización");
-            SiProVen.Current.InitService(sync: true);
+            SiProVen.Current.InitService(true);
         }
 
         [BroadcastReceiver(Enabled = true)]

@@ -13,7 +13,6 @@ using SiProven.Droid.FrameWork;
 using SiProVen;
 using SiProVen.Shared.Application;
 using SiProVen.Shared.Entities;
-using SiProVen.Shared.Entities.Base;
 using SiProVen.Shared.Queries;
 using SiProven.Droid.Database;
 using static SiProven.Droid.FrameWork.Cls_Utils;
@@ -165,7 +164,7 @@ namespace SiProven.Droid.PopUp
                 ProcessTemplateNameDialog.Open(BaseActivity, proceso.nombre, nuevoNombre =>
                 {
                     Confirm(BaseActivity, Current.GetString(Resource.String.text_confirmation),
-                        ToAppString(Resource.String.label_confirmation_save_process_as, nuevoNombre),
+                        Cls_Utils.ToAppString(Resource.String.label_confirmation_save_process_as, nuevoNombre),
                         Resource.String.text_affirmative_quest, async (a, b) =>
                         {
                             // Looks for templates already saved for the same process and activity,

@@ -6,11 +6,8 @@ using Android.Locations;
 using Android.Util;
 using Android.Runtime;
 using Android.Gms.Location;
-using SiProven.Droid.Controller;
-using SiProven.Droid.Dao;
 using SiProVen.Shared.Entities;
 using SiProven.Droid.Base;
-using SiProVen.Shared.Helper;
 
 namespace SiProven.Droid.Position
 {
@@ -19,7 +16,7 @@ namespace SiProven.Droid.Position
     /// </summary>
     public class Position
     {
-        public SiProVen.Shared.Entities.Actividad.DateStatus Indicator { get; set; }
+        public global::SiProVen.Shared.Entities.Actividad.DateStatus Indicator { get; set; }
 
         public DateTime Date { get; set; }
 

@@ -22,7 +22,7 @@ namespace SiProven.Droid.UI
         /// </summary>
         public TypeFaceSpan(Context context, string typefaceName, int color)
         {
-            typeface = FrameWork.Cls_FontFactory.Instance.GetFont(context, typefaceName, SiProVen.Shared.Application.Component.Font.Type.OTF);
+            typeface = FrameWork.Cls_FontFactory.Instance.GetFont(context, typefaceName, global::SiProVen.Shared.Application.Component.Font.Type.OTF);
             this.context = context;
             this.color = color; 
         }
