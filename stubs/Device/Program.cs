@@ -58,6 +58,17 @@ namespace Device
                 // The phone's network proxy setting: every HttpClient of the app goes through it.
                 System.Net.Http.HttpClient.DefaultProxy = new WebProxy(proxy);
             }
+            Launch(data);
+            string line;
+            while ((line = Console.ReadLine()) != null && Step(line))
+            {
+            }
+            return 0;
+        }
+
+        /// <summary>Launches the app on the phone and shows its first screen.</summary>
+        public static void Launch(string data)
+        {
             try
             {
                 Phone.Launch(Assembly.Load("SiProven.Droid"), data);
@@ -69,35 +80,36 @@ namespace Device
                 Phone.WaitIdle();
             }
             Show(true);
-            string line;
-            while ((line = Console.ReadLine()) != null)
+        }
+
+        /// <summary>Runs one command line and shows what changed; false for quit.</summary>
+        public static bool Step(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0)
             {
-                line = line.Trim();
-                if (line.Length == 0)
-                {
-                    continue;
-                }
-                Console.WriteLine("> " + line);
-                if (line == "quit")
-                {
-                    break;
-                }
-                try
-                {
-                    Execute(line);
-                }
-                catch (CommandException e)
-                {
-                    Console.WriteLine("error: " + e.Message);
-                }
-                catch (Exception e)
-                {
-                    Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
-                }
-                Phone.WaitIdle();
-                Show(line == "screen");
+                return true;
             }
-            return 0;
+            Console.WriteLine("> " + line);
+            if (line == "quit")
+            {
+                return false;
+            }
+            try
+            {
+                Execute(line);
+            }
+            catch (CommandException e)
+            {
+                Console.WriteLine("error: " + e.Message);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
+            }
+            Phone.WaitIdle();
+            Show(line == "screen");
+            return true;
         }
 
         private static void Execute(string line)

@@ -1,0 +1,18 @@
+using Xunit;
+
+namespace SiProven.Tests.Jobs
+{
+    public partial class JobTests
+    {
+        [Fact]
+        public void S01_LaunchAsksForPermissionsThenShowsTheLoginForm()
+        {
+            Assert.Contains("permission request: android.permission.CAMERA", phone.Started);
+            string screen = phone.Do("grant", "screen");
+            Assert.Contains("txtusename", screen);
+            Assert.Contains("txtpassword", screen);
+            Assert.Contains("loginButton", screen);
+            Assert.Contains("versionApp TextView \"1.0\"", screen);
+        }
+    }
+}
