@@ -14,5 +14,14 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("loginButton", screen);
             Assert.Contains("versionApp TextView \"1.0\"", screen);
         }
+
+        [Fact]
+        public void S02_LoginWithTheSeedUserOpensTheDisclosureThenMain()
+        {
+            string text = phone.LogIn("campo1", "campo123");
+            Assert.Contains("toast: ", text);
+            Assert.Contains("[DisclosureActivity", text);
+            Assert.Equal("MainActivity", phone.Screen);
+        }
     }
 }

@@ -17,7 +17,7 @@ namespace SiProven.Tests.Jobs
     /// The phone (the console of stubs/Device on the Android host stand-in) with the app launched on
     /// a fresh storage folder, against the server stand-in on 127.0.0.1, started once for all job tests.
     /// </summary>
-    public sealed class PhoneFixture : IDisposable
+    public sealed partial class PhoneFixture : IDisposable
     {
         private readonly WebApplication server;
 
@@ -44,6 +44,24 @@ namespace SiProven.Tests.Jobs
                     Device.Program.Step(line);
                 }
             });
+        }
+
+        /// <summary>The class name of the screen on top.</summary>
+        public string Screen => Android.StandIn.Phone.CurrentActivity?.GetType().Name;
+
+        /// <summary>
+        /// From the login screen: grants what is asked, types the user and password, taps the login
+        /// button, and goes through the disclosure when it shows. Returns what the console printed.
+        /// </summary>
+        public string LogIn(string user, string password)
+        {
+            string text = Android.StandIn.Phone.PendingPermissions != null ? Do("grant") : "";
+            text += Do("type txtusename " + user, "type txtpassword " + password, "tap loginButton");
+            if (Screen == "DisclosureActivity")
+            {
+                text += Do("tap done", "grant", "grant");
+            }
+            return text;
         }
 
         private static string Capture(Action action)

@@ -194,6 +194,11 @@ namespace Android.Views
                 {
                     text.Hint = resources.Text(hint);
                 }
+                int left = resources.Resolve(attrs.Get("drawableLeft") ?? attrs.Get("drawableStart"));
+                if (left != 0)
+                {
+                    text.SetCompoundDrawablesWithIntrinsicBounds(left, 0, 0, 0);
+                }
             }
             if (view is Android.Widget.CompoundButton compound && attrs.Get("checked") == "true")
             {
