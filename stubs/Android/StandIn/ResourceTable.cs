@@ -334,6 +334,8 @@ namespace Android.StandIn
                             strings[name] = Unescape(InnerText(element));
                             break;
                         case "color":
+                        case "drawable":
+                            // A <drawable> in values is a colour drawable: its value is a colour.
                             colors[name] = element.Value.Trim();
                             break;
                         case "dimen":

@@ -32,6 +32,7 @@ using Java.Util;
 using Location = SiProven.Droid.Position.Position;
 using Scope = SiProVen.Shared.Application.Scope;
 using Uri = Android.Net.Uri;
+using Component = SiProVen.Shared.Application.Component;
 
 namespace SiProven.Droid
 {

@@ -329,7 +329,7 @@ namespace SiProven.Droid
             if (pending.Count > 0)
             {
                 Cls_Utils.SimpleAlert(this, GetString(Resource.String.checkin_checkout),
-                    Cls_Utils.ToAppString(Resource.String.checkin_obligatorios_pendientes, string.Join("\n", pending)),
+                    Cls_Utils.ToAppString(Resource.String.checkin_obligatorios_pendientes, string.Join(", ", pending)),
                     false, (a, b) => { }, true);
                 return;
             }

@@ -22,6 +22,7 @@ using SiProven.Droid.FrameWork;
 using SiProven.Droid.FrameWork.Application;
 using SiProven.Droid.FrameWork.Helpers;
 using SiProven.Droid.UI;
+using Component = SiProVen.Shared.Application.Component;
 
 namespace SiProven.Droid
 {

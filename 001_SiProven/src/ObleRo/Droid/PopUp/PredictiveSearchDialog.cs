@@ -16,6 +16,7 @@ using SiProven.Droid.Events;
 using SiProven.Droid.UI;
 using SiProVen.Shared.Application;
 using SiProven.Droid.Adapter;
+using Component = SiProVen.Shared.Application.Component;
 
 namespace SiProven.Droid.PopUp
 {

@@ -16,6 +16,7 @@ using SiProVen.Shared.Entities;
 using SiProVen.Shared.Queries;
 using SiProven.Droid.Database;
 using static SiProven.Droid.FrameWork.Cls_Utils;
+using Component = SiProVen.Shared.Application.Component;
 
 namespace SiProven.Droid.PopUp
 {
