@@ -178,6 +178,16 @@ namespace Device
                     return () => SystemServices.AnswerScan(rest);
                 case "alarms":
                     return () => Console.WriteLine("fired " + SystemServices.FirePending());
+                case "launch":
+                    {
+                        // The app's launcher icon, once the app has closed its last screen.
+                        if (Phone.CurrentActivity != null)
+                        {
+                            throw new CommandException("the app is on the screen");
+                        }
+                        Type main = Phone.AppAssembly.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+                        return () => Phone.Application.StartActivity(new Intent(Phone.Application, main).SetAction("android.intent.action.MAIN").AddFlags(ActivityFlags.NewTask));
+                    }
                 default:
                     return null;
             }
@@ -195,6 +205,13 @@ namespace Device
                 case "screen":
                     return () => { };
                 case "tap":
+                    if (Arg(words, 1) == "snackbar")
+                    {
+                        // The action of the latest snackbar still shown.
+                        Android.Support.Design.Widget.Snackbar bar = Android.Support.Design.Widget.Snackbar.Shown.LastOrDefault(b => b.IsShown && b.ActionText != null)
+                            ?? throw new CommandException("no snackbar with an action is shown");
+                        return () => bar.PerformAction();
+                    }
                     return Shown(Find(words, 1), v => v.StandInTap());
                 case "longpress":
                     return Shown(Find(words, 1), v => v.StandInLongPress());

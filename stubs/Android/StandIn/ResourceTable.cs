@@ -334,6 +334,7 @@ namespace Android.StandIn
                             strings[name] = Unescape(InnerText(element));
                             break;
                         case "color":
+                        case "drawable":
                             colors[name] = element.Value.Trim();
                             break;
                         case "dimen":

@@ -129,6 +129,7 @@ namespace Android.Widget
         {
             string old = text;
             string now = value ?? string.Empty;
+            string error = Error;
             var before = new SpannableString(old);
             foreach (var watcher in watchers.ToArray())
             {
@@ -149,6 +150,11 @@ namespace Android.Widget
                 watcher.AfterTextChanged(EditableText);
             }
             AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(EditableText));
+            if (Error == error)
+            {
+                // As on Android: an error the change itself did not set is cleared by the new text.
+                Error = null;
+            }
         }
 
         protected virtual void OnTextChanged(Java.Lang.ICharSequence text, int start, int lengthBefore, int lengthAfter)

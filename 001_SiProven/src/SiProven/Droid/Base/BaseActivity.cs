@@ -203,7 +203,6 @@ namespace SiProven.Droid.Base
                 return;
 
             InactiveUserDialog = new AlertDialog.Builder(this)
-                .SetTitle(Resource.String.dialog_title_warning)
                 .SetMessage(Resource.String.inactiveuser)
                 .SetCancelable(false)
                 .SetPositiveButton(Resource.String.accept, onOk)
