@@ -213,6 +213,9 @@ namespace Device
                         v => v.StandInTap());
                 case "set":
                     return Set(Find(words, 1), Arg(words, 2));
+                case "refresh":
+                    return Shown(Find(words, 1) as Android.Support.V4.Widget.SwipeRefreshLayout ?? throw new CommandException(words[1] + " is not a pull-to-refresh layout"),
+                        v => v.StandInRefresh());
                 case "item":
                 case "longitem":
                     return Row(command == "longitem", Find(words, 1), (int)Number(words, 2), words.Length > 3 ? Id(words[3]) : 0);

@@ -334,6 +334,8 @@ namespace Android.StandIn
                             strings[name] = Unescape(InnerText(element));
                             break;
                         case "color":
+                        case "drawable":
+                            // A <drawable> value is a colour drawable: its colour is read like a <color>.
                             colors[name] = element.Value.Trim();
                             break;
                         case "dimen":

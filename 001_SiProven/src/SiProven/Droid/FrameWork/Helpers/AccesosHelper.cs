@@ -41,7 +41,8 @@ namespace SiProven.Droid.FrameWork.Helpers
 
         /// <summary>
         /// Records the login of the session's user name (written just before by the login), once
-        /// a day or when the user id changed.
+        /// a day or when the user id changed. A user name without a row keeps none: the main
+        /// screen then generates it and runs the first full sync.
         /// </summary>
         public static async Task UpdateLastAccessIfNeeded(User user)
         {
@@ -50,7 +51,7 @@ namespace SiProven.Droid.FrameWork.Helpers
                 return;
 
             var access = await GetAccess(username);
-            if (access == null || access.user_id != user.user_id || !IsToday(access.fecha))
+            if (access != null && (access.user_id != user.user_id || !IsToday(access.fecha)))
                 await Save(username, user.user_id);
         }
 
