@@ -94,7 +94,7 @@ namespace Device
             if (activity != null)
             {
                 Tree(sb, activity.StandInContentView, 1);
-                if (activity.StandInOptionsMenu is StandInMenu options)
+                if (activity.StandInOptionsMenu is StandInMenu options && options.HasVisibleItems)
                 {
                     MenuLine(sb, "options menu", options, 1);
                 }
@@ -287,6 +287,10 @@ namespace Device
                 {
                     parts.Add("image " + image.StandInSource);
                 }
+            }
+            if (!row.Enabled)
+            {
+                parts.Add("disabled");
             }
             return parts.Count == 0 ? "(no text)" : string.Join(" ", parts);
         }

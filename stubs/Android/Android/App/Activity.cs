@@ -170,7 +170,8 @@ namespace Android.App
 
         public virtual bool OnCreateOptionsMenu(IMenu menu)
         {
-            return false;
+            // Android's default: the menu is shown.
+            return true;
         }
 
         public virtual bool OnPrepareOptionsMenu(IMenu menu)

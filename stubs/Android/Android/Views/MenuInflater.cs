@@ -95,6 +95,13 @@ namespace Android.Views
                     if (constructor != null)
                     {
                         item.SetActionView((View)constructor.Invoke(new object[] { context }));
+                        // Without collapseActionView the action view stands in the bar in place of the item (the console
+                        // reaches it by the item's id).
+                        if ((item as Android.StandIn.StandInMenuItem)?.StandInShowAsAction.HasFlag(ShowAsAction.CollapseActionView) == false)
+                        {
+                            item.ActionView.Id = item.ItemId;
+                            item.ExpandActionView();
+                        }
                     }
                 }
             }

@@ -261,6 +261,11 @@ namespace Android.Widget
 
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom)
         {
+            int[] ids = { left, top, right, bottom };
+            for (int i = 0; i < 4; i++)
+            {
+                compoundDrawables[i] = ids[i] == 0 ? null : new Android.Graphics.Drawables.Drawable { StandInSource = "res:" + ids[i] };
+            }
         }
 
         public enum BufferType

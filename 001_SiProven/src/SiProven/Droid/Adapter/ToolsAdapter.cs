@@ -35,6 +35,7 @@ namespace SiProven.Droid.Adapter
         {
             var tool = Items[position];
             var tile = (holder as ToolHolder).Tile;
+            tile.Id = tool.Id;
             tile.Text = tool.Title;
             tile.SetCompoundDrawablesWithIntrinsicBounds(null, Cls_Utils.GetDrawable(tile.Context, tool.Icon), null, null);
             tile.Enabled = tool.Enable;
