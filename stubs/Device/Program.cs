@@ -294,6 +294,21 @@ namespace Device
                             }
                         });
                     }
+                case "itemtype":
+                    {
+                        // Types into the text field ID of row N of a list: itemtype LIST N ID TEXT.
+                        View list = Find(words, 1);
+                        int n = (int)Number(words, 2);
+                        Android.Support.V7.Widget.RecyclerView recycler = list as Android.Support.V7.Widget.RecyclerView ?? throw new CommandException(words[1] + " is not a list");
+                        View row = n >= 0 && n < recycler.StandInRows.Count ? recycler.StandInRows[n].ItemView : throw new CommandException(words[1] + " has no row " + n);
+                        TextView field = ScreenText.FindIn(row, Id(Arg(words, 3))) as TextView ?? throw new CommandException("row " + n + " has no text field " + words[3]);
+                        string text = words.Length > 4 ? string.Join(" ", words.Skip(4)) : string.Empty;
+                        return Shown(field, v =>
+                        {
+                            field.RequestFocus();
+                            field.Text = text;
+                        });
+                    }
                 default:
                     throw new CommandException("unknown command: " + command);
             }

@@ -155,7 +155,7 @@ namespace SiProVen.Shared.Entities
                 var count = ImagenesValidas.Count;
                 return count > 0 ? count.ToString() : string.Empty;
             }
-            return Respuesta;
+            return Respuesta ?? string.Empty;
         }
 
         /// <summary>Sets the working answer and, once saved, the saved row's text too.</summary>

@@ -261,6 +261,12 @@ namespace Android.Widget
 
         public void SetCompoundDrawablesWithIntrinsicBounds(int left, int top, int right, int bottom)
         {
+            SetCompoundDrawablesWithIntrinsicBounds(StandInDrawable(left), StandInDrawable(top), StandInDrawable(right), StandInDrawable(bottom));
+        }
+
+        private Android.Graphics.Drawables.Drawable StandInDrawable(int id)
+        {
+            return id == 0 ? null : Android.Support.V4.Content.ContextCompat.GetDrawable(Context, id);
         }
 
         public enum BufferType
