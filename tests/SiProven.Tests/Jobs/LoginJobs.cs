@@ -173,8 +173,6 @@ namespace SiProven.Tests.Jobs
                 phone.ToMainAsCampo1();
                 phone.Do("menu mnuLogOut", "button negative");
             }
-            // baja1 has logged in on this phone before, so Main opens without a first-access sync.
-            Repository.Instance.Connection.InsertOrReplaceAsync(new Acceso { username = "baja1", user_id = 9, fecha = DateTime.Now.ToStandardFormat() }).Wait();
             phone.LogIn("baja1", "baja123");
             Assert.Equal("MainActivity", phone.Screen);
             Assert.False(AppPreferences.Instance.IsUserInactive);

@@ -43,15 +43,16 @@ namespace SiProven.Droid.FrameWork.Helpers
         /// Records the login of the session's user name (written just before by the login), once
         /// a day or when the user id changed.
         /// </summary>
-        public static async Task UpdateLastAccessIfNeeded(User user)
+        public static void UpdateLastAccessIfNeeded(User user)
         {
             string username = Cls_Login.UserName;
             if (user == null || string.IsNullOrEmpty(username))
                 return;
 
-            var access = await GetAccess(username);
+            // Done before the login goes on: Main reads it (CurrentUserHasAccess) as it starts.
+            var access = Repository.Instance.Connection.FindAsync<Acceso>(username).Result;
             if (access == null || access.user_id != user.user_id || !IsToday(access.fecha))
-                await Save(username, user.user_id);
+                Save(username, user.user_id).Wait();
         }
 
         private static Task Save(string username, int userId)
