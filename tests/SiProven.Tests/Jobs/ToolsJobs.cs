@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using SiProVen.Shared.Queries;
 using SiProven.Droid;
 using SiProven.Droid.FrameWork;
@@ -103,7 +104,7 @@ namespace SiProven.Tests.Jobs
         }
 
         [Fact]
-        public void S24_CleanerTakesOnlySyncedWorkFinishedAMonthAgoThatIsNotCurrent()
+        public async Task S24_CleanerTakesOnlySyncedWorkFinishedAMonthAgoThatIsNotCurrent()
         {
             int previous = ActividadActualHelper.GetCurrentActivity();
             PhoneFixture.Sql(Activity, 990011, 1, null, 1, 1, 4, "2026-01-01", Ago(70));
@@ -115,14 +116,14 @@ namespace SiProven.Tests.Jobs
             PhoneFixture.Sql("INSERT INTO pendings (imagen_id, sync) VALUES (990001, 1), (990002, 0)");
             try
             {
-                ActividadActualHelper.SetCurrentActivity(990014).Wait();
-                GKCleaner.Execute().Wait();
-                List<int> kept = ToolsDb().QueryScalarsAsync<int>("SELECT actividad_id FROM actividad WHERE actividad_id BETWEEN 990011 AND 990014 ORDER BY actividad_id").Result;
+                await ActividadActualHelper.SetCurrentActivity(990014);
+                await GKCleaner.Execute();
+                List<int> kept = await ToolsDb().QueryScalarsAsync<int>("SELECT actividad_id FROM actividad WHERE actividad_id BETWEEN 990011 AND 990014 ORDER BY actividad_id");
                 Assert.Equal(new[] { 990012, 990013, 990014 }, kept);
                 Assert.Equal(0, PhoneFixture.Scalar<int>("SELECT COUNT(*) FROM monitor WHERE date(fecha) < date('now', '-1 month')"));
                 Assert.Equal(1, PhoneFixture.Scalar<int>("SELECT COUNT(*) FROM monitor WHERE fecha = ?", Ago(0)));
-                Assert.Equal(new[] { 0 }, ToolsDb().QueryScalarsAsync<int>("SELECT sync FROM errors WHERE mensaje = 'S24'").Result);
-                Assert.Equal(new[] { 990002 }, ToolsDb().QueryScalarsAsync<int>("SELECT imagen_id FROM pendings WHERE imagen_id >= 990001").Result);
+                Assert.Equal(new[] { 0 }, await ToolsDb().QueryScalarsAsync<int>("SELECT sync FROM errors WHERE mensaje = 'S24'"));
+                Assert.Equal(new[] { 990002 }, await ToolsDb().QueryScalarsAsync<int>("SELECT imagen_id FROM pendings WHERE imagen_id >= 990001"));
             }
             finally
             {
@@ -134,7 +135,7 @@ namespace SiProven.Tests.Jobs
         }
 
         [Fact]
-        public void S25_ForcedListIsTheCrewsActiveForcedWorkButNotTheCurrentActivity()
+        public async Task S25_ForcedListIsTheCrewsActiveForcedWorkButNotTheCurrentActivity()
         {
             int previous = ActividadActualHelper.GetCurrentActivity();
             PhoneFixture.Sql("INSERT INTO cuadrilla (cuadrilla_id, nombre) VALUES (99, 'S25')");
@@ -145,8 +146,8 @@ namespace SiProven.Tests.Jobs
             PhoneFixture.Sql(Activity, 990025, 1, 1, 1, 0, 4, "2026-01-01", Ago(3));
             try
             {
-                ActividadActualHelper.SetCurrentActivity(990025).Wait();
-                List<int> listed = ForzeSyncActivity.Get().Result.OfType<ActividadListado>().Select(a => a.actividad_id).Where(id => id >= 990021).ToList();
+                await ActividadActualHelper.SetCurrentActivity(990025);
+                List<int> listed = (await ForzeSyncActivity.Get()).OfType<ActividadListado>().Select(a => a.actividad_id).Where(id => id >= 990021).ToList();
                 Assert.Equal(new[] { 990021 }, listed);
             }
             finally
@@ -158,7 +159,48 @@ namespace SiProven.Tests.Jobs
         }
 
         [Fact]
-        public void S26_StartDayNeedsHighAccuracyThenOpensTheDayAndLeavesMainStarted()
+        public void S26_ForcedUploadSelectsALocalActivityByItsServerId()
+        {
+            phone.OpenTools();
+            PhoneFixture.Sql("INSERT INTO actividad (actividad_id, actividad_server_id, is_local, cuadrilla_id, punto_venta_id, status, sync, autorizada, completed, fecha_planeada, fecha_real_inicio, latitude_check_in, longitude_check_in) VALUES (990031, 1005, 1, 1, 1, 1, 1, 4, 1, '2026-12-11', '2026-12-10T09:10:00', 25.6714, -100.309)");
+            try
+            {
+                Assert.Contains("[3] [ ]", phone.Do("tap ivUploadData"));
+                phone.Do("item recycler 1", "tap buttonSyncForce");
+                // Both rows whose key is 1005 go: the local one (server id 1005) and the downloaded 1005.
+                Assert.Contains("POST /mobile/SetCheckIn user=7 actividades=2", phone.Do("button positive", "wait 1"));
+                phone.Do("button positive", "back", "back");
+            }
+            finally
+            {
+                PhoneFixture.Sql("DELETE FROM actividad WHERE actividad_id = 990031");
+            }
+        }
+
+        [Fact]
+        public void S27_WithoutDebugToolsHasNoUploadToolsAndSyncEndsInAToast()
+        {
+            AppPreferences.Instance.Editor.PutBoolean("_DebugMode", false).Apply();
+            try
+            {
+                string tools = phone.OpenTools();
+                Assert.Contains("\"Sincronizar\"", tools);
+                Assert.DoesNotContain("Forzar subida", tools);
+                Assert.DoesNotContain("Subir base de datos", tools);
+                phone.Do("tap ivSync");
+                string text = phone.Do("button positive", "wait 1");
+                Assert.Contains("toast: Sincronización correcta", text);
+                Assert.DoesNotContain("::SUBIDA::", text);
+            }
+            finally
+            {
+                AppPreferences.Instance.Editor.PutBoolean("_DebugMode", true).Apply();
+                phone.Do("back");
+            }
+        }
+
+        [Fact]
+        public void S29_StartDayNeedsHighAccuracyThenOpensTheDayAndLeavesMainStarted()
         {
             if (phone.Screen != "ToolsActivity")
             {
