@@ -167,30 +167,20 @@ namespace SiProven.Tests.Jobs
         }
 
         [Fact]
-        public void S91_InactiveUserIsLoggedOutByToolsAndMainUntilALaterLogin()
+        public void S91_InactiveUserIsLoggedOutByMainUntilALaterLogin()
         {
             if (phone.Screen != "LoginActivity")
             {
                 phone.ToMainAsCampo1();
                 phone.Do("menu mnuLogOut", "button negative");
             }
-            phone.LogIn("baja1", "baja123");
-            Assert.Equal("MainActivity", phone.Screen);
-            Assert.False(AppPreferences.Instance.IsUserInactive);
-
-            // Tools' sync: the server reports the user inactive; the dialog's button logs out.
+            // A new user's first start of Main syncs: the server reports the user inactive, and the
+            // dialog's button logs out and closes the app. The flag stays until a login.
             string inactive = "message \"" + phone.ResString(Resource.String.inactiveuser) + "\"";
-            string tools = phone.Do("tap imgLogo");
-            phone.Do("item recycler " + phone.RowWithText(tools, phone.ResString(Resource.String.service_sync_all)));
-            Assert.Contains(inactive, phone.Do("button positive"));
+            Assert.Contains(inactive, phone.LogIn("baja1", "baja123"));
             Assert.True(AppPreferences.Instance.IsUserInactive);
-            Assert.Contains("toast: " + phone.ResString(Resource.String.message_close_login), phone.Do("button positive"));
-            Assert.False(Cls_Login.IsLogged);
-            Assert.Equal("ToolsActivity", phone.Screen);
-
-            // Main, on resume: the same dialog; its button closes the app. The flag stays until a login.
-            Assert.Contains(inactive, phone.Do("back"));
             phone.Do("button positive");
+            Assert.False(Cls_Login.IsLogged);
             Assert.Null(phone.Screen);
             phone.Do("launch");
             Assert.Equal("LoginActivity", phone.Screen);
