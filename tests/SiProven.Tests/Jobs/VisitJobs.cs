@@ -15,7 +15,7 @@ namespace SiProven.Tests.Jobs
     /// </summary>
     public partial class JobTests
     {
-        private static string Today => DateTime.Today.ToString("dd/MM/yyyy");
+        private static string VisitToday => DateTime.Today.ToString("dd/MM/yyyy");
 
         [Fact]
         public void S30_TappingAVisitOpensItsCheckInScreen()
@@ -27,7 +27,7 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("tvCheckInSucursal TextView \"Centro\"", text);
             Assert.Contains("tvCheckInDireccion TextView \"Av. Constitución 100\"", text);
             Assert.Contains("tvCheckInServicio TextView \"Auditoría de anaquel\"", text);
-            Assert.Contains("tvCheckInFecha TextView \"" + Today + "\"", text);
+            Assert.Contains("tvCheckInFecha TextView \"" + VisitToday + "\"", text);
             Assert.Contains("btnCheckIn Button", text);
             Assert.DoesNotContain("btnCheckOut", text);
         }
