@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using SiProven.Droid;
+using SiProVen.Shared.Status;
+using SiProVen.Shared.WebServices;
+using SQLite;
+using App = SiProven.Droid.SiProVen;
+
+namespace SiProven.Tests.Jobs
+{
+    public sealed partial class PhoneFixture
+    {
+        /// <summary>The app's database.</summary>
+        public SQLiteAsyncConnection SyncDb => SiProven.Droid.Database.Repository.Instance.Connection;
+
+        /// <summary>
+        /// Brings the phone to Main with campo1 logged in and a work day open (logs in, leaves other
+        /// screens with back, starts the day from Tools as needed).
+        /// </summary>
+        public void SyncReady()
+        {
+            for (int i = 0; i < 5 && Screen != "MainActivity" && Screen != "LoginActivity"; i++)
+            {
+                Do("back");
+            }
+            if (Screen == "LoginActivity")
+            {
+                LogIn("campo1", "campo123");
+            }
+            if (App.Current.IsDayInitialized() == null)
+            {
+                Do("tap imgLogo", "item recycler 0", "back");
+            }
+        }
+
+        /// <summary>Runs one synchronisation as Main and Tools do and returns its status.</summary>
+        public SynchronizationStatus SyncRun()
+        {
+            SyncIdle();
+            var done = new TaskCompletionSource<SynchronizationStatus>();
+            Android.StandIn.Phone.Run(() => SynchronizationService.Synchronize(App.Current, true, s => done.TrySetResult(s)));
+            SyncCheck(done.Task.Wait(60000), "the sync did not end");
+            SyncIdle();
+            return done.Task.Result;
+        }
+
+        /// <summary>Waits until no sync runs and the phone has settled.</summary>
+        public void SyncIdle()
+        {
+            for (int i = 0; i < 600 && SynchronizationService.IsSynchronizing; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            Android.StandIn.Phone.WaitIdle();
+        }
+
+        /// <summary>What the server stand-in keeps of the uploads (state.json).</summary>
+        public JObject SyncServerState()
+        {
+            string path = Path.Combine(Folder, "server", "state.json");
+            return File.Exists(path) ? JObject.Parse(File.ReadAllText(path)) : new JObject();
+        }
+
+        /// <summary>Runs an action with the app's web client pointed at a closed port (the server stopped).</summary>
+        public T SyncWithServerStopped<T>(Func<T> action)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            HttpMessageHandler old = Cls_ServiceRequest.Handler;
+            Cls_ServiceRequest.Handler = new SocketsHttpHandler { UseProxy = true, Proxy = new WebProxy("http://127.0.0.1:" + port) };
+            try
+            {
+                return action();
+            }
+            finally
+            {
+                Cls_ServiceRequest.Handler = old;
+            }
+        }
+
+        private static void SyncCheck(bool condition, string message)
+        {
+            if (!condition)
+            {
+                throw new TimeoutException(message);
+            }
+        }
+    }
+}
