@@ -159,7 +159,9 @@ namespace SiProven.Tests.Jobs
         [Fact]
         public void S37_TheCurrentVisitResumesFromTheMenuAndIsCancelledWithAReason()
         {
+            // Today's visit there, or the one added at the same point of sale (issue "Jobs: the main screen").
             phone.OpenVisit("Mini Sur - Chapultepec");
+            int id = ((CheckInActivity)Android.StandIn.Phone.CurrentActivity).ActividadId;
             phone.CheckInWithPhoto();
             phone.Do("back", "back");
             Assert.Equal("MainActivity", phone.Screen);
@@ -169,7 +171,7 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("tvCheckInSucursal TextView \"Chapultepec\"", resumed);
             Assert.Contains("dialog AlertDialog \"Cancelar visita\"", phone.Do("tap btnCheckInCancelar"));
             Assert.Contains("toast: Visita cerrada con motivo", phone.Do("type txtFrechazo Sin producto", "button positive"));
-            Actividad visit = phone.Visit(1003);
+            Actividad visit = phone.Visit(id);
             Assert.Equal("Sin producto", visit.motivo);
             Assert.Equal(1, visit.is_rechazo_cuadrilla);
             Assert.NotNull(visit.fecha_real_final);
