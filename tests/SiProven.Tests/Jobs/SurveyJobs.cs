@@ -1,4 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using SiProven.Droid;
+using SiProVen.Shared.Entities;
 using SiProven.Droid.FrameWork.Helpers;
 using Xunit;
 
@@ -144,8 +148,10 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("error: ", phone.Do("item recycler 0 btnAction"));
             phone.Do("back");
             text = phone.OpenSurvey("Auditoría de anaquel");
-            Assert.Contains("\"Marcas presentes, Min 1, Máx 3\" \"Marca D\"", text);
-            Assert.Contains("error: ", phone.Do("itemtype recycler 4 texto x"));
+            Assert.Contains("\"Marcas presentes\" \"Marca D\"", text);
+            Assert.Contains("\"Puntaje del anaquel\" \"52\"", text);
+            Assert.Contains("error: ", phone.Do("itemtype recycler 3 texto x"));
+            phone.Do("back");
         }
 
         [Fact]
@@ -164,6 +170,69 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("\"opcion_id\": 1002", state);
             phone.Do("button positive", "back");
             Assert.Equal("MainActivity", phone.Screen);
+        }
+
+        private static Pregunta Question(Pregunta.Type type, string answer, bool required, int? from = null, int? to = null, bool multiple = false, int images = 0, bool enabled = true)
+        {
+            return new Pregunta
+            {
+                pregunta_id = 1,
+                tipo_respuesta_id = (int)type,
+                Respuesta = answer,
+                is_obligatorio = required ? 1 : 0,
+                rango_del = from,
+                rango_al = to,
+                is_multiple = multiple ? 1 : 0,
+                Enabled = enabled,
+                Imagenes = Enumerable.Range(0, images).Select(i => new Imagen { nueva = true }).ToList()
+            };
+        }
+
+        public static IEnumerable<object[]> ValidateCases => new List<object[]>
+        {
+            // An empty required answer in a mandatory process, whether finishing or not.
+            new object[] { Question(Pregunta.Type.Alfanumerico, "", true), true, false, "Respuesta obligatoria" },
+            // An optional process with nothing answered raises nothing until it is finished.
+            new object[] { Question(Pregunta.Type.Alfanumerico, "", true), false, false, null },
+            new object[] { Question(Pregunta.Type.Alfanumerico, "", true), false, true, "Respuesta obligatoria" },
+            // A question disabled by a rule is not checked.
+            new object[] { Question(Pregunta.Type.Alfanumerico, "", true, enabled: false), true, true, null },
+            // A number outside its range, also when the question is optional.
+            new object[] { Question(Pregunta.Type.Numerico, "60", false, 0, 50), true, true, "El valor está fuera del rango permitido" },
+            new object[] { Question(Pregunta.Type.Numerico, "50", true, 0, 50), true, true, null },
+            // A multiple choice outside its count.
+            new object[] { Question(Pregunta.Type.ListaDesplegablePredictiva, "1,2,3,4", true, 1, 3, true), true, true, "Selecciona entre 1 y 3 opciones" },
+            // Gallery: too few, too many, enough.
+            new object[] { Question(Pregunta.Type.Galeria, null, true, 1, 3, images: 0), true, true, "Agrega al menos 1 imágenes" },
+            new object[] { Question(Pregunta.Type.Galeria, null, true, 1, 3, images: 4), false, true, "Se permiten como máximo 3 imágenes" },
+            new object[] { Question(Pregunta.Type.Galeria, null, true, 1, 3, images: 2), true, true, null },
+        };
+
+        [Theory]
+        [MemberData(nameof(ValidateCases))]
+        public void S47_ValidateMarksTheQuestionWithItsError(Pregunta question, bool obligatoryProcess, bool leaving, string error)
+        {
+            bool valid = EncuestaTareaActivity.Validate(new List<Pregunta> { question }, null, leaving, obligatoryProcess);
+            Assert.Equal(error == null, valid);
+            Assert.Equal(error, question.ErrorString);
+        }
+
+        [Fact]
+        public void S48_InitEncuestaLoadsRootsOfThePointOfSaleAndOnlyTheChosenOnesReadOnly()
+        {
+            int visit = Visit;
+            List<Pregunta> editable = EncuestaTareaActivity.InitEncuesta(visit, 1, 0, false, true).Result;
+            Assert.Equal(new int?[] { 1101, 1102 }, editable.Single(q => q.pregunta_id == 108).Opciones.Select(o => o.opcion_id));
+            Assert.Equal(new int?[] { 1021 }, editable.Single(q => q.pregunta_id == 107).Opciones.Select(o => o.opcion_id));
+            Assert.Equal(1, editable.Single(q => q.pregunta_id == 107).is_list);
+            Assert.Equal("20", editable.Single(q => q.pregunta_id == 102).Respuesta);
+            List<Pregunta> readOnly = EncuestaTareaActivity.InitEncuesta(visit, 1, 0, false, true, true).Result;
+            Assert.Equal(new int?[] { 1102 }, readOnly.Single(q => q.pregunta_id == 108).Opciones.Select(o => o.opcion_id));
+            // A template instance reads only the answers of its own proceso_actividad.
+            List<Pregunta> template = EncuestaTareaActivity.InitEncuesta(visit, 1, 999, true, true).Result;
+            Assert.All(template, q => Assert.Null(q.Sender));
+            List<Pregunta> gallery = EncuestaTareaActivity.InitEncuesta(visit, 2, 0, false, true).Result;
+            Assert.Equal(2, gallery.Single(q => q.pregunta_id == 203).ImagenesValidas.Count);
         }
     }
 }

@@ -68,7 +68,7 @@ namespace SiProven.Tests.Jobs
                     {
                         list = Do("tap empty_action");
                     }
-                    File.AppendAllText("/tmp/i11-walk.txt", list + Do("item recycler " + SurveyRow(list, "Super Norte - Valle"), "tap btnCheckIn", "tap btnPhoto", "camera " + SurveyPhoto, "button positive"));
+                    Do("item recycler " + SurveyRow(list, "Super Norte - Valle"), "tap btnCheckIn", "tap btnPhoto", "camera " + SurveyPhoto, "button positive");
                 }
                 else
                 {
@@ -76,9 +76,7 @@ namespace SiProven.Tests.Jobs
                 }
             }
             string processes = Do("screen");
-            string text = Do("item recycler " + SurveyRow(processes, process));
-            File.AppendAllText("/tmp/i11-walk.txt", processes + text);
-            return text;
+            return Do("item recycler " + SurveyRow(processes, process));
         }
 
         /// <summary>The current activity's answer text of that question.</summary>
