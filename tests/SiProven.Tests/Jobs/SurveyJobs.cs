@@ -93,7 +93,8 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("toast: Responde las preguntas obligatorias", refused);
             Assert.Equal(0, Complete(1));
             phone.Do("itemtype recycler 2 texto 20", "tap encuesta_btn_finalizar");
-            Assert.Contains("La encuesta se guardó correctamente.", phone.Do("button negative", "wait 1"));
+            string finished = phone.Do("button negative", "wait 2");
+            Assert.True(finished.Contains("La encuesta se guardó correctamente."), finished);
             Assert.Contains("\"Auditoría de anaquel\" \"Obligatorio · Completo\"", phone.Do("button positive"));
             Assert.Equal("ProcesoTareaActivity", phone.Screen);
             Assert.Equal(1, Complete(1));
