@@ -333,6 +333,29 @@ namespace SiProven.Tests.Jobs
             }
         }
 
+        [Fact]
+        public void S65_ASecondSyncCallDuringARunDoesNothing()
+        {
+            phone.SyncReady();
+            phone.SyncIdle();
+            int second = 0;
+            var status = phone.SyncWithSlowServer(() =>
+            {
+                var first = new System.Threading.Tasks.TaskCompletionSource<SynchronizationStatus>();
+                Android.StandIn.Phone.Run(() => SynchronizationService.Synchronize(App.Current, true, s => first.TrySetResult(s)));
+                for (int i = 0; i < 100 && !SynchronizationService.IsSynchronizing; i++)
+                {
+                    System.Threading.Thread.Sleep(20);
+                }
+                Android.StandIn.Phone.Run(() => SynchronizationService.Synchronize(App.Current, true, s => second++));
+                Assert.True(first.Task.Wait(60000));
+                return first.Task.Result;
+            });
+            phone.SyncIdle();
+            Assert.True(status.Download.InfoActividades.IsSuccess);
+            Assert.Equal(0, second);
+        }
+
         private static string FileAccessHelperPath(string name)
         {
             return SiProven.Droid.Database.FileAccessHelper.GetDownLoadFilePath(name);

@@ -85,6 +85,30 @@ namespace SiProven.Tests.Jobs
             }
         }
 
+        /// <summary>Runs an action with every request of the app's web client held back a while (a slow network).</summary>
+        public T SyncWithSlowServer<T>(Func<T> action)
+        {
+            HttpMessageHandler old = Cls_ServiceRequest.Handler;
+            Cls_ServiceRequest.Handler = new SlowHandler { InnerHandler = new SocketsHttpHandler { UseProxy = true } };
+            try
+            {
+                return action();
+            }
+            finally
+            {
+                Cls_ServiceRequest.Handler = old;
+            }
+        }
+
+        private sealed class SlowHandler : DelegatingHandler
+        {
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, System.Threading.CancellationToken token)
+            {
+                await Task.Delay(300, token);
+                return await base.SendAsync(request, token);
+            }
+        }
+
         private static void SyncCheck(bool condition, string message)
         {
             if (!condition)
