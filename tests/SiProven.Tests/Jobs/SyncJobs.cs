@@ -248,7 +248,7 @@ namespace SiProven.Tests.Jobs
         public void S60_DownloadableFileIsFetchedAndMovedToDownloads()
         {
             phone.SyncReady();
-            string file = FileAccessHelperPath("instructivo.txt");
+            string file = SiProven.Droid.Database.FileAccessHelper.GetDownLoadFilePath("instructivo.txt");
             File.Delete(file);
             phone.SyncDb.ExecuteAsync("DELETE FROM descarga").Wait();
             SynchronizationService.Download().Wait();
@@ -356,11 +356,6 @@ namespace SiProven.Tests.Jobs
             Assert.Equal(0, second);
         }
 
-        private static string FileAccessHelperPath(string name)
-        {
-            return SiProven.Droid.Database.FileAccessHelper.GetDownLoadFilePath(name);
-        }
-
         private static Actividad SyncActivity(int id, Action<Actividad> change)
         {
             var a = new Actividad { actividad_id = id, cliente_id = 1, punto_venta_id = 1, cuadrilla_id = 1, servicio_id = 1, status = 1, procesos = "0", fecha_planeada = DateTime.Now.ToString("yyyy-MM-dd") };
@@ -368,7 +363,7 @@ namespace SiProven.Tests.Jobs
             return a;
         }
 
-        /// <summary>A visit created on the device, visited, its process answered and finished, with a photo.</summary>
+        // A visit created on the device, visited, its process answered and finished, with a photo.
         private void SyncAddFinishedLocalVisit(int id, string photo)
         {
             string now = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");

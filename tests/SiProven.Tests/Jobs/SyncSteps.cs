@@ -18,10 +18,7 @@ namespace SiProven.Tests.Jobs
         /// <summary>The app's database.</summary>
         public SQLiteAsyncConnection SyncDb => SiProven.Droid.Database.Repository.Instance.Connection;
 
-        /// <summary>
-        /// Brings the phone to Main with campo1 logged in and a work day open (logs in, leaves other
-        /// screens with back, starts the day from Tools as needed).
-        /// </summary>
+        /// <summary>To Main as campo1 with a work day open.</summary>
         public void SyncReady()
         {
             for (int i = 0; i < 5 && Screen != "MainActivity" && Screen != "LoginActivity"; i++)
