@@ -248,7 +248,7 @@ namespace SiProven.Tests.Jobs
         public void S60_DownloadableFileIsFetchedAndMovedToDownloads()
         {
             phone.SyncReady();
-            string file = FileAccessHelperPath("instructivo.txt");
+            string file = SiProven.Droid.Database.FileAccessHelper.GetDownLoadFilePath("instructivo.txt");
             File.Delete(file);
             phone.SyncDb.ExecuteAsync("DELETE FROM descarga").Wait();
             SynchronizationService.Download().Wait();
@@ -333,9 +333,27 @@ namespace SiProven.Tests.Jobs
             }
         }
 
-        private static string FileAccessHelperPath(string name)
+        [Fact]
+        public void S65_ASecondSyncCallDuringARunDoesNothing()
         {
-            return SiProven.Droid.Database.FileAccessHelper.GetDownLoadFilePath(name);
+            phone.SyncReady();
+            phone.SyncIdle();
+            int second = 0;
+            var status = phone.SyncWithSlowServer(() =>
+            {
+                var first = new System.Threading.Tasks.TaskCompletionSource<SynchronizationStatus>();
+                Android.StandIn.Phone.Run(() => SynchronizationService.Synchronize(App.Current, true, s => first.TrySetResult(s)));
+                for (int i = 0; i < 100 && !SynchronizationService.IsSynchronizing; i++)
+                {
+                    System.Threading.Thread.Sleep(20);
+                }
+                Android.StandIn.Phone.Run(() => SynchronizationService.Synchronize(App.Current, true, s => second++));
+                Assert.True(first.Task.Wait(60000));
+                return first.Task.Result;
+            });
+            phone.SyncIdle();
+            Assert.True(status.Download.InfoActividades.IsSuccess);
+            Assert.Equal(0, second);
         }
 
         private static Actividad SyncActivity(int id, Action<Actividad> change)
@@ -345,7 +363,7 @@ namespace SiProven.Tests.Jobs
             return a;
         }
 
-        /// <summary>A visit created on the device, visited, its process answered and finished, with a photo.</summary>
+        // A visit created on the device, visited, its process answered and finished, with a photo.
         private void SyncAddFinishedLocalVisit(int id, string photo)
         {
             string now = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");

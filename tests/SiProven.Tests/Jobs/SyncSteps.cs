@@ -18,10 +18,7 @@ namespace SiProven.Tests.Jobs
         /// <summary>The app's database.</summary>
         public SQLiteAsyncConnection SyncDb => SiProven.Droid.Database.Repository.Instance.Connection;
 
-        /// <summary>
-        /// Brings the phone to Main with campo1 logged in and a work day open (logs in, leaves other
-        /// screens with back, starts the day from Tools as needed).
-        /// </summary>
+        /// <summary>To Main as campo1 with a work day open.</summary>
         public void SyncReady()
         {
             for (int i = 0; i < 5 && Screen != "MainActivity" && Screen != "LoginActivity"; i++)
@@ -82,6 +79,30 @@ namespace SiProven.Tests.Jobs
             finally
             {
                 Cls_ServiceRequest.Handler = old;
+            }
+        }
+
+        /// <summary>Runs an action with every request of the app's web client held back a while (a slow network).</summary>
+        public T SyncWithSlowServer<T>(Func<T> action)
+        {
+            HttpMessageHandler old = Cls_ServiceRequest.Handler;
+            Cls_ServiceRequest.Handler = new SlowHandler { InnerHandler = new SocketsHttpHandler { UseProxy = true } };
+            try
+            {
+                return action();
+            }
+            finally
+            {
+                Cls_ServiceRequest.Handler = old;
+            }
+        }
+
+        private sealed class SlowHandler : DelegatingHandler
+        {
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, System.Threading.CancellationToken token)
+            {
+                await Task.Delay(300, token);
+                return await base.SendAsync(request, token);
             }
         }
 
