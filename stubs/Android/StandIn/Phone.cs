@@ -123,7 +123,9 @@ namespace Android.StandIn
                 return false;
             }
             DateTime end = DateTime.UtcNow.AddMilliseconds(ms);
-            long completed = ThreadPool.CompletedWorkItemCount;
+            // A host's own timers (a test runner's) complete a thread-pool item now and then: a quiet
+            // window allows two of them; the app's background work completes many.
+            long quietBase = ThreadPool.CompletedWorkItemCount;
             DateTime quietSince = DateTime.UtcNow;
             while (DateTime.UtcNow < end)
             {
@@ -131,11 +133,11 @@ namespace Android.StandIn
                 long nowCompleted = ThreadPool.CompletedWorkItemCount;
                 DateTime? next = MainThread.NextDelayed;
                 bool idle = MainThread.IsQueueEmpty && MainThread.Operations <= 0 && ThreadPool.PendingWorkItemCount == 0
-                    && nowCompleted == completed && (next == null || next > end);
-                completed = nowCompleted;
+                    && nowCompleted - quietBase <= 2 && (next == null || next > end);
                 if (!idle)
                 {
                     quietSince = DateTime.UtcNow;
+                    quietBase = nowCompleted;
                 }
                 else if ((DateTime.UtcNow - quietSince).TotalMilliseconds >= 150)
                 {

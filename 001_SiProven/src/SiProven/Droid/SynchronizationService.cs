@@ -255,12 +255,11 @@ namespace SiProven.Droid
 						var procesoActividad = proceso.is_plantilla != 1 ? await Repository.Instance.Connection.FindAsync<ProcesoActividad>(a => a.actividad_id == actividad.actividad_id && a.proceso_id == proceso.proceso_id) :
 							await Repository.Instance.Connection.FindAsync<ProcesoActividad>(a => a.actividad_id == actividad.actividad_id && a.proceso_id == proceso.proceso_id && a.proceso_actividad_id == proceso.proceso_actividad);
 						// Incomplete, missing or already-synced process rows are skipped in normal
-						// mode. With ids they are still sent if the activity id is requested, but
-						// a null procesoActividad then throws in the initializer below and ends
-						// this activity's loop.
+						// mode. With ids, incomplete or synced rows are still sent if the activity
+						// id is requested; a missing row has nothing to send.
 						if (procesoActividad == null || !procesoActividad.IsComplete || procesoActividad.sync != 0)
 						{
-							if (ids == null) continue;
+							if (ids == null || procesoActividad == null) continue;
 							var actividadId = actividad.actividad_server_id == 0 ? actividad.actividad_id.Value : actividad.actividad_server_id;
 							if (!ids.Contains(actividadId))
 								continue;
