@@ -124,7 +124,7 @@ namespace Android.StandIn
             }
             DateTime end = DateTime.UtcNow.AddMilliseconds(ms);
             // A host's own timers (a test runner's) complete a thread-pool item now and then: a quiet
-            // window allows two of them; the app's background work completes many.
+            // window of 300 ms allows six of them; the app's background work completes many.
             long quietBase = ThreadPool.CompletedWorkItemCount;
             DateTime quietSince = DateTime.UtcNow;
             while (DateTime.UtcNow < end)
@@ -133,13 +133,13 @@ namespace Android.StandIn
                 long nowCompleted = ThreadPool.CompletedWorkItemCount;
                 DateTime? next = MainThread.NextDelayed;
                 bool idle = MainThread.IsQueueEmpty && MainThread.Operations <= 0 && ThreadPool.PendingWorkItemCount == 0
-                    && nowCompleted - quietBase <= 2 && (next == null || next > end);
+                    && nowCompleted - quietBase <= 6 && (next == null || next > end);
                 if (!idle)
                 {
                     quietSince = DateTime.UtcNow;
                     quietBase = nowCompleted;
                 }
-                else if ((DateTime.UtcNow - quietSince).TotalMilliseconds >= 150)
+                else if ((DateTime.UtcNow - quietSince).TotalMilliseconds >= 300)
                 {
                     return true;
                 }

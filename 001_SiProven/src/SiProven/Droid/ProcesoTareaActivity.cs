@@ -152,7 +152,7 @@ namespace SiProven.Droid
             var item = Adapter.Items[position];
             EncuestaTareaActivity.Open(this, ActividadId, item.Proceso.proceso_id.Value,
                 item.IsPlantilla ? item.Sender.proceso_actividad_id.Value : 0,
-                item.IsPlantilla ? 1 : 0, ReadOnly);
+                item.IsPlantilla ? 1 : 0, ReadOnly || item.IsComplete);
         }
 
         /// <summary>
