@@ -176,6 +176,9 @@ namespace Device
                         throw new CommandException("no barcode scan is pending");
                     }
                     return () => SystemServices.AnswerScan(rest);
+                case "crash":
+                    // A fault of the app's code on the UI thread: the host's unhandled-exception path.
+                    return () => throw new InvalidOperationException(rest);
                 case "alarms":
                     return () => Console.WriteLine("fired " + SystemServices.FirePending());
                 case "launch":

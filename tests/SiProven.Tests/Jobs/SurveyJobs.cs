@@ -124,6 +124,7 @@ namespace SiProven.Tests.Jobs
             Assert.Equal("SignaturePadActivity", phone.Screen);
             phone.Do("draw signature_pad 10,10 50,40 90,20", "tap btnFirmaGuardar", "wait 1");
             Assert.Contains("/Signatures/firma_", phone.Do("item recycler 1 imgPreview"));
+            Assert.Equal(Android.Graphics.Color.White, Android.StandIn.Phone.Run(() => Android.StandIn.Phone.CurrentActivity.FindViewById(Resource.Id.widget_viewer_imgscr).StandInBackgroundColor));
             phone.Do("back");
             for (int i = 0; i < 3; i++)
             {
@@ -176,6 +177,50 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("\"opcion_id\": 1002", state);
             phone.Do("button positive", "back");
             Assert.Equal("MainActivity", phone.Screen);
+        }
+
+        [Fact]
+        public void S49_AReportedVisitOpensReadOnlyAndAProcessWithoutQuestionsIsEmpty()
+        {
+            phone.ToMain("campo1", "campo123");
+            phone.OpenVisit("Super Norte - Centro");
+            string processes = phone.Do("tap btnCheckInProcesos");
+            Assert.DoesNotContain("btnProcesoPlantillas", processes);
+            string audit = phone.Do("item recycler " + PhoneFixture.RowOf(processes, "Auditoría de anaquel"));
+            Assert.DoesNotContain("encuesta_btn_finalizar", audit);
+            Assert.Contains("\"Frentes de producto\" \"5\"", audit);
+            Assert.Contains("error: ", phone.Do("itemtype recycler 2 texto 9"));
+            phone.Do("back");
+            int evidence = PhoneFixture.RowOf(processes, "Evidencia y archivos");
+            phone.Do("item recycler " + evidence);
+            Assert.Contains("toast: No hay imagen adjunta", phone.Do("item recycler 0 imgaeView"));
+            phone.Do("back");
+            PhoneFixture.Sql("UPDATE pregunta SET status = 0 WHERE proceso_id = 2");
+            try
+            {
+                Assert.Contains("\"No hay respuestas registradas\"", phone.Do("item recycler " + evidence));
+            }
+            finally
+            {
+                PhoneFixture.Sql("UPDATE pregunta SET status = 1 WHERE proceso_id = 2");
+            }
+            phone.ToMain("campo1", "campo123");
+        }
+
+        [Fact]
+        public void S19_ASupervisorOpensACrewsTaskAndItsSurveyReadOnly()
+        {
+            phone.ToMain("campo1", "campo123");
+            phone.SwitchUser("super1", "super123");
+            string tasks = phone.ShowList("rdoIsTarea", "rdoAllPDVs", System.DateTime.Today);
+            string task = phone.Do("item recycler " + PhoneFixture.RowOf(tasks, "Reabastecer refresco"));
+            Assert.DoesNotContain("btnCheckIn ", task);
+            string survey = phone.Do("tap btnCheckInProcesos", "item recycler 0");
+            Assert.Contains("toolbar Toolbar \"Reabastecimiento\"", survey);
+            Assert.DoesNotContain("encuesta_btn_finalizar", survey);
+            Assert.Contains("error: ", phone.Do("itemtype recycler 1 texto 9"));
+            phone.ToMain("super1", "super123");
+            phone.SwitchUser("campo1", "campo123");
         }
 
         private static Pregunta Question(Pregunta.Type type, string answer, bool required, int? from = null, int? to = null, bool multiple = false, int images = 0, bool enabled = true)

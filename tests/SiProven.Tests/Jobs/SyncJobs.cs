@@ -79,7 +79,7 @@ namespace SiProven.Tests.Jobs
             MonitorJob.Tick(App.Current, Monitor.Type.Monitoreo, App.Position);
             string photo = Path.Combine(phone.Folder, "sync-photo-2.jpg");
             File.WriteAllBytes(photo, new byte[] { 5, 6 });
-            phone.SyncDb.InsertAsync(new Imagen { actividad_id = SyncVisit, pregunta_id = -1, proceso_id = -1, imagen_ruta = photo, user_id = 7, is_completa = 1 }).Wait();
+            SyncAddFinishedLocalVisit(SyncVisit + 1, photo);
             int errors = phone.SyncDb.Table<ErrorRequest>().CountAsync().Result;
 
             var status = phone.SyncWithServerStopped(() => phone.SyncRun());
@@ -87,17 +87,23 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("No se pudo conectar con el servidor", status.Download.InfoCatalogos.Message);
             Assert.Contains("No se pudo conectar con el servidor", status.Download.InfoProcesos.Message);
             Assert.Contains("No se pudo conectar con el servidor", status.Download.InfoActividades.Message);
+            Assert.Contains("No se pudo conectar con el servidor", status.Upload.Items.Message);
+            Assert.Contains("No se pudo conectar con el servidor", status.Upload.CheckIns.Message);
+            Assert.Contains("No se pudo conectar con el servidor", status.Upload.CheckOut.Message);
+            Assert.Contains("No se pudo conectar con el servidor", status.Upload.ProcesosActividad.Message);
             Assert.Contains("No se pudo conectar con el servidor", status.Upload.Monitor.Message);
             Assert.Equal("0 correctas, 1 con error", status.Upload.Photos.Message);
             Assert.NotEqual(0, phone.SyncDb.Table<Monitor>().Where(m => m.sync != 1).CountAsync().Result);
             Assert.Equal(0, phone.SyncDb.Table<Imagen>().Where(i => i.imagen_ruta == photo && i.sync == 1).CountAsync().Result);
+            Assert.False(phone.SyncDb.FindAsync<Actividad>(SyncVisit + 1).Result.sync_check_in);
             Assert.True(phone.SyncDb.Table<ErrorRequest>().CountAsync().Result > errors);
 
             // J40: back online, a debug user's sync sends the kept errors and the rest.
             phone.SyncRun();
             Assert.Equal(0, phone.SyncDb.Table<ErrorRequest>().Where(e => e.sync == 0).CountAsync().Result);
-            Assert.Contains(phone.SyncServerState()["errores"], e => (string)e["codigo"] == "SubirArchivo");
+            Assert.Contains(phone.SyncServerState()["errores"], e => (string)e["codigo"] == "InfoActividad");
             Assert.Equal(1, phone.SyncDb.Table<Imagen>().Where(i => i.imagen_ruta == photo).FirstAsync().Result.sync);
+            Assert.Equal(1, phone.SyncDb.FindAsync<Actividad>(SyncVisit + 1).Result.sync);
         }
 
         [Fact]
@@ -276,8 +282,7 @@ namespace SiProven.Tests.Jobs
         {
             phone.SyncReady();
             MonitorJob.Stop(true);
-            Android.StandIn.Phone.Post(() => throw new InvalidOperationException("fallo de prueba"));
-            string text = phone.Do("screen");
+            string text = phone.Do("crash fallo de prueba");
             Assert.Equal("ErrorActivity", phone.Screen);
             Assert.Contains("toast: ", text);
             Assert.Contains(phone.SyncServerState()["errores"], e => (string)e["mensaje"] == "fallo de prueba");

@@ -75,6 +75,16 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("POST /mobile/UploadPhoto user=7 actividad=-1", text);
             Assert.Contains("Base de datos enviada (", text);
             phone.Do("button positive");
+            string database = SiProven.Droid.Database.FileAccessHelper.GetLocalFilePath("siproven.db3");
+            System.IO.File.Move(database, database + ".away");
+            try
+            {
+                Assert.Contains("toast: No se encontró la base de datos", phone.Do("tap ivUploadDatabase", "button positive"));
+            }
+            finally
+            {
+                System.IO.File.Move(database + ".away", database);
+            }
         }
 
         [Fact]
@@ -181,6 +191,10 @@ namespace SiProven.Tests.Jobs
         public void S27_WithoutDebugToolsHasNoUploadToolsAndSyncEndsInAToast()
         {
             AppPreferences.Instance.Editor.PutBoolean("_DebugMode", false).Apply();
+            phone.OpenTools();
+            phone.Do("back");
+            int shown = System.Text.RegularExpressions.Regex.Matches(phone.ShowList("rdoIsPDV", "rdoAllPDVs", DateTime.Today), "\"Av. Eloy Cavazos 2500\"").Count;
+            PhoneFixture.Sql("INSERT INTO actividad (actividad_id, cliente_id, punto_venta_id, cuadrilla_id, servicio_id, status, is_tarea, autorizada, fecha_planeada) VALUES (990041, 1, 2, 1, 1, 1, 0, 0, ?)", DateTime.Today.ToString("yyyy-MM-dd"));
             try
             {
                 string tools = phone.OpenTools();
@@ -195,7 +209,9 @@ namespace SiProven.Tests.Jobs
             finally
             {
                 AppPreferences.Instance.Editor.PutBoolean("_DebugMode", true).Apply();
-                phone.Do("back");
+                // Result.Ok: Main reloads its list, which now holds the visit added meanwhile.
+                Assert.Equal(shown + 1, System.Text.RegularExpressions.Regex.Matches(phone.Do("back"), "\"Av. Eloy Cavazos 2500\"").Count);
+                PhoneFixture.Sql("DELETE FROM actividad WHERE actividad_id = 990041");
             }
         }
 

@@ -591,7 +591,7 @@ namespace SiProven.Droid
 				if (checkIns.Count > 0)
 				{
 					var internalResponse = await Cls_ServiceRequest.Instance.SetCheck(Cls_ServiceRequest.Check.CheckIn, checkIns, user_id, NewTokenRequest());
-					if (internalResponse.Status.Code == ResultStatus.ResultCode.Ok)
+					if (internalResponse != null && internalResponse.Status.Code == ResultStatus.ResultCode.Ok)
 					{
 						// Flags are only persisted in normal mode, so forced resends never change
 						// local state.
@@ -634,7 +634,7 @@ namespace SiProven.Droid
 				if (checkOuts.Count > 0)
 				{
 					var internalResponse = await Cls_ServiceRequest.Instance.SetCheck(Cls_ServiceRequest.Check.CheckOut, checkOuts, user_id, NewTokenRequest());
-					if (internalResponse.Status.Code == ResultStatus.ResultCode.Ok)
+					if (internalResponse != null && internalResponse.Status.Code == ResultStatus.ResultCode.Ok)
 					{
 						if (ids == null)
 						{
@@ -725,7 +725,7 @@ namespace SiProven.Droid
 				if (paToSend.Count > 0)
 				{
 					var internalResponse = await Cls_ServiceRequest.Instance.SetProcesosActividad(paToSend, NewTokenRequest());
-					status.ProcesosActividad = internalResponse.Status.Code == ResultStatus.ResultCode.Ok ? SyncResult.Success() : SyncResult.Error(GetErrorMessage("SetProcesosActividad", internalResponse));
+					status.ProcesosActividad = internalResponse != null && internalResponse.Status.Code == ResultStatus.ResultCode.Ok ? SyncResult.Success() : SyncResult.Error(GetErrorMessage("SetProcesosActividad", internalResponse));
 				}
 				else
 				{
@@ -831,9 +831,9 @@ namespace SiProven.Droid
 							continue;
 						}
 						var response = await Cls_ServiceRequest.Instance.UploadPhoto(_imagen, NewTokenRequest());
-						status.Photos = response.Status.Code == ResultStatus.ResultCode.Ok ? SyncResult.Success() : SyncResult.Error(GetErrorMessage("UploadPhoto", response));
+						status.Photos = response != null && response.Status.Code == ResultStatus.ResultCode.Ok ? SyncResult.Success() : SyncResult.Error(GetErrorMessage("UploadPhoto", response));
 
-						if (response.Status.Code == ResultStatus.ResultCode.Ok)
+						if (response != null && response.Status.Code == ResultStatus.ResultCode.Ok)
 						{
 							photosSucceded = true;
 							correctPhotos++;
