@@ -119,7 +119,9 @@ namespace SiProven.Tests.Jobs
             phone.Do("item recycler 0 btnAction", "camera " + phone.SurveyPhoto, "wait 1");
             Assert.Equal(before + 1, Directory.GetFiles(pictures).Length);
             Assert.Contains("widget_viewer_imgscr ImageView image " + pictures, phone.Do("item recycler 0 imgPreview"));
-            phone.Do("back");
+            phone.Do("back", "item recycler 0 deleteButton");
+            Assert.Equal(before, Directory.GetFiles(pictures).Length);
+            phone.Do("item recycler 0 btnAction", "camera " + phone.SurveyPhoto, "wait 1");
             phone.Do("item recycler 1 btnAction");
             Assert.Equal("SignaturePadActivity", phone.Screen);
             phone.Do("draw signature_pad 10,10 50,40 90,20", "tap btnFirmaGuardar", "wait 1");

@@ -59,7 +59,7 @@ namespace SiProven.Tests.Jobs
             Assert.All(phone.SyncDb.Table<ProcesoActividad>().Where(p => p.actividad_id == SyncVisit).ToListAsync().Result, p => Assert.Equal(1, p.sync));
             Assert.Equal(0, phone.SyncDb.Table<Monitor>().Where(m => m.sync != 1).CountAsync().Result);
             Assert.Equal(1, phone.SyncDb.Table<Imagen>().Where(i => i.imagen_ruta == photo).FirstAsync().Result.sync);
-            Assert.NotEqual(1, phone.SyncDb.Table<Imagen>().Where(i => i.imagen_ruta == gone).FirstAsync().Result.sync);
+            Assert.Equal(2, phone.SyncDb.Table<Imagen>().Where(i => i.imagen_ruta == gone).FirstAsync().Result.sync);
             Assert.True(status.Upload.Items.IsSuccess && status.Upload.CheckIns.IsSuccess && status.Upload.CheckOut.IsSuccess);
 
             JObject server = phone.SyncServerState();

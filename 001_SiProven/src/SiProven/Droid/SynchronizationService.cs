@@ -823,10 +823,8 @@ namespace SiProven.Droid
 						}
 						if (!File.Exists(_imagen.imagen_ruta))
 						{
-							// A missing file is flagged sync 2 so it is no longer picked up. The
-							// SQL targets a table named pendings while images are updated in
-							// imagenes below.
-							await Repository.Instance.Execute("UPDATE pendings SET sync = 2 WHERE imagen_id = ?", _imagen.imagen_id);
+							// A missing file is flagged sync 2 so it is no longer picked up.
+							await Repository.Instance.Execute("UPDATE imagenes SET sync = 2 WHERE imagen_id = ?", _imagen.imagen_id);
 							_imagen.sync = 2;
 							continue;
 						}
