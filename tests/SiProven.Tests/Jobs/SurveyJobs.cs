@@ -94,11 +94,6 @@ namespace SiProven.Tests.Jobs
             Assert.Equal(0, Complete(1));
             phone.Do("itemtype recycler 2 texto 20", "tap encuesta_btn_finalizar");
             string finished = phone.Do("button negative", "wait 2");
-            if (finished.Contains("No fue posible guardar la encuesta"))
-            {
-                // The answers' save is not awaited before the completion update (first commit): a user taps again.
-                finished = phone.Do("tap encuesta_btn_finalizar", "button negative", "wait 2");
-            }
             Assert.True(finished.Contains("La encuesta se guardó correctamente."), finished);
             Assert.Contains("\"Auditoría de anaquel\" \"Obligatorio · Completo\"", phone.Do("button positive"));
             Assert.Equal("ProcesoTareaActivity", phone.Screen);

@@ -32,9 +32,10 @@ namespace SiProven.Droid.Database
 			{
 				if (_connection == null)
 				{
-					// Opened lazily on first access. FullMutex serialises calls made from several
-					// threads. The last argument makes SQLite-net store DateTime values as ticks.
-					_connection = new SQLiteAsyncConnection(Path, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex, true);
+					// Opened lazily on first access. SQLite-net's lock serialises calls made from
+					// several threads (FullMutex would skip it, and an insert could read another
+					// thread's new id). The last argument makes SQLite-net store DateTime values as ticks.
+					_connection = new SQLiteAsyncConnection(Path, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, true);
 					// Write-ahead logging lets readers work alongside the writer. Commit folds the
 					// log back into the main file.
 					_connection.ExecuteAsync("PRAGMA journal_mode=WAL");
