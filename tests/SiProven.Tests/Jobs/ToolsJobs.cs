@@ -191,10 +191,11 @@ namespace SiProven.Tests.Jobs
         public void S27_WithoutDebugToolsHasNoUploadToolsAndSyncEndsInAToast()
         {
             AppPreferences.Instance.Editor.PutBoolean("_DebugMode", false).Apply();
-            phone.OpenTools();
-            phone.Do("back");
-            int shown = System.Text.RegularExpressions.Regex.Matches(phone.ShowList("rdoIsPDV", "rdoAllPDVs", DateTime.Today), "\"Av. Eloy Cavazos 2500\"").Count;
+            Func<string, int> valle = screen => System.Text.RegularExpressions.Regex.Matches(screen, "\"Av. Eloy Cavazos 2500\"").Count;
+            phone.ToMain("campo1", "campo123");
+            int shown = valle(phone.ShowList("rdoIsPDV", "rdoAllPDVs", DateTime.Today));
             PhoneFixture.Sql("INSERT INTO actividad (actividad_id, cliente_id, punto_venta_id, cuadrilla_id, servicio_id, status, is_tarea, autorizada, fecha_planeada) VALUES (990041, 1, 2, 1, 1, 1, 0, 0, ?)", DateTime.Today.ToString("yyyy-MM-dd"));
+            string main;
             try
             {
                 string tools = phone.OpenTools();
@@ -209,10 +210,11 @@ namespace SiProven.Tests.Jobs
             finally
             {
                 AppPreferences.Instance.Editor.PutBoolean("_DebugMode", true).Apply();
-                // Result.Ok: Main reloads its list, which now holds the visit added meanwhile.
-                Assert.Equal(shown + 1, System.Text.RegularExpressions.Regex.Matches(phone.Do("back"), "\"Av. Eloy Cavazos 2500\"").Count);
+                main = phone.Do("back");
                 PhoneFixture.Sql("DELETE FROM actividad WHERE actividad_id = 990041");
             }
+            // Result.Ok: Main reloads its list, which now holds the visit added meanwhile.
+            Assert.Equal(shown + 1, valle(main));
         }
 
         [Fact]
