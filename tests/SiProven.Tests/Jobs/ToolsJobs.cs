@@ -172,7 +172,8 @@ namespace SiProven.Tests.Jobs
         public void S26_ForcedUploadSelectsALocalActivityByItsServerId()
         {
             phone.OpenTools();
-            PhoneFixture.Sql("INSERT INTO actividad (actividad_id, actividad_server_id, is_local, cuadrilla_id, punto_venta_id, status, sync, autorizada, completed, fecha_planeada, fecha_real_inicio, latitude_check_in, longitude_check_in) VALUES (990031, 1005, 1, 1, 1, 1, 1, 4, 1, '2026-12-11', '2026-12-10T09:10:00', 25.6714, -100.309)");
+            PhoneFixture.Sql("INSERT INTO actividad (actividad_id, actividad_server_id, is_local, cuadrilla_id, punto_venta_id, status, sync, autorizada, completed, fecha_planeada, fecha_real_inicio, latitude_check_in, longitude_check_in) VALUES (990031, 1005, 1, 1, 1, 1, 1, 4, 1, ?, ?, 25.6714, -100.309)",
+                DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd"), Ago(2));
             try
             {
                 Assert.Contains("[3] [ ]", phone.Do("tap ivUploadData"));
