@@ -28,6 +28,8 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("POST /mobile/GetActividades", text);
             Assert.Contains("::SUBIDA::", text);
             Assert.Contains("::DESCARGA::", text);
+            Assert.Contains("CheckIns: Correcto", text);
+            Assert.Contains("Catalogos: Correcto", text);
             phone.Do("button positive");
             Assert.True(PhoneFixture.Scalar<int>("SELECT COUNT(*) FROM actividad WHERE actividad_id = 1005 AND autorizada = 4") == 1);
         }
@@ -44,9 +46,11 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("Av. Constitución 100", list);
             Assert.DoesNotContain("Av. Constitución 100", phone.Do("type search_src_text zzz"));
             Assert.Contains("Av. Constitución 100", phone.Do("type search_src_text Constitución"));
-            Assert.Contains("buttonSyncForce Button \"Sincronizar (1)\"", phone.Do("item recycler 1"));
-            Assert.Contains("¿Enviar al servidor las actividades seleccionadas?", phone.Do("tap buttonSyncForce"));
+            Assert.Contains("buttonSyncForce Button \"Sincronizar actividades\"", phone.Do("item recycler 1"));
+            string confirm = phone.Do("tap buttonSyncForce");
+            Assert.Contains("¿Enviar al servidor las actividades seleccionadas?", confirm);
             string text = phone.Do("button positive", "wait 1");
+            Assert.DoesNotContain("{0}", confirm + text);
             Assert.Contains("POST /mobile/SetCheckIn user=7 actividades=1", text);
             Assert.Contains("::SUBIDA::", text);
             Assert.Contains("\"actividad_id\": 1005", phone.ServerState);
@@ -54,9 +58,10 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("buttonSyncForce Button \"Sincronizar\" disabled", phone.Do("button positive"));
             string all = phone.Do("check MarkerAll");
             Assert.Contains("[1] [x]", all);
-            Assert.Contains("buttonSyncForce Button \"Sincronizar (1)\"", all);
+            Assert.Contains("buttonSyncForce Button \"Sincronizar actividades\"", all);
             string back = phone.Do("back");
             Assert.Contains("[1] [ ]", back);
+            Assert.Contains("buttonSyncForce Button \"Sincronizar\" disabled", back);
             Assert.DoesNotContain("options menu", back);
             Assert.Equal("ForzeSyncActivity", phone.Screen);
             phone.Do("back");

@@ -8,7 +8,7 @@ namespace SiProVen.Shared.Status
 
         public static SyncResult Success()
         {
-            return Success(string.Empty);
+            return Success("Correcto");
         }
 
         public static SyncResult Success(string message)

@@ -271,6 +271,7 @@ namespace SiProven.Droid
                 Item.SetVisible(false);
                 IsSelectionMode = false;
                 SelectAll(false);
+                UpdateButton();
             }
             else
             {
