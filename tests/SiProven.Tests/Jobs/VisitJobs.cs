@@ -101,7 +101,14 @@ namespace SiProven.Tests.Jobs
             string files = phone.Do("tap btnProcesoArchivos");
             Assert.Contains("\"planograma.txt\" \"Planograma\"", files);
             Assert.Contains("\"promociones.txt\" \"Promociones vigentes\"", files);
-            Assert.Contains("other app: android.intent.action.VIEW text/plain", phone.Do("choose 0"));
+            string first = phone.Do("choose 0");
+            Assert.Contains("POST /mobile/Download", first);
+            Assert.Contains("other app: android.intent.action.VIEW text/plain", first);
+            phone.Do("cancel", "tap btnProcesoArchivos");
+            // The second tap opens the copy the first one downloaded, with no request.
+            string second = phone.Do("choose 0");
+            Assert.DoesNotContain("POST /mobile/Download", second);
+            Assert.Contains("other app: android.intent.action.VIEW text/plain", second);
             phone.Do("cancel");
             Archivo archivo = Repository.Instance.Connection.QueryAsync<Archivo>("SELECT * FROM archivo WHERE archivo_id = 1").Result.Single();
             Assert.Equal(Archivo.Status.OpenedCorrect, archivo.opened_status);

@@ -27,7 +27,8 @@
 //   GetActividades       {user_id}                                         InfoActividades
 //   SetFechaSync         {user_id, information: "Catalogos" | "Procesos" | "Actividades"}   -
 //   Download             {filename}                                        the file's bytes (no envelope);
-//                        saved to <Personal folder>/SiProVen/Downloads/<filename>, the path returned
+//                        saved to DownloadDirectory (the app's download folder, where it looks for a
+//                        local copy; unset: <Personal folder>/SiProVen/Downloads/) + <filename>, the path returned
 //   ("-": the app reads only Status; success is Code "Ok".)
 //   InfoCatalogos   {clientes, pdv, estados, municipios, cuadrillas, servicios, cadenas} (entity rows)
 //   InfoProcesos    {procesos: [ProcesoPDV], preguntas: [Pregunta], opciones: [Opcion], catalogos: [Catalogo]}
@@ -87,6 +88,9 @@ namespace SiProVen.Shared.WebServices
 
         /// <summary>The handler of the one HttpClient (the system proxy applies by default).</summary>
         public static HttpMessageHandler Handler { get; set; } = new SocketsHttpHandler { UseProxy = true };
+
+        /// <summary>The folder Download saves to, asked at each download (set by the app).</summary>
+        public static Func<string> DownloadDirectory { get; set; }
 
         private HttpClient Client
         {
@@ -182,7 +186,7 @@ namespace SiProVen.Shared.WebServices
                 {
                     response.EnsureSuccessStatusCode();
                     var total = response.Content.Headers.ContentLength ?? -1;
-                    var directory = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "SiProVen", "Downloads");
+                    var directory = DownloadDirectory?.Invoke() ?? Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "SiProVen", "Downloads");
                     Directory.CreateDirectory(directory);
                     var path = Path.Combine(directory, Path.GetFileName(file));
                     using (var input = await response.Content.ReadAsStreamAsync())

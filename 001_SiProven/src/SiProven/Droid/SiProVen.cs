@@ -94,6 +94,7 @@ namespace SiProven.Droid
             Android.Support.V7.App.AppCompatDelegate.CompatVectorFromResourcesEnabled = true;
 
             ResolveDeathOnFileUriExposure();
+            global::SiProVen.Shared.WebServices.Cls_ServiceRequest.DownloadDirectory = () => Database.FileAccessHelper.GetDirectory(Database.FileAccessHelper.Directory.Downloads);
 
             // IsDayInitialized compares against Position.Date, so Position has to exist before any
             // activity asks for it.
