@@ -25,12 +25,14 @@ namespace SiProven.Tests.Jobs
 
         public string Started { get; }
 
+        /// <summary>The server stand-in's address (the phone's proxy).</summary>
+        public string Url { get; }
+
         public PhoneFixture()
         {
             Folder = Path.Combine(Path.GetTempPath(), "siproven-tests-" + Guid.NewGuid().ToString("N"));
-            string url;
-            (server, url) = ServerHost.StartAsync(Path.Combine(Folder, "server"), 0).GetAwaiter().GetResult();
-            HttpClient.DefaultProxy = new WebProxy(url);
+            (server, Url) = ServerHost.StartAsync(Path.Combine(Folder, "server"), 0).GetAwaiter().GetResult();
+            HttpClient.DefaultProxy = new WebProxy(Url);
             Started = Capture(() => Device.Program.Launch(Path.Combine(Folder, "phone")));
         }
 

@@ -18,6 +18,34 @@ namespace SiProven.Tests.Jobs
         /// <summary>The app's database.</summary>
         public SQLiteAsyncConnection SyncDb => SiProven.Droid.Database.Repository.Instance.Connection;
 
+        /// <summary>
+        /// The app's process starts anew on a copy of the phone's storage: the console runs as its own
+        /// process with these lines. Returns the copy's folder.
+        /// </summary>
+        public string Restart(params string[] lines)
+        {
+            string source = Path.Combine(Folder, "phone"), copy = Path.Combine(Folder, "restart-" + Guid.NewGuid().ToString("N"));
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(copy, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            var start = new System.Diagnostics.ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+            foreach (string argument in new[] { Path.Combine(AppContext.BaseDirectory, "Device.dll"), "--data", copy, "--proxy", Url })
+            {
+                start.ArgumentList.Add(argument);
+            }
+            using (var device = System.Diagnostics.Process.Start(start))
+            {
+                device.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
+                device.StandardInput.Close();
+                device.StandardOutput.ReadToEnd();
+                SyncCheck(device.WaitForExit(120000), "the restarted console did not quit");
+            }
+            return copy;
+        }
+
         /// <summary>To Main as campo1 with a work day open.</summary>
         public void SyncReady()
         {

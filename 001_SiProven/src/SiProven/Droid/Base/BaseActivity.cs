@@ -65,11 +65,13 @@ namespace SiProven.Droid.Base
 
         /// <summary>
         /// The sync tick is received only while the screen is in front, so OnSync always runs on
-        /// a visible screen.
+        /// a visible screen. Location updates requested before (an open day) resume in a new process.
         /// </summary>
         protected override void OnResume()
         {
             base.OnResume();
+            if (PositionUtils.RequestingLocationUpdates)
+                StartLocationUpdates();
             if (TickReceiver == null)
             {
                 TickReceiver = new SyncTickReceiver();
