@@ -47,7 +47,7 @@ namespace Android.StandIn
 
         public static bool IsUiThread => main != null && main.IsCurrent;
 
-        /// <summary>Loads the app's manifest data from its attributes, creates the Application, runs OnCreate and starts the main activity.</summary>
+        /// <summary>Loads the app's manifest data from its attributes, creates the Application, runs OnCreate, sends BOOT_COMPLETED and starts the main activity.</summary>
         public static void Launch(Assembly app, string dataDir)
         {
             AppAssembly = app;
@@ -74,6 +74,8 @@ namespace Android.StandIn
                 Application = appType != null ? (Application)Create(appType) : new Application();
                 Application.OnCreate();
             });
+            // A launch is the phone being switched on: the manifest receivers hear BOOT_COMPLETED before the first screen.
+            Broadcasts.Send(null, new Intent("android.intent.action.BOOT_COMPLETED"));
             Post(() =>
             {
                 if (mainType != null)

@@ -248,14 +248,16 @@ namespace SiProven.Tests.Jobs
             Android.StandIn.Phone.Run(() => screen.StartLocationUpdates());
             phone.Do("gps 25.6714 -100.309");
             Assert.Equal(25.6714, App.Position.Location.Latitude, 4);
-            // With the day open, the app starts anew: its first screen resumes the updates, so the
-            // monitor alarm's sample carries the next fix. The newest sample is aged, so the start
-            // takes one of its own (before any fix) and arms the alarm.
-            string aged = DateTime.Now.AddMinutes(-10).ToString("yyyy-MM-ddTHH:mm:ss");
-            phone.SyncDb.ExecuteAsync("INSERT INTO monitor (fecha, tipoevento, sync) VALUES (?, 1, 1)", aged).Wait();
-            string restarted = phone.Restart("location on", "gps 25.676 -100.256", "alarms", "wait 1");
-            phone.SyncDb.ExecuteAsync("DELETE FROM monitor WHERE fecha = ?", aged).Wait();
-            var database = new SQLite.SQLiteConnection(Path.Combine(restarted, "Documents", "siproven.db3"));
+            // With the day open, the phone restarts: boot arms the monitor and sync alarms again (the
+            // newest sample is recent, so the start takes none of its own), and the first screen resumes
+            // the updates, so the monitor alarm's sample carries the next fix.
+            string recent = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+            phone.SyncDb.ExecuteAsync("INSERT INTO monitor (fecha, tipoevento, sync) VALUES (?, 1, 1)", recent).Wait();
+            var restarted = phone.Restart("location on", "gps 25.676 -100.256", "alarms", "wait 2");
+            phone.SyncDb.ExecuteAsync("DELETE FROM monitor WHERE fecha = ?", recent).Wait();
+            Assert.Contains("POST /mobile/SetMonitor", restarted.Served);
+            Assert.Contains("POST /mobile/GetUserActive", restarted.Served);
+            var database = new SQLite.SQLiteConnection(Path.Combine(restarted.Folder, "Documents", "siproven.db3"));
             Monitor sample = database.Query<Monitor>("SELECT * FROM monitor ORDER BY monitor_id DESC LIMIT 1").Single();
             database.Close();
             Assert.Equal((int)Actividad.DateStatus.GPS, sample.indicator);

@@ -20,9 +20,9 @@ namespace SiProven.Tests.Jobs
 
         /// <summary>
         /// The app's process starts anew on a copy of the phone's storage: the console runs as its own
-        /// process with these lines. Returns the copy's folder.
+        /// process with these lines. Returns the copy's folder and the requests the server logged meanwhile.
         /// </summary>
-        public string Restart(params string[] lines)
+        public (string Folder, string Served) Restart(params string[] lines)
         {
             string source = Path.Combine(Folder, "phone"), copy = Path.Combine(Folder, "restart-" + Guid.NewGuid().ToString("N"));
             foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
@@ -36,14 +36,17 @@ namespace SiProven.Tests.Jobs
             {
                 start.ArgumentList.Add(argument);
             }
-            using (var device = System.Diagnostics.Process.Start(start))
+            string served = Capture(() =>
             {
-                device.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
-                device.StandardInput.Close();
-                device.StandardOutput.ReadToEnd();
-                SyncCheck(device.WaitForExit(120000), "the restarted console did not quit");
-            }
-            return copy;
+                using (var device = System.Diagnostics.Process.Start(start))
+                {
+                    device.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
+                    device.StandardInput.Close();
+                    device.StandardOutput.ReadToEnd();
+                    SyncCheck(device.WaitForExit(120000), "the restarted console did not quit");
+                }
+            });
+            return (copy, served);
         }
 
         /// <summary>To Main as campo1 with a work day open.</summary>

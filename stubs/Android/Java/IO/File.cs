@@ -177,7 +177,8 @@ namespace Java.IO
     {
         public FileInputStream(string name)
         {
-            stream = System.IO.File.OpenRead(name);
+            // As on the phone, an open file takes no lock (.NET on Linux would take one).
+            stream = new System.IO.FileStream(name, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite | System.IO.FileShare.Delete);
         }
 
         public FileInputStream(File file) : this(file.Path)
@@ -191,7 +192,7 @@ namespace Java.IO
     {
         public FileOutputStream(string name)
         {
-            stream = System.IO.File.Create(name);
+            stream = new System.IO.FileStream(name, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite | System.IO.FileShare.Delete);
         }
 
         public FileOutputStream(File file) : this(file.Path)
