@@ -151,9 +151,8 @@ namespace SiProven.Droid
             }
 
             // For templates, the title is the template name if one is set, otherwise the process
-            // name. This reads Sender before the null check below, so a template with no saved row
-            // reaches this line with Sender null.
-            BackToolbar(IsPlantilla ? string.IsNullOrEmpty(Sender.nombre_plantila) ? Proceso.nombre : Sender.nombre_plantila : Proceso.nombre);
+            // name; a template with no saved row yet (Sender null) shows the process name.
+            BackToolbar(IsPlantilla ? string.IsNullOrEmpty(Sender?.nombre_plantila) ? Proceso.nombre : Sender.nombre_plantila : Proceso.nombre);
             Show(Component.View.Progress);
 
             // open New Process-Activity
@@ -383,7 +382,7 @@ namespace SiProven.Droid
             }, int.MinValue, Resource.String.ok, false);
         }
 
-        public async void SaveWithOutValidation()
+        public async Task SaveWithOutValidation()
         {
             // Questions is still null until InitEncuestaView finishes, so a pause during loading
             // saves nothing. IsSaving prevents overlapping runs from OnPause and finishing.
@@ -474,9 +473,10 @@ namespace SiProven.Droid
                 ShowLoader(Resource.String.msg_survey_saving, false);
                 try
                 {
-                    // SaveWithOutValidation is async void. This call returns at its first await,
-                    // and the completion update below does not wait for the answers to be written.
-                    SaveWithOutValidation();
+                    // The answers are written before the completion update below, after any save
+                    // that a pause started has ended.
+                    while (IsSaving) await Task.Delay(50);
+                    await SaveWithOutValidation();
                     if (Sender != null)
                     {
                         var currentPosition = SiProVen.Position;

@@ -64,6 +64,7 @@ namespace SiProven.Droid
         }
         protected override void OnSaveInstanceState(Bundle outState)
         {
+            base.OnSaveInstanceState(outState);
             // Keys must match those read in OnCreate and written by Open.
             outState.PutString("ObleRo_Path", Path);
             outState.PutBoolean("ObleRo_IsSignature", IsSignature);

@@ -93,10 +93,9 @@ namespace SiProven.Droid
             }
             else
             {
-                // This branch reuses the background rationale text for the fine location request.
                 if (ActivityCompat.ShouldShowRequestPermissionRationale(this, Manifest.Permission.AccessFineLocation))
                 {
-                    var snackbar = Snackbar.Make(FindViewById(Android.Resource.Id.Content), Resource.String.rationale_background_access, Snackbar.LengthIndefinite)
+                    var snackbar = Snackbar.Make(FindViewById(Android.Resource.Id.Content), Resource.String.permissions_rational, Snackbar.LengthIndefinite)
                         .SetAction(Resource.String.ok, new Action<Android.Views.View>(a => {
                             RequestInUse();
                         }));
@@ -113,12 +112,13 @@ namespace SiProven.Droid
 
         /// <summary>
         /// Also runs when the user comes back from the app settings page. If background access was
-        /// granted there, the screen moves on without any result callback.
+        /// granted there, the screen moves on without any result callback; once a result callback
+        /// has moved on (the screen is finishing), it does not again.
         /// </summary>
         protected override void OnResume()
         {
             base.OnResume();
-            if (PermissionUtils.CheckBackgroundPermission(this))
+            if (!IsFinishing && PermissionUtils.CheckBackgroundPermission(this))
             {
                 Create();
             }

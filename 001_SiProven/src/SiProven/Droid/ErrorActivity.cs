@@ -49,14 +49,15 @@ namespace SiProven.Droid
         protected override void OnStart()
         {
             base.OnStart();
+            // The button and the report are set up on the first start only.
+            if (_btnBackToApp != null) return;
             _btnBackToApp = FindViewById<Button>(Resource.Id.buttonBackToApp);
             _btnBackToApp.Click += delegate
             {
                 Back();
             };
 
-            // Posting defers the upload until after layout. Since it sits in OnStart, every
-            // restart of the activity sends the report again.
+            // Posting defers the upload until after layout.
             new Handler().Post(async () =>
             {
                 ShowLoader(Resource.String.please_wait, true);

@@ -102,7 +102,7 @@ namespace SiProven.Droid
             {
                 if (Adapter != null)
                 {
-                    Adapter.Filter.InvokeFilter(e.NewText);
+                    Adapter.Filter.InvokeFilter(e.Query);
                 }
             };
         }
@@ -119,6 +119,8 @@ namespace SiProven.Droid
             try
             {
                 var medics = await Get();
+                // A reload keeps the marks of the rows still selected.
+                medics?.OfType<ActividadListado>().ToList().ForEach(m => m.marked = Selected.Contains(m.actividad_server_id == 0 ? m.actividad_id : m.actividad_server_id.Value));
                 if (medics != null && medics.Count > 0)
                 {
                     Adapter = new ActivityAdapter(this, medics, true);

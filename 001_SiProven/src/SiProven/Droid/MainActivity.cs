@@ -74,9 +74,7 @@ namespace SiProven.Droid
                 {
                     IsTarea = bundle.GetBoolean("SIPROVEN_ACTIVITY_ISTAREA");
                     Status = (FilterStatus)bundle.GetInt("SIPROVEN_ACTIVITY_STATUS");
-                    // Current was saved with DateTime.ToString(), which is culture-dependent and
-                    // not a round-trip format. Parsing it back relies on the same culture being
-                    // active on restore.
+                    // Current was saved in the round-trip format, which parses in any culture.
                     Current = DateTime.Parse(bundle.GetString("SIPROVEN_ACTIVITY_DATE"), null, DateTimeStyles.RoundtripKind);
                 }
                 SetContentView(Resource.Layout.activity_pdv);
@@ -90,7 +88,7 @@ namespace SiProven.Droid
             }
             else
             {
-                Android.Gms.Common.GoogleApiAvailability.Instance.ShowErrorDialogFragment(this, 1, 2);
+                Android.Gms.Common.GoogleApiAvailability.Instance.ShowErrorDialogFragment(this, Android.Gms.Common.GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(this), 2);
             }
         }
 
@@ -303,6 +301,7 @@ namespace SiProven.Droid
                 if (Items != null && Items.Count > 0)
                 {
                     Adapter = new Adapter.ActivityAdapter(this, Items, false);
+                    Adapter.ItemClick += OnItemClick;
                     Recycler.SetAdapter(Adapter);
                     Show(View.Content);
                 }
@@ -323,11 +322,6 @@ namespace SiProven.Droid
                     Refresher.Refreshing = false;
                 IsLoading = false;
             }
-            // This runs after every successful load, but a new adapter is only built when there
-            // are items. When the list comes back empty, the previous adapter keeps its handler
-            // and gains another one, so a tap can open the check-in screen more than once.
-            if (Adapter != null)
-                Adapter.ItemClick += OnItemClick;
         }
 
         /// <summary>
@@ -536,7 +530,7 @@ namespace SiProven.Droid
                     Recycler.ScrollToPosition(0);
                     Adapter?.Filter.InvokeFilter(e.NewText);
                 };
-                searchView.QueryTextSubmit += (object sender, Android.Support.V7.Widget.SearchView.QueryTextSubmitEventArgs e) => Adapter?.Filter.InvokeFilter(e.NewText);
+                searchView.QueryTextSubmit += (object sender, Android.Support.V7.Widget.SearchView.QueryTextSubmitEventArgs e) => Adapter?.Filter.InvokeFilter(e.Query);
                 searchView.AdjustForToolbar();
                 // On the planned filter the hint names the date being searched. Other filters use
                 // the general hint.
@@ -572,9 +566,10 @@ namespace SiProven.Droid
 
         protected override void OnSaveInstanceState(Bundle outState)
         {
+            base.OnSaveInstanceState(outState);
             outState.PutBoolean("SIPROVEN_ACTIVITY_ISTAREA", IsTarea);
             outState.PutInt("SIPROVEN_ACTIVITY_STATUS", (int)Status);
-            outState.PutString("SIPROVEN_ACTIVITY_DATE", Current.ToString());
+            outState.PutString("SIPROVEN_ACTIVITY_DATE", Current.ToString("o"));
         }
 
         public override void OnBackPressed()

@@ -64,7 +64,7 @@ namespace SiProven.Droid
                 Recycler.ScrollToPosition(0);
                 Adapter?.Filter.InvokeFilter(e.NewText);
             };
-            filterText.QueryTextSubmit += (sender, e) => Adapter?.Filter.InvokeFilter(e.NewText);
+            filterText.QueryTextSubmit += (sender, e) => Adapter?.Filter.InvokeFilter(e.Query);
 
             FindViewById<Button>(Resource.Id.btnTareaGuardar).Click += OnGuardarClick;
 

@@ -74,7 +74,7 @@ namespace SiProven.Droid
                 Recycler.ScrollToPosition(0);
                 Adapter?.Filter.InvokeFilter(e.NewText);
             };
-            filterText.QueryTextSubmit += (sender, e) => Adapter?.Filter.InvokeFilter(e.NewText);
+            filterText.QueryTextSubmit += (sender, e) => Adapter?.Filter.InvokeFilter(e.Query);
 
             Load();
         }

@@ -50,23 +50,23 @@ namespace SiProven.Droid
 
 		public static async void Synchronize(Context context, bool isManual, Action<SynchronizationStatus> synchronizeHandler = null)
 		{
-			// The token list is replaced on every call, including calls that return early, so
-			// Cancel only reaches requests created since the most recent call.
-			CancellationTokens = new List<CancellationTokenSource>();
 			// Non-manual (alarm) calls do nothing, so only manual starts and OnStartCommand reach
 			// the network.
 			if (isManual == false)//si la alarma actualiza
 			{
 				return;
 			}
-			// Guards against overlapping runs. The check and the set are not atomic, and the set
-			// comes after an await, so two calls arriving together can both pass.
+			// Guards against overlapping runs: the flag is set before the first await, so a call
+			// arriving meanwhile returns here.
 			if (IsSynchronizing)
 			{
 				return;
 			}
-			await AlarmHelper.CheckMonitorTimer(false); //Check Timer primero
 			IsSynchronizing = true;
+			// The token list is replaced only when a run starts, so Cancel reaches the requests
+			// of the running sync.
+			CancellationTokens = new List<CancellationTokenSource>();
+			await AlarmHelper.CheckMonitorTimer(false); //Check Timer primero
 			var userStatus = SyncResult.Success();
 			// Forced uploads for ids the server asks for run before the user check, the download
 			// and the regular upload.
@@ -307,12 +307,11 @@ namespace SiProven.Droid
 											infoPregunta.opciones.AddRange(opciones);
 											// With a single selected option the value becomes the
 											// option name. GetOpcion parses the whole resp_str, so
-											// "5" works, while a trailing comma such as "5," makes
-											// it return null and this line throws.
+											// for "5," or an unknown id the value stays resp_str.
 											if (opciones.Count == 1)
 											{
 												var opcion = GetOpcion(pregunta);
-												infoPregunta.valor = opcion.opcion.nombre;
+												infoPregunta.valor = opcion?.opcion?.nombre ?? pregunta.Sender.resp_str;
 											}
 											else
 											{
@@ -326,7 +325,7 @@ namespace SiProven.Droid
 										if (opcion != null)
 										{
 											infoPregunta.opciones.AddRange(opcion.info);
-											infoPregunta.valor = opcion.opcion.nombre;
+											infoPregunta.valor = opcion.opcion?.nombre ?? pregunta.Sender.resp_str;
 										}
 									}
 								}
@@ -340,7 +339,7 @@ namespace SiProven.Droid
 											if (opcion != null)
 											{
 												infoPregunta.opciones.AddRange(opcion.info);
-												infoPregunta.valor = opcion.opcion.nombre;
+												infoPregunta.valor = opcion.opcion?.nombre ?? pregunta.Sender.resp_str;
 											}
 										}
 										else
@@ -851,10 +850,8 @@ namespace SiProven.Droid
                         fails++;
                     }
 				}
-                // The overall result follows the last attempted photo. Earlier failures are only
-                // reported when the last one fails. With no photos, photosSucceded stays false,
-                // giving the error "0 correctas, 0 con error".
-                if (photosSucceded)
+                // The result is a success only when no photo failed (none to send included).
+                if (fails == 0)
                 {
                     status.Photos = SyncResult.Success(correctPhotos > 0 ? $"OK: {correctPhotos} fotos subidas correctamente" : string.Empty);
                 }
@@ -944,8 +941,8 @@ namespace SiProven.Droid
                 var infoCatalogos = await Cls_ServiceRequest.Instance.Get<InfoCatalogos>(Cls_ServiceRequest.Information.Catalogos, user_id, NewTokenRequest());
 
                 // Catalog rows are replaced inside one transaction. The server sync date is
-                // reported from a fire-and-forget continuation that runs even if the transaction
-                // failed, and its errors are not observed.
+                // reported from a fire-and-forget continuation once the transaction committed; a
+                // failed one cancels it and the step reports the error.
                 await Repository.Instance.Connection.RunInTransactionAsync((connection) => {
                     if (infoCatalogos != null && infoCatalogos.Result != null)
                     {
@@ -959,7 +956,7 @@ namespace SiProven.Droid
                     }
                 }).ContinueWith(async continuation => {
                     await Cls_ServiceRequest.Instance.SetFechaSync(user_id, Cls_ServiceRequest.Information.Catalogos, NewTokenRequest());
-                });
+                }, TaskContinuationOptions.OnlyOnRanToCompletion);
                 status.InfoCatalogos = (infoCatalogos != null && infoCatalogos.Status.Code == ResultStatus.ResultCode.Ok) ? SyncResult.Success() : SyncResult.Error(GetErrorMessage("infoCatalogos", infoCatalogos));
             }
             catch
@@ -995,7 +992,7 @@ namespace SiProven.Droid
                 }).ContinueWith(async continuation =>
                 {
                     await Cls_ServiceRequest.Instance.SetFechaSync(user_id, Cls_ServiceRequest.Information.Procesos, NewTokenRequest());
-                });
+                }, TaskContinuationOptions.OnlyOnRanToCompletion);
                 foreach (var pregunta in _downloadables)
                 {
                     if(!DownloadHelper.Exists(pregunta.filename))
@@ -1014,22 +1011,21 @@ namespace SiProven.Droid
 			try
 			{
 				var infoActividades = await Cls_ServiceRequest.Instance.Get<InfoActividades>(Cls_ServiceRequest.Information.Actividades, user_id, NewTokenRequest());
-				// An async lambda passed here runs only up to its first await inside the
-				// transaction. The remaining inserts happen afterward on the shared connection and
-				// are not covered by this try.
-				await Repository.Instance.Connection.RunInTransactionAsync(async (connection) =>
+				// Every read and write goes through the transaction's connection, so they all
+				// commit together and a failure reaches this try.
+				await Repository.Instance.Connection.RunInTransactionAsync((connection) =>
 				{
 					if (infoActividades != null && infoActividades.Result != null)
 					{
 						foreach (var actividad in infoActividades.Result.actividades)
 						{
-							var serverActividad = await Repository.Instance.Connection.FindAsync<Actividad>(a => a.actividad_server_id == actividad.actividad_id);
+							var serverActividad = connection.Find<Actividad>(a => a.actividad_server_id == actividad.actividad_id);
 							// Activities whose id matches a local activity's server id are
 							// skipped, so downloads never overwrite a local activity that was
 							// already uploaded.
 							if (serverActividad != null) continue;
 
-							var internalActividad = await Repository.Instance.Connection.FindAsync<Actividad>(a => a.actividad_id == actividad.actividad_id);
+							var internalActividad = connection.Find<Actividad>(a => a.actividad_id == actividad.actividad_id);
 							if (internalActividad != null)
 							{
 								// Existing rows get only their planning fields refreshed. Local
@@ -1040,7 +1036,7 @@ namespace SiProven.Droid
 								internalActividad.procesos = actividad.procesos;
 								internalActividad.status = actividad.status;
 								var query = "UPDATE actividad SET fecha_planeada = ?, nombre_tarea = ?, observaciones = ?, procesos = ?, status = ? WHERE actividad_id = ?";
-								await Repository.Instance.Connection.ExecuteAsync(query, actividad.fecha_planeada, actividad.nombre_tarea, actividad.observaciones, actividad.procesos,
+								connection.Execute(query, actividad.fecha_planeada, actividad.nombre_tarea, actividad.observaciones, actividad.procesos,
 									actividad.status, actividad.actividad_id);
 							}
 							else
@@ -1057,14 +1053,14 @@ namespace SiProven.Droid
 								{
 									actividad.first_time = false;
 								}
-								await Repository.Instance.Connection.InsertAsync(actividad);
+								connection.Insert(actividad);
 							}
 						}
-						await Repository.Instance.InsertOrReplaceAllAsync(infoActividades.Result.archivos);
+						Repository.InsertOrReplaceAll(connection, infoActividades.Result.archivos);
 					}
 				}).ContinueWith(async continuation => {
 					await Cls_ServiceRequest.Instance.SetFechaSync(user_id, Cls_ServiceRequest.Information.Actividades, NewTokenRequest());
-				});
+				}, TaskContinuationOptions.OnlyOnRanToCompletion);
 				status.InfoActividades = (infoActividades != null && infoActividades.Status.Code == ResultStatus.ResultCode.Ok) ? SyncResult.Success() : SyncResult.Error(GetErrorMessage("infoActividades", infoActividades));
 			}
 			catch (Exception ex)

@@ -209,12 +209,11 @@ namespace SiProven.Droid
                     try
                     {
                         // Status 1 marks an open operation; EndDay sets 2 when closing it. The
-                        // start time is local time formatted with a literal 'Z' suffix, so it is
-                        // not converted to UTC.
+                        // start time is local time, written without a time-zone marker.
                         Operacion operation = new Operacion
                         {
                             cuadrilla_id = Cls_Login.CuadrillaId,
-                            fecha_inicio = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fffZ"),
+                            fecha_inicio = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fff"),
                             user_id = Cls_Login.UserId,
                             estatus = 1,
                             indicator = (int)position.Indicator
@@ -298,7 +297,7 @@ namespace SiProven.Droid
                             // The operation is changed in memory before the update; if UpdateAsync
                             // fails, Current keeps these values but the finish button stays
                             // enabled so the close can be retried.
-                            Current.fecha_fin = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+                            Current.fecha_fin = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fff");
                             Current.estatus = 2;
                             Current.indicator = (int)position.Indicator;
 

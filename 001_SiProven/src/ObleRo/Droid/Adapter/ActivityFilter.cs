@@ -32,8 +32,8 @@ namespace SiProven.Droid.Adapter
             if (Adapter.Tmp == null)
                 Adapter.Tmp = Adapter.Items;
 
-            // A null constraint returns results with no values.
-            if (constraint == null) return returnObj;
+            // A null constraint resets the list, as an empty one does.
+            if (constraint == null) constraint = new Java.Lang.String(string.Empty);
 
             if (Adapter.Tmp != null && Adapter.Tmp.Any())
             {
@@ -89,7 +89,7 @@ namespace SiProven.Droid.Adapter
             Adapter.NotifyDataSetChanged();
 
             // Let the garbage collector do its work thank you
-            constraint.Dispose();
+            constraint?.Dispose();
             results.Dispose();
         }
 

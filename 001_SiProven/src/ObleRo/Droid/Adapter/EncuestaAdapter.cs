@@ -306,7 +306,7 @@ namespace SiProven.Droid.Adapter
                             // hold a comma-separated list of ids, for example "4,9" showing
                             // "Name4, Name9". The ids must parse as integers.
                             if (!pregunta.IsMultiple) listaPredHolder.Button.Text = pregunta.Opciones
-                                    .Find(o => o.opcion_id == int.Parse(opcion)).nombre;
+                                    .Find(o => o.opcion_id == int.Parse(opcion))?.nombre;
                             else
                             {
                                 var _selected = Array.ConvertAll(opcion.Split(','), s => int.Parse(s)).ToList();
@@ -349,7 +349,7 @@ namespace SiProven.Droid.Adapter
                             {
                                 var tmp = Items[listaPredHolder.AdapterPosition];
                                 listaPredHolder.Button.Text = Respuesta.Empty;
-                                pregunta.SetAnswer(null);
+                                tmp.SetAnswer(null);
                                 ResolveDependencies(tmp);
                                 if (tmp.IsInFormula)
                                 {
@@ -414,7 +414,7 @@ namespace SiProven.Droid.Adapter
                             {
                                 var tmp = Items[list.AdapterPosition];
                                 list.Button.Text = Respuesta.Empty;
-                                pregunta.SetAnswer(null);
+                                tmp.SetAnswer(null);
                                 ResolveDependencies(tmp);
                                 // An empty selection clears the options and answers of every child
                                 // catalogue down the chain.
@@ -574,7 +574,7 @@ namespace SiProven.Droid.Adapter
                                                 // Valor strings that do not parse become
                                                 // float.MinValue, and the aggregate commands drop
                                                 // them. For example, valor "2", "3" and "x" under
-                                                // SUM give 5.
+                                                // SUM give 5 and under AVG 2.5; no value gives 0.
                                                 Func<Opcion, float> toValue = o => float.TryParse(o.valor, out var v) ? v : float.MinValue;
                                                 switch (ExpressionToken.CommandFrom(command))
                                                 {
@@ -597,7 +597,7 @@ namespace SiProven.Droid.Adapter
                                                         value = options.Count().ToString();
                                                         break;
                                                     case EnumFormulaCommand.AVG:
-                                                        value = options.Average(toValue).ToString();
+                                                        value = options.Select(toValue).Where(c => c != float.MinValue).DefaultIfEmpty(0).Average().ToString();
                                                         break;
                                                 }
                                                 token.value = value;
@@ -836,7 +836,7 @@ namespace SiProven.Droid.Adapter
                 // A child with no options left is disabled.
                 pregunta.Enabled = pregunta.Opciones.Any();
                 var position = Items.FindIndex(p => p.pregunta_id == pregunta.pregunta_id);
-                if (position != 0) NotifyItemChanged(position);
+                if (position != -1) NotifyItemChanged(position);
                 // Recursion ends when no question has this child as padre_id.
                 ResolveCatalogDependencies(pregunta, RetrieveOptionsFromRespuesta(pregunta).Select(s => int.Parse(s)).ToArray());
             }

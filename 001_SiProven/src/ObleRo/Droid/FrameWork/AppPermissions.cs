@@ -114,10 +114,8 @@ namespace SiProven.Droid.FrameWork
 					 state =>
                 {
 					ActivityCompat.RequestPermissions(context, permissions, requestCode);
-					// The action runs right after the request is sent, before the user has
-					// answered.
-					action();
 				});
+                return;
             }
 
             //Hace la solicitud de los permisos

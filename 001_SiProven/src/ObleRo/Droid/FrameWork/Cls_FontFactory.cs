@@ -33,7 +33,7 @@ namespace SiProven.Droid.FrameWork
         public Typeface GetFont(Context context, string fontName, Font.Type type = Font.Type.OTF)
 		{
 			// Keyed by name alone, so a name's first loaded type serves both types.
-			Typeface typeface = (Typeface)fontMap.Get(fontName);
+			Typeface typeface = (Typeface)fontMap.Get(fontName ?? string.Empty);
 			if (typeface == null)
 			{
 				try

@@ -35,6 +35,18 @@ namespace SiProven.Droid.PopUp
             OnClose = cancelHandler;
         }
 
+        // The fragment manager recreates a shown dialog (rotation, restore) with this constructor;
+        // it has lost mActivity, the handlers and Output, so it closes.
+        public CheckInPhotoDialog()
+        {
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (mActivity == null) DismissAllowingStateLoss();
+        }
+
 
         public override void OnActivityResult(int requestCode, int resultCode, Intent data)
         {
@@ -165,14 +177,16 @@ namespace SiProven.Droid.PopUp
                         try { System.IO.File.Delete(Output.Path); } catch (Exception) { }
                         Output = null;
                     }
-                    OnClose?.Invoke(this, new DialogClickEventArgs(0));
+                    // Dismiss runs OnDismiss, which tells OnClose.
                     Dismiss();
                 };
                 // The check-in cannot be confirmed until SetImage has loaded a non-empty path.
                 Positive.Enabled = false;
             };
+            // The fragment's own flag is what Android applies to its dialog.
+            Cancelable = false;
             dialog.SetCancelable(false);
-            dialog.SetCanceledOnTouchOutside(true);
+            dialog.SetCanceledOnTouchOutside(false);
             dialog.Show();
 
             return dialog;

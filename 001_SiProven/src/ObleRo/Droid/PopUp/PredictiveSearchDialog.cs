@@ -152,7 +152,7 @@ namespace SiProven.Droid.PopUp
             Cls_Utils.ToCloseMode(
                 toolbar,
                 IsMultiple ? Resource.String.dialog_title_multiple_search : Resource.String.dialog_title_predictive_search,
-                () => { Dismiss(); OnClose?.Invoke(this, new DialogClickEventArgs(0)); }
+                () => Dismiss()
                 );
 
             _btnMultiple = view.FindViewById<Button>(Resource.Id.btnMultiple);
@@ -234,7 +234,7 @@ namespace SiProven.Droid.PopUp
             FilterText.QueryTextSubmit += (sender, e) =>
             {
                 if (Adapter != null)
-                    Adapter.Filter.InvokeFilter(e.NewText);
+                    Adapter.Filter.InvokeFilter(e.Query);
             };
         }
 

@@ -20,31 +20,19 @@ namespace SiProven.Droid.UI
 
         public NumericQuestionView(Context context) : base(context)
         {
-            if (!this.IsInEditMode)
-            {
-                this.OnCreate();
-            }
         }
 
         public NumericQuestionView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-            if (!this.IsInEditMode)
-            {
-                this.OnCreate();
-            }
         }
 
         public NumericQuestionView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
         {
-            if (!this.IsInEditMode)
-            {
-                this.OnCreate();
-            }
         }
 
         /// <summary>
-        /// Inflates with this view as root, so the layout's views become its children. It is also
-        /// called from the QuestionView constructors through virtual dispatch.
+        /// Inflates with this view as root, so the layout's views become its children. It is
+        /// called once, from the QuestionView constructors through virtual dispatch.
         /// </summary>
         public override void OnCreate()
         {

@@ -71,7 +71,7 @@ namespace SiProven.Droid.Workers
             bool running = false;
             foreach (WorkInfo workInfo in lstStatus)
             {
-                running = workInfo.GetState() == WorkInfo.State.Running | workInfo.GetState() == WorkInfo.State.Enqueued;
+                running |= workInfo.GetState() == WorkInfo.State.Running | workInfo.GetState() == WorkInfo.State.Enqueued;
             }
             return running;
         }

@@ -115,11 +115,11 @@ namespace SiProven.Droid.Base
 		/// <param name="showIfNeeded"></param>
 		public void SetLoaderMessage(int resMessage, bool showIfNeeded = false)
 		{
-			// Shows a hidden loader again whatever showIfNeeded says. It does nothing before a
+			// Shows a hidden loader again only when showIfNeeded says so. It does nothing before a
 			// loader exists.
 			if (Loader != null)
 			{
-				if (!Loader.IsShowing)
+				if (!Loader.IsShowing && showIfNeeded)
 					Loader.Show();
 				Loader.SetMessage(SiProVen.Current.GetString(resMessage));
 			}

@@ -122,7 +122,7 @@ namespace SiProven.Droid.Database
 							{
 								foreach (var account in objects)
 									accounts += connection.InsertOrReplace(account);
-							});
+							}).Wait();
 						 return accounts;
 					 });
 		}

@@ -74,7 +74,10 @@ namespace SiProven.Droid.FrameWork
                     {
                         try
                         {
-                            System.Drawing.Size size = new System.Drawing.Size((int)image.GetBitmapInfo().Height, (int)image.GetBitmapInfo().Width);
+                            // The size as the photo is shown: a quarter turn in its EXIF orientation
+                            // swaps width and height.
+                            bool turned = ExifToDegrees(new ExifInterface(sourceFile).GetAttributeInt(ExifInterface.TagOrientation, (int)Android.Media.Orientation.Undefined)) % 180 != 0;
+                            System.Drawing.Size size = turned ? new System.Drawing.Size((int)image.GetBitmapInfo().Height, (int)image.GetBitmapInfo().Width) : new System.Drawing.Size((int)image.GetBitmapInfo().Width, (int)image.GetBitmapInfo().Height);
 
                             // Scale factor that fits the image inside the limits. Example: a 1920
                             // by 3200 size gives min(960/1920, 1600/3200) = 0.5, so the output is
@@ -114,6 +117,8 @@ namespace SiProven.Droid.FrameWork
                                     if (bitmapScaled != null && !bitmapScaled.IsRecycled)
                                         bitmapScaled.Recycle();
                                 }
+                                if (!correctOrientationImage.IsRecycled)
+                                    correctOrientationImage.Recycle();
                             }
 
                             // Clean up

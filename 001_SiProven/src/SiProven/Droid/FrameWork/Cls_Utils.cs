@@ -498,11 +498,10 @@ namespace SiProven.Droid.FrameWork
         /// <param name="_view"></param>
         public static void EnableAnimateVisibility(this View _view)
         {
-            // The null-conditional check covers only the parent. A parent ViewGroup without a
-            // LayoutTransition still fails here.
+            // A parent without a LayoutTransition (animateLayoutChanges off) is left as it is.
             if ((int)Build.VERSION.SdkInt >= 16)
             {
-                (_view.Parent as ViewGroup)?.LayoutTransition.EnableTransitionType(Android.Animation.LayoutTransitionType.Changing);
+                (_view.Parent as ViewGroup)?.LayoutTransition?.EnableTransitionType(Android.Animation.LayoutTransitionType.Changing);
             }
         }
 
@@ -552,7 +551,9 @@ namespace SiProven.Droid.FrameWork
             int[] attrs = new int[] { Android.Resource.Attribute.SelectableItemBackground };
             // The attribute id is resolved from the given context's theme. If the theme lacks it,
             // the result is 0.
-            int selectableItemBackground = context.ObtainStyledAttributes(attrs).GetResourceId(0, 0);
+            var typedArray = context.ObtainStyledAttributes(attrs);
+            int selectableItemBackground = typedArray.GetResourceId(0, 0);
+            typedArray.Recycle();
             view.SetBackgroundResource(selectableItemBackground);
         }
 
@@ -602,6 +603,7 @@ namespace SiProven.Droid.FrameWork
         public static int GetSafeValue(this Intent intent, string key)
         {
             //If the intent key is a String we try to cast the value otherwhise we return.
+            if (intent.Extras?.Get(key) == null) return 0;
             if (intent.Extras.Get(key).GetType() == typeof(Java.Lang.String))
             {
                 return int.Parse(intent.Extras.GetString(key));
@@ -936,9 +938,8 @@ namespace SiProven.Droid.FrameWork
 
         public static void ToCloseMode(this Android.Support.V7.Widget.Toolbar toolbar, int resTitle = 0, Action closeListener = null)
         {
-            // With the default resTitle of 0, GetString is called with resource id 0 before the
-            // empty-title fallback can apply.
-            ToCloseMode(toolbar, SiProVen.Current.GetString(resTitle), closeListener);
+            // The default resTitle of 0 is no resource: the title falls back to the app name.
+            ToCloseMode(toolbar, resTitle == 0 ? null : SiProVen.Current.GetString(resTitle), closeListener);
         }
 
         public static string ToAppString(this int resource, params object[] args)
@@ -1038,9 +1039,12 @@ namespace SiProven.Droid.FrameWork
                 else if (IsDownloadsDocument(uri))
                 {
 
+                    // Newer Android gives ids that are not a number (such as "raw:/path" or
+                    // "msf:12"); those are queried through the document uri itself.
                     String id = DocumentsContract.GetDocumentId(uri);
-                    uri = ContentUris.WithAppendedId(
-                            global::Android.Net.Uri.Parse("content://downloads/public_downloads"), long.Parse(id));
+                    if (long.TryParse(id, out long downloadId))
+                        uri = ContentUris.WithAppendedId(
+                            global::Android.Net.Uri.Parse("content://downloads/public_downloads"), downloadId);
                 }
                 else if (IsMediaDocument(uri))
                 {

@@ -38,7 +38,7 @@ namespace SiProven.Droid.Holder
                 // date is held as 05-03-2024 and a date-time as 05-03-2024 14:30:00.
                 string format = pregunta.TipoRespuesta == Pregunta.Type.Fecha ? "dd-MM-yyyy" : "dd-MM-yyyy HH:mm:ss";
                 DateTime time = DateTime.ParseExact(someValue, format, null);
-                btnFecha.Text = time.ToString(pregunta.TipoRespuesta == Pregunta.Type.Fecha ? "ddd d MMM/yyyy" : "ddd d MMM/yyyy HH:mm tt");
+                btnFecha.Text = time.ToString(pregunta.TipoRespuesta == Pregunta.Type.Fecha ? "ddd d MMM/yyyy" : "ddd d MMM/yyyy hh:mm tt");
             }
             else
             {

@@ -33,9 +33,8 @@ namespace SiProven.Droid.Job
 		public override bool OnStartJob(JobParameters @params)
 		{
             Tick(this, SiProVenTypes.Monitor.Type.Monitoreo, SiProVen.Position,true);
-            // Returning true tells the scheduler work may still be running; Tick runs
-            // asynchronously.
-            return true;
+            // Tick runs on its own, so the job's work is done: false tells the scheduler so.
+            return false;
 		}
 
         public override bool OnStopJob(JobParameters @params)

@@ -30,6 +30,18 @@ namespace SiProven.Droid.PopUp
             CurrentName = _currentName;
         }
 
+        // The fragment manager recreates a shown dialog (rotation, restore) with this constructor;
+        // it has lost the screen and the handler, so it closes.
+        public ProcessTemplateNameDialog()
+        {
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (BaseActivity == null) DismissAllowingStateLoss();
+        }
+
         public delegate void OnMessageHandler(string message);
         public OnMessageHandler OnMessage { get; private set; }
 

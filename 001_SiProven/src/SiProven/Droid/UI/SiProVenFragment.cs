@@ -54,12 +54,12 @@ namespace SiProven.Droid.UI
         {
             View layout = base.OnCreateView(inflater, container, savedInstanceState);
 
-            // Added last, so it sits above the map view and sees every touch first. Assumes the
-            // base view is a ViewGroup.
+            // Wraps the map view, so every touch of a gesture passes through it on its way to the
+            // map.
             TouchableWrapper frameLayout = new TouchableWrapper(base.Activity, this);
             frameLayout.SetBackgroundColor(Color.Transparent);
-            ((ViewGroup) layout).AddView(frameLayout, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
-            return layout;
+            frameLayout.AddView(layout, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+            return frameLayout;
         }
 
         public void SetListener(OnTouchListener listener)

@@ -93,7 +93,8 @@ namespace SiProven.Droid.UI
 
             PointF point = new PointF(e.GetX(), e.GetY());
 
-            switch (e.Action)
+            // The masked action drops the pointer index that a second finger's events carry.
+            switch (e.ActionMasked)
             {
                 case MotionEventActions.Down:
                     last.Set(e.GetX(), e.GetY());

@@ -339,20 +339,17 @@ namespace Android.Support.V7.Widget
             public string NewText { get; private set; }
         }
 
-        /// <summary>The submitted query is NewText (the name this app's code reads).</summary>
         public partial class QueryTextSubmitEventArgs : EventArgs
         {
-            public QueryTextSubmitEventArgs(bool handled, string newText)
+            public QueryTextSubmitEventArgs(bool handled, string query)
             {
                 Handled = handled;
-                NewText = newText;
+                Query = query;
             }
 
             public bool Handled { get; set; }
 
-            public string NewText { get; private set; }
-
-            public string Query => NewText;
+            public string Query { get; private set; }
         }
 
         public partial class CloseEventArgs : EventArgs
