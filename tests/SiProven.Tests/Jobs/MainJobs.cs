@@ -96,6 +96,11 @@ namespace SiProven.Tests.Jobs
             string cleared = phone.Do("type search_src_text");
             Assert.Contains("\"Super Norte - Centro\"", cleared);
             Assert.Contains("\"Mini Sur - Chapultepec\"", cleared);
+            // A filter with no text at all (null) resets the list as the empty text does.
+            phone.Do("type search_src_text jalisco");
+            var list = (Android.Support.V7.Widget.RecyclerView)Phone.CurrentActivity.FindViewById(Resource.Id.recycler);
+            Phone.Run(() => ((SiProven.Droid.Adapter.ActivityAdapter)list.GetAdapter()).Filter.InvokeFilter((string)null));
+            Assert.Contains("\"Super Norte - Centro\"", phone.ScreenNow);
 
             // On another day of the planned filter the hint names that day.
             phone.ShowList("rdoIsPDV", "rdoPDVsSchedule", Today.AddDays(-1));

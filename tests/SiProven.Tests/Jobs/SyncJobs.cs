@@ -300,6 +300,11 @@ namespace SiProven.Tests.Jobs
             Assert.Equal("ErrorActivity", phone.Screen);
             Assert.Contains("toast: ", text);
             Assert.Contains(phone.SyncServerState()["errores"], e => (string)e["mensaje"] == "fallo de prueba");
+            // A second crash on the report covers it; once that one is left, the first report shows
+            // again without being sent again, and one tap leaves it.
+            phone.Do("crash segundo fallo", "tap buttonBackToApp");
+            Assert.Equal("ErrorActivity", phone.Screen);
+            Assert.Single(phone.SyncServerState()["errores"], e => (string)e["mensaje"] == "fallo de prueba");
             text = phone.Do("tap buttonBackToApp");
             Assert.True(phone.Screen == "MainActivity", text);
             Assert.DoesNotContain("fired 0", phone.Do("alarms"));
@@ -372,6 +377,20 @@ namespace SiProven.Tests.Jobs
             });
             phone.SyncIdle();
             Assert.True(status.Download.InfoActividades.IsSuccess);
+            // No photo waiting is no photo failing.
+            Assert.True(status.Upload.Photos.IsSuccess, status.Upload.Photos.Message);
+            Assert.Equal(0, second);
+
+            // Two calls at once, while the monitor check of the first one still waits.
+            AlarmHelper.SetMonitorAlarm(DateTime.Now.AddMinutes(-10));
+            var once = new System.Threading.Tasks.TaskCompletionSource<SynchronizationStatus>();
+            Android.StandIn.Phone.Run(() =>
+            {
+                SynchronizationService.Synchronize(App.Current, true, s => once.TrySetResult(s));
+                SynchronizationService.Synchronize(App.Current, true, s => second++);
+            });
+            Assert.True(once.Task.Wait(60000));
+            phone.SyncIdle();
             Assert.Equal(0, second);
         }
 
