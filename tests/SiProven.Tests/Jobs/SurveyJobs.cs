@@ -82,6 +82,17 @@ namespace SiProven.Tests.Jobs
             Assert.Contains("\"Categoría\" \"Botanas\"", text);
             Assert.Contains("\"Producto\" \"Papas\"", text);
             Assert.Contains("\"Puntaje del anaquel\" \"52\"", text);
+            // AVG takes the chosen options whose valor is a number: none of them gives 0. (Leaving the
+            // survey writes its questions back, so the rows change while it is closed.)
+            phone.Do("back");
+            PhoneFixture.Sql("UPDATE opcion SET valor = 'n/a' WHERE opcion_id = 1014");
+            PhoneFixture.Sql("UPDATE pregunta SET formula = 'AVG{106}' WHERE pregunta_id = 110");
+            string average = phone.OpenSurvey("Auditoría de anaquel");
+            phone.Do("back");
+            PhoneFixture.Sql("UPDATE opcion SET valor = '1' WHERE opcion_id = 1014");
+            PhoneFixture.Sql("UPDATE pregunta SET formula = '({102} + {107}) * 2 + {103} + SUM{105}' WHERE pregunta_id = 110");
+            Assert.Contains("\"Puntaje del anaquel\" \"0\"", average);
+            Assert.Contains("\"Puntaje del anaquel\" \"52\"", phone.OpenSurvey("Auditoría de anaquel"));
         }
 
         [Fact]
