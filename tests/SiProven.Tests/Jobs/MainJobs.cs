@@ -167,6 +167,9 @@ namespace SiProven.Tests.Jobs
             Assert.Equal(new[] { 1008 }, await Ids(MainActivity.FilterStatus.Planeada, true, Today.AddDays(1)));
             Assert.Equal(new[] { 1008, 1007 }, await Ids(MainActivity.FilterStatus.NoReportada, true, Today.AddDays(-1)));
             Assert.Equal(new[] { 1007, 1008 }, (await Ids(MainActivity.FilterStatus.Todas, true, Today.AddDays(5))).OrderBy(i => i));
+            // No kind filter: both kinds, under the visits' rules.
+            Assert.Contains(1001, (await MainActivity.Get(Today, MainActivity.FilterStatus.Todas, null)).OfType<ActividadListado>().Select(a => a.actividad_id));
+            Assert.Contains(1004, (await MainActivity.Get(Today, MainActivity.FilterStatus.NoReportada, null)).OfType<ActividadListado>().Select(a => a.actividad_id));
 
             // Grouped lists start each day with its header; the all filter is flat.
             List<QueryResult> grouped = await MainActivity.Get(Today, MainActivity.FilterStatus.Planeada, false);

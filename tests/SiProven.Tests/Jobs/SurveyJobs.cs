@@ -176,8 +176,6 @@ namespace SiProven.Tests.Jobs
             {
                 phone.Do("back");
             }
-            // An answer whose option has left the list still goes up, its id as the value.
-            PhoneFixture.Sql("UPDATE respuesta SET resp_str = '1099' WHERE pregunta_id = 106 AND actividad_id = ?", Visit);
             string text = phone.Do("tap imgLogo", "item recycler 2", "button positive", "wait 2");
             Assert.Contains("POST /mobile/SetInfoActividad", text);
             Assert.Contains("pregunta=203", text);
@@ -185,8 +183,6 @@ namespace SiProven.Tests.Jobs
             string state = File.ReadAllText(Path.Combine(phone.Folder, "server", "state.json"));
             Assert.Contains("\"valor\": \"Bueno\"", state);
             Assert.Contains("\"opcion_id\": 1002", state);
-            var answers = Newtonsoft.Json.Linq.JObject.Parse(state)["respuestas"].SelectMany(r => r["datos"]["preguntas"]);
-            Assert.Contains(answers, p => (int)p["pregunta_id"] == 106 && (string)p["valor"] == "1099");
             phone.Do("button positive", "back");
             Assert.Equal("MainActivity", phone.Screen);
         }

@@ -65,14 +65,13 @@ namespace SiProven.Droid.FrameWork
 
             switch (status)
             {
-                // IsTarea.Value is read without a null check in this branch and in the NoReportada
-                // branch. A null IsTarea throws InvalidOperationException here, even though the
-                // generic filter above accepts null.
+                // A null IsTarea (no kind filter above) takes the activities' rules here and in the
+                // NoReportada branch, as the task cutoff below does.
                 case MainActivity.FilterStatus.Todas:
                     // For tasks this branch shows everything planned from today on. For activities
                     // it shows only the exact day 'current', compared as a 'yyyy-MM-dd' string
                     // against the stored value.
-                    querySelect += IsTarea.Value
+                    querySelect += IsTarea == true
                         ? "AND date(a.fecha_planeada) >= date('now') "
                         : $"AND a.fecha_planeada = '{current.ToString("yyyy-MM-dd")}' ";
                     break;
@@ -83,7 +82,7 @@ namespace SiProven.Droid.FrameWork
                     // not FORZADA. CheckOut and UpdateActivityToReported set autorizada to
                     // FORZADA, which takes the row out of this list.
                     if (status == MainActivity.FilterStatus.NoReportada)
-                        querySelect += IsTarea.Value 
+                        querySelect += IsTarea == true
                             ? string.Empty
                             : $"AND a.autorizada != {(int)Finalizada.FORZADA} AND date(a.fecha_planeada) < date('now') ";
 
