@@ -808,7 +808,7 @@ namespace SiProven.Droid
                 // Photos are sent one at a time, so one failure does not stop the rest.
                 var imagenes = await Repository.Instance.Connection.Table<Imagen>().Where(i => i.sync == 0 && i.is_completa == 1).ToListAsync();
 				int correctPhotos = 0, fails = 0;
-				bool photosSucceded = false;
+				bool photosSucceded = true;
 				foreach (var _imagen in imagenes)
 				{
 					try
@@ -832,7 +832,6 @@ namespace SiProven.Droid
 
 						if (response != null && response.Status.Code == ResultStatus.ResultCode.Ok)
 						{
-							photosSucceded = true;
 							correctPhotos++;
 							await Repository.Instance.Execute("UPDATE imagenes SET sync = 1 WHERE imagen_id = ?", _imagen.imagen_id);
 							_imagen.sync = 1;
@@ -851,7 +850,7 @@ namespace SiProven.Droid
                     }
 				}
                 // The result is a success only when no photo failed (none to send included).
-                if (fails == 0)
+                if (photosSucceded)
                 {
                     status.Photos = SyncResult.Success(correctPhotos > 0 ? $"OK: {correctPhotos} fotos subidas correctamente" : string.Empty);
                 }
