@@ -200,7 +200,7 @@ namespace SiProVen.Shared.Entities
         /// </summary>
         public void Error(bool isError, int resMessage)
         {
-            Error(isError, (string)null);
+            Error(isError, null);
         }
 
         /// <summary>

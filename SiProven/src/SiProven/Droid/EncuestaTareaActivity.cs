@@ -183,8 +183,7 @@ namespace SiProven.Droid
             }
 
             // init questions
-            var questions = await InitEncuesta(ActivityId, ProcesoId, ProcesoActividad, IsPlantilla, true, ReadOnly);
-            Questions = questions;
+            Questions = await InitEncuesta(ActivityId, ProcesoId, ProcesoActividad, IsPlantilla, true, ReadOnly);
 
 
             // An empty question list shows the empty state instead, with a message that depends on
@@ -193,9 +192,9 @@ namespace SiProven.Droid
             {
                 Questions.ForEach(q =>
                 {
-                    if ((q as Pregunta).HasDependencies)
+                    if (q.HasDependencies)
                     {
-                        (q as Pregunta).Expression = new Expression((q as Pregunta).formula);
+                        q.Expression = new Expression(q.formula);
                     }
                 });
 
@@ -585,7 +584,7 @@ namespace SiProven.Droid
             // and the adapter both rely on this order.
             List<Pregunta> questions = await Repository.Instance.Connection.Table<Pregunta>()
                                     .Where(v => v.proceso_id == proceso_id && v.status == 1)
-                                    .OrderBy(v => (int)v.orden).ToListAsync();
+                                    .OrderBy(v => v.orden).ToListAsync();
 
 
             string referencia_id = null;

@@ -158,13 +158,9 @@ namespace SiProven.Droid
         {
             return await Task.Run(async () =>
             {
-                var results = new List<QueryResult>();
-
                 // The query is scoped to the current activity returned by ActividadActualHelper.
                 var activities = (from result in await Repository.Instance.Connection.QueryAsync<ActividadListado>(QueryDispatcher.ActivityToForce(ActividadActualHelper.GetCurrentActivity())) select (QueryResult)result).ToList();
-                results = ActivityAdapter.GroupByDate(activities);
-
-                return results;
+                return ActivityAdapter.GroupByDate(activities);
             });
         }
 

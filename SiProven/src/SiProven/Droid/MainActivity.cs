@@ -335,7 +335,6 @@ namespace SiProven.Droid
         {
             return await Task.Run(async () =>
             {
-                List<QueryResult> result = new List<QueryResult>();
                 var items = await Repository.Instance.Connection.QueryAsync<ActividadListado>(QueryDispatcher.ActivityTaskList(pDate, pStatus, pIsTarea, -1));
                 items.ForEach(act => act.current = act.actividad_id == ActividadActualHelper.GetCurrentActivity());
                 switch (pStatus)
@@ -346,7 +345,7 @@ namespace SiProven.Droid
                     case FilterStatus.NoReportada:
                         return ActivityAdapter.GroupByDate(items.Cast<QueryResult>().ToList());
                 }
-                return result;
+                return new List<QueryResult>();
             });
         }
 

@@ -173,15 +173,8 @@ namespace SiProven.Droid
 					if (!current_tasks.Any()) continue;
 					foreach (var _task in current_tasks)
 					{
-						var added = false;
-
 						var procesos = await Repository.Instance.Connection.Table<ProcesoActividad>().Where(a => a.actividad_id == _task.actividad_id && a.is_complete == 1).ToListAsync();
-						if (procesos.Any())
-						{
-							added = true;
-						}
-
-						if (added == false) continue;
+						if (!procesos.Any()) continue;
 						if(response.Activities.Find(a => a.actividad_id == _task.actividad_id) == null)
 							response.Activities.Add(_task);
 					}

@@ -135,7 +135,7 @@ namespace SiProven.Droid
         {
             // Only an Ok result from the forced upload screen is passed on to the caller, so the
             // calling screen can refresh; other request codes and cancelled results are ignored.
-            if ((int)resultCode == (int)Result.Ok && requestCode == FromCheckOutRequestCode)
+            if (resultCode == Result.Ok && requestCode == FromCheckOutRequestCode)
                 SetResult(Result.Ok);
         }
 

@@ -127,7 +127,7 @@ namespace SiProven.Droid.Adapter
                         // Both upload types share one holder. The flag is true only for
                         // SubirFotoCarrete, which picks images rather than any file.
                         return new SubirArchivoHolder(GetInflatedView(Resource.Layout.recycler_item_subir_archivo, parent), ActivityId,
-                            (int)viewType == (int)Pregunta.Type.SubirFotoCarrete, OnSubirArchivoClick, OnSubirArchivoPreviewClick, OnSubirArchivoEliminarClick);
+                            viewType == (int)Pregunta.Type.SubirFotoCarrete, OnSubirArchivoClick, OnSubirArchivoPreviewClick, OnSubirArchivoEliminarClick);
                     }
                 case Pregunta.Type.Aviso:
                     {
@@ -645,7 +645,6 @@ namespace SiProven.Droid.Adapter
             }
             if (selected.Count > 0)
             {
-                var all = new List<string>();
                 // Labels come only from ids that match an option, in the order of the answer. Ids
                 // with no matching option stay in Answer but get no label.
                 var labels = selected.Join
@@ -653,9 +652,8 @@ namespace SiProven.Droid.Adapter
                     o => int.Parse(o),
                     i => i.opcion_id,
                     (o, i) => { return i.nombre; }).ToList();
-                all.AddRange(labels);
                 opciones.Answer = string.Join(",", selected);
-                opciones.Labels = all.Count > 0 ? string.Join(", ", all.ToArray()) : Respuesta.Empty;
+                opciones.Labels = labels.Count > 0 ? string.Join(", ", labels.ToArray()) : Respuesta.Empty;
             }
             else
             {
@@ -775,8 +773,6 @@ namespace SiProven.Droid.Adapter
                 var option = await conn.FindAsync<Opcion>(o => o.opcion_id == item);
                 if (option != null) opciones.Add(option);
             }
-            var catalogo = await Repository.Instance.Connection
-                .FindAsync<Catalogo>(c => c.catalogo_id == questionLocal.catalogo_id);
             var dependencies = Items.Where(p => p.padre_id == questionLocal.pregunta_id);
             var referencia_id = default(string);
             var actividad = await Repository.Instance.Connection
@@ -970,15 +966,13 @@ namespace SiProven.Droid.Adapter
             }
             if (selected.Count > 0)
             {
-                var all = new List<string>();
                 var labels = selected.Join
                     (pregunta.Opciones,
                     o => int.Parse(o),
                     i => i.opcion_id,
                     (o, i) => { return i.nombre; }).ToList();
-                all.AddRange(labels);
                 if (button != null)
-                    button.Text = string.Join(", ", all.ToArray());
+                    button.Text = string.Join(", ", labels.ToArray());
                 // The answer is rewritten from the split entries, so Respuesta always ends up as
                 // the ids joined by commas.
                 pregunta.Respuesta = string.Join(",", selected.ToArray());
@@ -1268,7 +1262,6 @@ namespace SiProven.Droid.Adapter
 
         private void OnAddImageClick(int position)
         {
-            var pregunta = Items[position];
             var activity = Context as EncuestaTareaActivity;
             if (activity != null) activity.Position = position;
             Base.BaseActivity.ImageIntent(Context, OnGalleryImageSelected);

@@ -60,8 +60,7 @@ namespace SiProven.Droid.Database
 		{
 			try
 			{
-				string result = await Connection.ExecuteScalarAsync<string>("PRAGMA wal_checkpoint;");
-				return result;
+				return await Connection.ExecuteScalarAsync<string>("PRAGMA wal_checkpoint;");
 			}
 			catch (Exception)
 			{
@@ -189,8 +188,7 @@ namespace SiProven.Droid.Database
 		{
 			try
 			{
-				var id = await Instance.Connection.ExecuteAsync(query, args);
-				return id;
+				return await Instance.Connection.ExecuteAsync(query, args);
 			}
 			catch
 			{

@@ -63,7 +63,7 @@ namespace SiProven.Droid.FrameWork
             {
 
                 var p = this.Preferences;
-                User user = new User()
+                return new User()
                 {
                     user_id = p.GetInt("_UserId", 0),
                     user_real_name = p.GetString("_UserRealName", string.Empty),
@@ -71,7 +71,6 @@ namespace SiProven.Droid.FrameWork
                     is_supervisor = p.GetBoolean("_IsSupervisor", false) ? 1 : 0,
                     debug = p.GetBoolean("_DebugMode", false) ? 1 : 0,
                 };
-                return user;
             }
         }
 
@@ -114,8 +113,7 @@ namespace SiProven.Droid.FrameWork
         {
             get
             {
-                var preferences = this.Preferences;
-                return preferences.GetBoolean("_IsUserInactive", false);
+                return this.Preferences.GetBoolean("_IsUserInactive", false);
             }
         }
 

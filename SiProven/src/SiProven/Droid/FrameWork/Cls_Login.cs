@@ -18,9 +18,6 @@ namespace SiProven.Droid.FrameWork
     {
         Base.Base Context;
 
-		/// <summary>
-		/// The context must be an Android Context, since GetString casts it to one.
-		/// </summary>
 		public Cls_Login(Base.Base context)
 		{
 			Context = context;
@@ -79,7 +76,7 @@ namespace SiProven.Droid.FrameWork
 
 						MonitorJob.StartNow(true);
 						AppPreferences.Instance.ActivateUser();
-						OnSuccess(((Context)Context).GetString(Resource.String.message_login_success), loggedUser);
+						OnSuccess(Context.GetString(Resource.String.message_login_success), loggedUser);
 					}
                     else if (response.Status.Code == ResultStatus.ResultCode.Error)
 					{
@@ -155,7 +152,7 @@ namespace SiProven.Droid.FrameWork
 			}
 			else
 			{
-				txtUsername.Error = ((Context)Context).GetString(Resource.String.login_required_user);
+				txtUsername.Error = Context.GetString(Resource.String.login_required_user);
 				txtUsername.RequestFocus();
 				valid = false;
 			}
@@ -166,7 +163,7 @@ namespace SiProven.Droid.FrameWork
 			}
 			else
 			{
-				txtPassword.Error = ((Context)Context).GetString(Resource.String.login_required_pass);
+				txtPassword.Error = Context.GetString(Resource.String.login_required_pass);
 				if (!valid)
 				{
 					txtUsername.RequestFocus();

@@ -46,8 +46,7 @@ namespace SiProven.Droid.FrameWork
             if (System.Object.Equals(value, default(TObject)) && !typeof(TObject).IsValueType) 
                 return null;
 
-            var holder = new JavaHolder(value);
-            return holder;
+            return new JavaHolder(value);
         }
 
     }

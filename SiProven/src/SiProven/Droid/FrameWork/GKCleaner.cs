@@ -47,10 +47,9 @@ namespace SiProven.Droid.FrameWork
 					{
 						procesos = await Repository.Instance.Connection.QueryAsync<ProcesoPDV>(QueryDispatcher.ProcessInActivity(actividad.procesos), new object[0]);
 					}
-					var allp = procesos;
 					// Only synced processes are cleaned, so answers not yet uploaded stay on the
 					// device even though their visit is deleted.
-					procesos = allp.Where(p => p.sync == 1).ToList();
+					procesos = procesos.Where(p => p.sync == 1).ToList();
 
 					var procesos_syncd = procesos.Where(p => p.is_plantilla == 0).ToList();
 					var procesos_plantilla = procesos.Where(p => p.is_plantilla == 1).ToList();

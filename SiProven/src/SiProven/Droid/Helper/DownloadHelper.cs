@@ -152,8 +152,7 @@ namespace SiProven.Droid.Helper
 
             if (_descarga != null)
             {
-                DownloadStatus ds = this.QueryDownloadStatus(_descarga);
-                return ds == DownloadStatus.Successful;
+                return this.QueryDownloadStatus(_descarga) == DownloadStatus.Successful;
             }
 
             return null;
@@ -206,8 +205,7 @@ namespace SiProven.Droid.Helper
                 if (uriString != null)
                 {
                     Java.IO.File file = new Java.IO.File(Android.Net.Uri.Parse(uriString).Path);
-                    var path = file.AbsolutePath;
-                    return path;
+                    return file.AbsolutePath;
                 }
             }
 

@@ -40,17 +40,17 @@ namespace SiProven.Droid.Holder
             // icon.
             if (string.IsNullOrEmpty(pregunta.filename))
             {
-                Action.Text = ((Context)context).GetString(Resource.String.btn_sin_archivo);
+                Action.Text = context.GetString(Resource.String.btn_sin_archivo);
                 Action.SetCompoundDrawablesWithIntrinsicBounds(null, null, null, null);
             }
             else if (!DownloadHelper.Exists(pregunta.filename))
             {
-                Action.Text = ((Context)context).GetString(Resource.String.btn_descargar_x);
+                Action.Text = context.GetString(Resource.String.btn_descargar_x);
                 Action.SetCompoundDrawablesWithIntrinsicBounds(Cls_Utils.GetDrawable(ItemView.Context, Resource.Drawable.ic_download, Resource.Color.paletteBlue), null, null, null);
             }
             else
             {
-                Action.Text = ((Context)context).GetString(Resource.String.btn_abrir_x);
+                Action.Text = context.GetString(Resource.String.btn_abrir_x);
                 Action.SetCompoundDrawablesWithIntrinsicBounds(Cls_Utils.GetDrawable(ItemView.Context, Resource.Drawable.ic_open, Resource.Color.paletteBlue), null, null, null);
             }
         }

@@ -16,9 +16,8 @@ namespace SiProven.Droid.Job
 		public static JobInfo.Builder CreateJobBuilderUsingJobId<T>(
 			this Context context, int jobId) where T : Android.App.Job.JobService
 		{
-			var builder = new JobInfo.Builder(jobId,
+			return new JobInfo.Builder(jobId,
 							  new ComponentName(context, Java.Lang.Class.FromType(typeof(T))));
-			return builder;
 		}
 
 		/// <summary>

@@ -211,7 +211,6 @@ namespace SiProven.Droid.PopUp
 
         public void SaveImage(Bitmap bitmap, Android.Net.Uri uri, bool saveImage)
         {
-            Intent data = new Intent();
             var quality = 55;
             bool saved = false;
             if (bitmap != null)

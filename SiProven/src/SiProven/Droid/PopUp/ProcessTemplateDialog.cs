@@ -104,7 +104,7 @@ namespace SiProven.Droid.PopUp
                     nombre = p.nombre,
                     is_plantilla = p.is_plantilla,
                     status = p.status
-                }).Cast<QueryResult>().ToList());
+                }));
             }
 
             // Iterar actividades con existencia de Tareas cuando actividad no es tarea

@@ -19,8 +19,6 @@ namespace SiProven.Droid.UI
 
         public override void GetItemOffsets(Rect outRect, View view, RecyclerView parent, RecyclerView.State state)
         {
-            int position = parent.GetChildLayoutPosition(view);
-
             // Every item, including the last, gets trailing space on the right.
             outRect.Right = space;
         }

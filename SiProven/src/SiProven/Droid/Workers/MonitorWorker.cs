@@ -58,7 +58,6 @@ namespace SiProven.Droid.Workers
 
         static bool IsWorkScheduled(string tag)
         {
-            var instance = WorkManager.Instance;
             var status = WorkManager.Instance.GetWorkInfosForUniqueWorkLiveData(tag);
             // The LiveData is read without an observer, so a null value counts as not scheduled.
             if (status.Value == null)
