@@ -39,7 +39,7 @@ namespace SiProVen.Shared.Entities
             Galeria = 19
         }
 
-        private const int Comentario = 16;
+        public const int Comentario = 16;
 
         [PrimaryKey]
         public int? pregunta_id { get; set; }

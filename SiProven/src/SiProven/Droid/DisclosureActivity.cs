@@ -148,7 +148,7 @@ namespace SiProven.Droid
         /// </summary>
         private void PermissionOK()
         {
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 30)
+            if (Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.R)
             {
                 CheckBackgroundLocationPermissionAPI30(); return;
             }

@@ -212,7 +212,7 @@ namespace SiProven.Droid
                         // the list the adapter receives.
                         Questions.Insert(0, new Pregunta
                         {
-                            tipo_respuesta_id = 16,
+                            tipo_respuesta_id = Pregunta.Comentario,
                             nombre = GetString(Resource.String.hint_mdlst_comment)
                         });
                     }

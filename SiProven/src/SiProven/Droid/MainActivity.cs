@@ -254,7 +254,7 @@ namespace SiProven.Droid
             await Repository.Instance.Connection.RunInTransactionAsync(connection =>
             {
                 connection.Table<Actividad>()
-                .Where(v => v.autorizada == 4 || v.autorizada == 1  ).ToList()
+                .Where(v => v.autorizada == (int)Finalizada.FORZADA || v.autorizada == 1  ).ToList()
                 .ForEach(activity =>
                 {
                     activity.completed = 1;

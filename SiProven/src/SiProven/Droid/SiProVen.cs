@@ -288,7 +288,7 @@ namespace SiProven.Droid
             {
                 if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
                 {
-                    SecurityLocationMode mode = 0;
+                    SecurityLocationMode mode = SecurityLocationMode.Off;
                     try
                     {
                         // If the setting is missing, mode stays 0 (Off) and location is reported
@@ -509,7 +509,7 @@ namespace SiProven.Droid
             {
                 if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
                 {
-                    SecurityLocationMode mode = 0;
+                    SecurityLocationMode mode = SecurityLocationMode.Off;
                     try
                     {
                         mode = Cls_Utilities.ParseTo<SecurityLocationMode>(Settings.Secure.GetInt(ContentResolver, Settings.Secure.LocationMode));

@@ -146,7 +146,7 @@ namespace SiProven.Droid
 				else
 				{
 					response.Activities = await Repository.Instance.Connection.Table<Actividad>().Where(a =>
-						(a.autorizada == 4 && a.completed == 1 && a.sync == 0)
+						(a.autorizada == (int)Finalizada.FORZADA && a.completed == 1 && a.sync == 0)
 						|| (a.actividad_id == current_id && a.sync == 0)
 						|| (a.fecha_real_inicio != null && a.fecha_real_inicio != string.Empty && a.is_local == 1 && a.sync == 0 && a.actividad_server_id != 0) //Nuevas (el servidor regresó id)
 						|| (a.fecha_real_inicio != null && a.fecha_real_inicio != string.Empty && a.is_tarea == 1 && a.sync == 0))
@@ -265,7 +265,7 @@ namespace SiProven.Droid
 							proceso_actividad_nombre = procesoActividad.is_plantilla == 1 ? (string.IsNullOrEmpty(procesoActividad.nombre_plantila) ? proceso.nombre : procesoActividad.nombre_plantila) : null
 						};
 						//Archivos descargables
-						var archivos = await Repository.Instance.Connection.Table<Archivo>().Where(a=> a.actividad_id == actividad.actividad_id && a.status == 1).ToListAsync();
+						var archivos = await Repository.Instance.Connection.Table<Archivo>().Where(a=> a.actividad_id == actividad.actividad_id && a.status == Archivo.ACTIVE).ToListAsync();
 						if (archivos.Count > 0)
 						{
 							foreach (var archivo in archivos)
@@ -619,7 +619,7 @@ namespace SiProven.Droid
 			{
 				// Check-outs cover finished activities whose check-out is not yet sent, plus
 				// requested ones that have a check-out latitude.
-				var _finishedActivities = data.Activities.Where(v => (v.autorizada == 4 && v.completed == 1 && v.sync == 0 && !v.sync_check_out)
+				var _finishedActivities = data.Activities.Where(v => (v.autorizada == (int)Finalizada.FORZADA && v.completed == 1 && v.sync == 0 && !v.sync_check_out)
 					|| (ids != null && v.latitude_check_out != null && ids.Contains(v.actividad_server_id == 0 ? v.actividad_id.Value : v.actividad_server_id))).ToList();
 
 				var checkOuts = GetActivitiesCheck(_finishedActivities, false);
@@ -743,7 +743,7 @@ namespace SiProven.Droid
 						{
 							// Only finished activities are marked synced. Current or task
 							// activities stay unsynced and are picked up again.
-							if (a.autorizada != 4 || a.completed != 1 || ids != null) continue;
+							if (a.autorizada != (int)Finalizada.FORZADA || a.completed != 1 || ids != null) continue;
 							a.sync = 1;
 							var query = "UPDATE actividad SET sync = 1 WHERE actividad_id = ?";
 							await Repository.Instance.Connection.ExecuteAsync(query, a.actividad_id);
@@ -1036,7 +1036,7 @@ namespace SiProven.Droid
 								// New activities that are already finished (autorizada 4) arrive
 								// marked as synced with their check-in sent, so they are never
 								// uploaded back.
-								if (actividad.autorizada == 4)
+								if (actividad.autorizada == (int)Finalizada.FORZADA)
 								{
 									actividad.sync = 1;
 									actividad.first_time = true;

@@ -215,7 +215,7 @@ namespace SiProven.Droid
                             cuadrilla_id = Cls_Login.CuadrillaId,
                             fecha_inicio = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fff"),
                             user_id = Cls_Login.UserId,
-                            estatus = 1,
+                            estatus = (int)Operacion.Status.Iniciada,
                             indicator = (int)position.Indicator
                         };
 
@@ -298,7 +298,7 @@ namespace SiProven.Droid
                             // fails, Current keeps these values but the finish button stays
                             // enabled so the close can be retried.
                             Current.fecha_fin = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fff");
-                            Current.estatus = 2;
+                            Current.estatus = (int)Operacion.Status.Finalizada;
                             Current.indicator = (int)position.Indicator;
 
                             // Actualizar la operacion

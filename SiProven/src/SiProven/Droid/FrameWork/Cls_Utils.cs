@@ -156,7 +156,7 @@ namespace SiProven.Droid.FrameWork
             var actualColor = new Color(ContextCompat.GetColor(context, color));
 
             //Apply color filter.
-            if ((int)Build.VERSION.SdkInt >= 29)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
                 drawable.SetColorFilter(new BlendModeColorFilter(actualColor, BlendMode.SrcAtop));
             else
                 drawable.SetColorFilter(actualColor, PorterDuff.Mode.Multiply);
@@ -176,7 +176,7 @@ namespace SiProven.Droid.FrameWork
             DrawableCompat.SetTint(drawable.Mutate(), actualColor);
 
             //Apply color filter.
-            if ((int)Build.VERSION.SdkInt >= 29)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
                 drawable.SetColorFilter(new BlendModeColorFilter(actualColor, BlendMode.SrcAtop));
             else
                 drawable.SetColorFilter(actualColor, PorterDuff.Mode.Multiply);
@@ -361,7 +361,7 @@ namespace SiProven.Droid.FrameWork
         public static void SetTextAsHTML(this TextView textView, string input)
         {
             // For HTML encoded text
-            if ((int)Build.VERSION.SdkInt >= 24)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.N)
                 textView.TextFormatted = Android.Text.Html.FromHtml(input, FromHtmlOptions.ModeLegacy);
             else
                 textView.TextFormatted = Android.Text.Html.FromHtml(input);
@@ -649,7 +649,7 @@ namespace SiProven.Droid.FrameWork
             EditText searchText = search.FindViewById<EditText>(Resource.Id.search_src_text);
             if (searchText != null)
             {
-                if ((int)Build.VERSION.SdkInt < 23)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.M)
                     searchText.SetTextAppearance(searchText.Context, TextAppearanceStyle);
                 else
                     searchText.SetTextAppearance(TextAppearanceStyle);
@@ -660,7 +660,7 @@ namespace SiProven.Droid.FrameWork
 
         public static void SetAppearance(this TextView _textview, Context _context, int _resId = TextAppearanceStyle)
         {
-            if ((int)Build.VERSION.SdkInt < 23)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.M)
                 _textview.SetTextAppearance(_context, _resId);
             else
                 _textview.SetTextAppearance(_resId);
@@ -1026,7 +1026,7 @@ namespace SiProven.Droid.FrameWork
             String selection = null;
             String[] selectionArgs = null;
             // Uri is different in versions after KITKAT (Android 4.4), we need to
-            if ((int)Build.VERSION.SdkInt >= 19 && DocumentsContract.IsDocumentUri(SiProVen.Current, uri))
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat && DocumentsContract.IsDocumentUri(SiProVen.Current, uri))
             {
 
                 if (IsExternalStorageDocument(uri))

@@ -30,7 +30,7 @@ namespace SiProven.Droid.FrameWork
 
         public static bool CheckBackgroundPermission(Activity context)
         {
-            if ((int)Build.VERSION.SdkInt < 29)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.Q)
                 return CheckLocationPermission(context);
             return CheckLocationPermission(context) && IsPermissionEnabled(context, Manifest.Permission.AccessBackgroundLocation);
         }

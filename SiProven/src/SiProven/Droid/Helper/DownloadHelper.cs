@@ -117,7 +117,7 @@ namespace SiProven.Droid.Helper
             if (System.IO.File.Exists(path))
             {
                 //fixes issue where modern Android won't let you move files using java.io.File.renameTo(java.io.File)
-                if ((int)Build.VERSION.SdkInt >= 29)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
                 {
                     FileUtils.Copy(new Java.IO.FileInputStream(path).FD, new Java.IO.FileOutputStream(file_path).FD);
                 }

@@ -27,13 +27,13 @@ namespace SiProven.Droid.Helper
 
                 // From API 29 this is always null, so callers must handle a missing identifier.
                 // Below 26 DeviceId is read, and from 26 to 28 Imei.
-                if ((int)Build.VERSION.SdkInt >= 29)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Q)
                 {
                     return null;
                 }
                 else
                 {
-                    if ((int)Build.VERSION.SdkInt < 26)
+                    if (Build.VERSION.SdkInt < BuildVersionCodes.O)
                     {
                         return telephonyManager.DeviceId;
                     }

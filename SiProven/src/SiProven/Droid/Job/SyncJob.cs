@@ -98,7 +98,7 @@ namespace SiProven.Droid.Job
         public static void StartNow(bool now = default, bool sync = false)
         {
             var alarm = SiProVen.Current.ApplicationContext.GetSystemService("alarm") as AlarmManager;
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 alarm.SetAlarmClock(new AlarmManager.AlarmClockInfo(now ? JavaSystem.CurrentTimeMillis() :
                     JavaSystem.CurrentTimeMillis() + (long)TimeSpan.FromMinutes(15).TotalMilliseconds, SyncIntent), SyncIntent);

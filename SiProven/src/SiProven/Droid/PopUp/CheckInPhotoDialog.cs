@@ -54,9 +54,9 @@ namespace SiProven.Droid.PopUp
 
             if (resultCode == (int)Result.Ok)
             {
-                // 230 is the camera/chooser request started by OnChooserReady; 231 returns a ready
-                // path in the "ObleRo_Path" extra.
-                if (requestCode == 230)
+                // SelectPictureRequestCode is the camera/chooser request started by OnChooserReady;
+                // PublishImageRequestCode returns a ready path in the "ObleRo_Path" extra.
+                if (requestCode == MediaUtils.SelectPictureRequestCode)
                 {
                     if (Output != null)
                     {
@@ -68,14 +68,14 @@ namespace SiProven.Droid.PopUp
                     else
                         Cls_Utils.Toast(Activity, Resource.String.error_leer_foto, ToastLength.Long);
                 }
-                else if (requestCode == 231)
+                else if (requestCode == MediaUtils.PublishImageRequestCode)
                 {
                     var actPath = data.GetStringExtra("ObleRo_Path");
                     SetImage(actPath);
                 }
             }
             else if (resultCode == (int)Result.Canceled)
-                if (requestCode == 230)
+                if (requestCode == MediaUtils.SelectPictureRequestCode)
                     if (Output != null)
                         FileHelper.Delete(Output.Path);
         }
@@ -107,7 +107,7 @@ namespace SiProven.Droid.PopUp
         {
             Output = path;
             FileUri = file;
-            StartActivityForResult(intent, 230);
+            StartActivityForResult(intent, MediaUtils.SelectPictureRequestCode);
         }
 
 

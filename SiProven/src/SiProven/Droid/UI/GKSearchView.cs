@@ -55,7 +55,7 @@ namespace SiProven.Droid.UI
             {
                 // SetTextAppearance(int) exists only from API 23; earlier versions need the
                 // Context overload.
-                if ((int)Build.VERSION.SdkInt < 23)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.M)
                 {
                     autoComplete.SetTextAppearance(Context, Android.Resource.Style.TextAppearanceMediumInverse);
                 }

@@ -16,7 +16,7 @@ namespace SiProven.Droid.UI
     public class ZoomableImageView : ImageView, View.IOnTouchListener
     {
         /// <summary>
-        /// m receives the matrix values; m[2] and m[5] are the X and Y translation.
+        /// m receives the matrix values; Matrix.MtransX and Matrix.MtransY index the X and Y translation.
         /// </summary>
         public Matrix matrix = new Matrix();
         public float[] m;
@@ -88,8 +88,8 @@ namespace SiProven.Droid.UI
             // The scale detector sees every event first and may switch mode to ZOOM.
             mScaleDetector.OnTouchEvent(e);
             matrix.GetValues(m);
-            float x = m[2];
-            float y = m[5];
+            float x = m[Matrix.MtransX];
+            float y = m[Matrix.MtransY];
 
             PointF point = new PointF(e.GetX(), e.GetY());
 
@@ -255,8 +255,8 @@ namespace SiProven.Droid.UI
             {
                 image.matrix.PostScale(scaleFactor, scaleFactor, detector.FocusX, detector.FocusY);
                 image.matrix.GetValues(image.m);
-                float x = image.m[2];
-                float y = image.m[5];
+                float x = image.m[Matrix.MtransX];
+                float y = image.m[Matrix.MtransY];
 
                 // Shrinking can pull an edge inside the view; these translations push it back to
                 // the limits.
@@ -278,8 +278,8 @@ namespace SiProven.Droid.UI
                 if (scaleFactor < 1.0)
                 {
                     image.matrix.GetValues(image.m);
-                    float x = image.m[2];
-                    float y = image.m[5];
+                    float x = image.m[Matrix.MtransX];
+                    float y = image.m[Matrix.MtransY];
                     if (scaleFactor < 1.0)
                     {
                         // Still narrower than the view: only the vertical position is corrected.
