@@ -187,7 +187,7 @@ namespace SiProven.Droid
         private void ShowBackgroundDialogPermission()
         {
             Cls_Utils.Confirm(this, Resource.String.txt_background_permission, Resource.String.rationale_background_access, Resource.String.go_to_config,
-                        (IntentSender, e) =>
+                        (sender, e) =>
                         {
                             // NoHistory and ExcludeFromRecents keep the settings page off the back
                             // stack, so returning lands back here.

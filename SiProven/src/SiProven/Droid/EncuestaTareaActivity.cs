@@ -767,11 +767,11 @@ namespace SiProven.Droid
 
                                 // Comparisons against a null double are false, so an unparseable
                                 // answer is caught by !HasValue. Example: with a range of 1 to 10,
-                                // "12" and "" both count as empty, while "10" passes.
-                                bool isEmpty = _value < _minValue || _value > _maxValue || !_value.HasValue;
+                                // "12" and "" both count as out of range, while "10" passes.
+                                bool isOutOfRange = _value < _minValue || _value > _maxValue || !_value.HasValue;
                                 if (isObligatorio) // Procesos Obligatorios
                                 {
-                                    if ((isEmpty || string.IsNullOrEmpty(answer)) && question.IsObligatorio || isEmpty && leaving && !string.IsNullOrEmpty(answer))
+                                    if ((isOutOfRange || string.IsNullOrEmpty(answer)) && question.IsObligatorio || isOutOfRange && leaving && !string.IsNullOrEmpty(answer))
                                     {
                                         valid = false;
                                         // An empty required answer shows the empty message. Any
@@ -789,10 +789,10 @@ namespace SiProven.Droid
                                     // middle clauses can hold. Those two flag out-of-range answers
                                     // on finishing, for required questions, and for optional
                                     // questions that have a value.
-                                    if ((isEmpty && isObligatorio && string.IsNullOrEmpty(answer)) ||
-                                        (isEmpty && !isObligatorio && leaving && question.IsObligatorio) ||
-                                        (isEmpty && !isObligatorio && leaving && !string.IsNullOrEmpty(answer) && !question.IsObligatorio) ||
-                                        (isEmpty && isObligatorio && (leaving || (!leaving && hasAnsweredQuestions))))
+                                    if ((isOutOfRange && isObligatorio && string.IsNullOrEmpty(answer)) ||
+                                        (isOutOfRange && !isObligatorio && leaving && question.IsObligatorio) ||
+                                        (isOutOfRange && !isObligatorio && leaving && !string.IsNullOrEmpty(answer) && !question.IsObligatorio) ||
+                                        (isOutOfRange && isObligatorio && (leaving || (!leaving && hasAnsweredQuestions))))
                                     {
                                         valid = false;
                                         question.Error(true, SiProVen.Current.GetString(Resource.String.questions_empty));
@@ -1054,7 +1054,7 @@ namespace SiProven.Droid
         /// </summary>
         public async void SaveImage(Android.Graphics.Bitmap bitmap, Uri uri, bool saveImage)
         {
-            bool flag = false;
+            bool compressed = false;
             if (bitmap != null)
             {
                 string finalPath = FileUri.AbsolutePath;
@@ -1068,7 +1068,7 @@ namespace SiProven.Droid
                         // old bytes behind. Quality 55 trades image detail for a smaller file.
                         System.IO.File.WriteAllText(finalPath, string.Empty);
                         outputStream = System.IO.File.OpenWrite(finalPath);
-                        flag = bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Jpeg, 55, outputStream);
+                        compressed = bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Jpeg, 55, outputStream);
                     }
                     catch
                     {
@@ -1086,7 +1086,7 @@ namespace SiProven.Droid
 
                     // A failed compression passes an empty path, which SetImage reports to the
                     // user as an alert.
-                    await SetImage(flag && !string.IsNullOrEmpty(finalPath) ? finalPath : string.Empty);
+                    await SetImage(compressed && !string.IsNullOrEmpty(finalPath) ? finalPath : string.Empty);
                 }
                 else
                 {

@@ -118,12 +118,12 @@ namespace SiProven.Droid
 
             try
             {
-                var medics = await Get();
+                var activities = await Get();
                 // A reload keeps the marks of the rows still selected.
-                medics?.OfType<ActividadListado>().ToList().ForEach(m => m.marked = Selected.Contains(m.actividad_server_id == 0 ? m.actividad_id : m.actividad_server_id.Value));
-                if (medics != null && medics.Count > 0)
+                activities?.OfType<ActividadListado>().ToList().ForEach(m => m.marked = Selected.Contains(m.actividad_server_id == 0 ? m.actividad_id : m.actividad_server_id.Value));
+                if (activities != null && activities.Count > 0)
                 {
-                    Adapter = new ActivityAdapter(this, medics, true);
+                    Adapter = new ActivityAdapter(this, activities, true);
                     Adapter.ItemClick += ItemClick;
                     Adapter.MarkItemClick += MarkItemClick;
                     Recycler.SetAdapter(Adapter);

@@ -403,11 +403,11 @@ namespace SiProven.Droid
             // Cuadrilla row matches the login's crew id.
             Android.Views.View header = NavigationView.GetHeaderView(0);
             TextView txtLoginUserName = header.FindViewById<TextView>(Resource.Id.tvLastName);
-            TextView txtUserNamepwd = header.FindViewById<TextView>(Resource.Id.tvUserName);
+            TextView txtRoleAndCrew = header.FindViewById<TextView>(Resource.Id.tvUserName);
             txtLoginUserName.Text = string.Format("{0} • {1}", Cls_Login.RealName, Cls_Login.UserName);
             int cuadrilla_id = Cls_Login.CuadrillaId;
             var cuadrilla = await Repository.Instance.Connection.FindAsync<Cuadrilla>(c => c.cuadrilla_id == cuadrilla_id);
-            txtUserNamepwd.Text = string.Format("{0} • ({1}) {2}", GetString(Cls_Login.IsSupervisor ? Resource.String.Menu_Supervisor : Resource.String.Menu_Users), Cls_Login.CuadrillaId, cuadrilla != null ? cuadrilla.nombre : string.Empty);
+            txtRoleAndCrew.Text = string.Format("{0} • ({1}) {2}", GetString(Cls_Login.IsSupervisor ? Resource.String.Menu_Supervisor : Resource.String.Menu_Users), Cls_Login.CuadrillaId, cuadrilla != null ? cuadrilla.nombre : string.Empty);
             ImageView profile_photo = header.FindViewById<ImageView>(Resource.Id.imgUser);
             Glide.With(this).Load(Cls_Login.IsSupervisor ? Resource.Mipmap.Boss : Resource.Mipmap.Person)
                     .Apply(RequestOptions.CircleCropTransform())
@@ -478,9 +478,9 @@ namespace SiProven.Droid
                     {
                         // Seconds and smaller parts are kept from the picker value. Only a change
                         // of calendar day triggers a reload.
-                        var request = new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second);
-                        if (Current.Date != request.Date) {
-                            Current = request;
+                        var pickedDate = new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, time.Second);
+                        if (Current.Date != pickedDate.Date) {
+                            Current = pickedDate;
                             UpdateDateIndicator();
                             InvalidateOptionsMenu();
                             Load(false);

@@ -199,7 +199,7 @@ namespace SiProven.Droid
                     service.SetAction(null);
                 ApplicationContext.StartService(service);
              
-            }).ContinueWith(action =>
+            }).ContinueWith(task =>
             {
                 continueAction?.Invoke();
                 

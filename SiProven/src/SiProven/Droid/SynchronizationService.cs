@@ -165,10 +165,10 @@ namespace SiProven.Droid
 
 				// Tasks of the same client and store that have not started but have a completed
 				// process are pulled in as well, at most once each.
-				foreach (var task in response.Activities.ToList())
+				foreach (var actividad in response.Activities.ToList())
 				{
-					if (task.IsTarea) continue;
-					var current_tasks = await ActivityHelper.GetTasks(task.cliente_id, task.punto_venta_id, null);
+					if (actividad.IsTarea) continue;
+					var current_tasks = await ActivityHelper.GetTasks(actividad.cliente_id, actividad.punto_venta_id, null);
 					current_tasks = current_tasks.Where(a => string.IsNullOrEmpty(a.fecha_real_inicio) && a.is_tarea == 1 && a.sync == 0).ToList();
 					if (!current_tasks.Any()) continue;
 					foreach (var _task in current_tasks)
@@ -214,8 +214,8 @@ namespace SiProven.Droid
 					procesos = procesos.Where(p => p.is_plantilla == 0).ToList();
 
 					var templates = await ProcessTemplateDialog.TemplatesInActivity(actividad);
-					var minusTemplates = new List<ProcesoPDV>();
-					minusTemplates.AddRange(procesos);
+					var procesosConPlantillas = new List<ProcesoPDV>();
+					procesosConPlantillas.AddRange(procesos);
 
 					if (templates.Count > 0)
 					{
@@ -224,7 +224,7 @@ namespace SiProven.Droid
 							var pActividades = await Repository.Instance.Connection.Table<ProcesoActividad>().Where(a => a.actividad_id == actividad.actividad_id && a.proceso_id == _procesoTemplate.proceso_id && a.is_plantilla == 1).ToListAsync();
 							foreach (var pa in pActividades)
 							{
-								minusTemplates.Add(new ProcesoPDV
+								procesosConPlantillas.Add(new ProcesoPDV
 								{
 									actividad_id = _procesoTemplate.actividad_id,
 									proceso_id = _procesoTemplate.proceso_id,
@@ -243,7 +243,7 @@ namespace SiProven.Droid
 						}
 					}
 
-					foreach (var proceso in minusTemplates)
+					foreach (var proceso in procesosConPlantillas)
 					{
 						var procesoActividad = proceso.is_plantilla != 1 ? await Repository.Instance.Connection.FindAsync<ProcesoActividad>(a => a.actividad_id == actividad.actividad_id && a.proceso_id == proceso.proceso_id) :
 							await Repository.Instance.Connection.FindAsync<ProcesoActividad>(a => a.actividad_id == actividad.actividad_id && a.proceso_id == proceso.proceso_id && a.proceso_actividad_id == proceso.proceso_actividad);

@@ -23,7 +23,7 @@ namespace SiProven.Droid.Adapter
         /// Holds the unfiltered list; ActivityFilter fills it from Items on its first run and
         /// searches it on every run after that.
         /// </summary>
-        public List<QueryResult> Tmp { get; set; }
+        public List<QueryResult> AllItems { get; set; }
         public ActivityAdapter(Context context, List<QueryResult> items, bool isForceScreen) : base(context, items)
         {
             Filter = new ActivityFilter(this);

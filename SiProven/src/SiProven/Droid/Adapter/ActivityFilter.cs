@@ -29,13 +29,13 @@ namespace SiProven.Droid.Adapter
             var results = new List<QueryResult>();
             // Caches the full list on the first call so later searches never run against results
             // that are already filtered.
-            if (Adapter.Tmp == null)
-                Adapter.Tmp = Adapter.Items;
+            if (Adapter.AllItems == null)
+                Adapter.AllItems = Adapter.Items;
 
             // A null constraint resets the list, as an empty one does.
             if (constraint == null) constraint = new Java.Lang.String(string.Empty);
 
-            if (Adapter.Tmp != null && Adapter.Tmp.Any())
+            if (Adapter.AllItems != null && Adapter.AllItems.Any())
             {
                 string[] tokens;
 
@@ -44,7 +44,7 @@ namespace SiProven.Droid.Adapter
                 try { tokens = searchValue.Split(' '); }
                 catch { tokens = null; }
 
-                results.AddRange(Adapter.Tmp.Where(element =>
+                results.AddRange(Adapter.AllItems.Where(element =>
                 {
                     if (element is ActividadListado)
                     {
@@ -57,12 +57,12 @@ namespace SiProven.Droid.Adapter
                         {
                             // Starts true and is ANDed with each token, so all tokens must match.
                             // An empty token from a double space matches everything.
-                            bool fc = true;
+                            bool allTokensMatch = true;
                             foreach (string key in tokens)
                             {
-                                fc &= (item.search.Contains(key, StringComparison.InvariantCultureIgnoreCase) || item.actividad_id.ToString().Contains(key));
+                                allTokensMatch &= (item.search.Contains(key, StringComparison.InvariantCultureIgnoreCase) || item.actividad_id.ToString().Contains(key));
                             }
-                            return fc;
+                            return allTokensMatch;
                         }
                     }
                     return false;

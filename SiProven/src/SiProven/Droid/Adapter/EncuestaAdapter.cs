@@ -191,19 +191,19 @@ namespace SiProven.Droid.Adapter
                         {
                             if (pregunta.Opciones != null)
                             {
-                                int? check = null;
+                                int? selectedOptionId = null;
                                 string labelString = pregunta.GetAnswer();
                                 // When the stored answer is a list choice, it holds an option id
                                 // and the row shows that option's name. A non-numeric answer
                                 // leaves the field empty.
                                 if (pregunta.IsList)
                                 {
-                                    try { check = int.Parse(labelString); } catch { }
-                                    if (check != null)
+                                    try { selectedOptionId = int.Parse(labelString); } catch { }
+                                    if (selectedOptionId != null)
                                     {
                                         for (int i = 0; i < pregunta.Opciones.Count; i++)
                                         {
-                                            if (pregunta.Opciones[i].opcion_id == check)
+                                            if (pregunta.Opciones[i].opcion_id == selectedOptionId)
                                             {
                                                 numericHolder.Content.Text = pregunta.Opciones[i].nombre;
                                                 // This rewrites the answer in its canonical id form.
@@ -227,25 +227,25 @@ namespace SiProven.Droid.Adapter
                                 {
                                     numericHolder.Carret.Click += (a, b) =>
                                     {
-                                        var tmp = Items[numericHolder.AdapterPosition];
-                                        var position = GetNumericPosition(tmp);
-                                        var labels = GetLabels(tmp.Opciones);
+                                        var questionLocal = Items[numericHolder.AdapterPosition];
+                                        var position = GetNumericPosition(questionLocal);
+                                        var labels = GetLabels(questionLocal.Opciones);
                                         if (labels != null)
                                         {
                                             new Android.App.AlertDialog.Builder(Context)
-                                                .SetTitle(tmp.nombre)
+                                                .SetTitle(questionLocal.nombre)
                                                 .SetSingleChoiceItems(labels, position, (s1, e1) =>
                                                 {
                                                     // Picking from the list marks the answer as a list
                                                     // choice and clears any validation error before
                                                     // storing the option id.
-                                                    tmp.is_list = 1;
-                                                    tmp.Error(false);
-                                                    ToggleError(tmp, numericHolder);
-                                                    tmp.Respuesta = $"{tmp.Opciones[e1.Which].opcion_id}";
+                                                    questionLocal.is_list = 1;
+                                                    questionLocal.Error(false);
+                                                    ToggleError(questionLocal, numericHolder);
+                                                    questionLocal.Respuesta = $"{questionLocal.Opciones[e1.Which].opcion_id}";
                                                     // The same id is also written to the Sender answer
                                                     // when one exists, so both copies agree.
-                                                    if (tmp.Sender != null) tmp.Sender.resp_str = $"{tmp.Opciones[e1.Which].opcion_id}";
+                                                    if (questionLocal.Sender != null) questionLocal.Sender.resp_str = $"{questionLocal.Opciones[e1.Which].opcion_id}";
                                                     numericHolder.Content.Text = labels[e1.Which];
                                                 })
                                                 .SetPositiveButton(Context.GetString(Android.Resource.String.Ok), (e, f) => { })
@@ -347,13 +347,13 @@ namespace SiProven.Droid.Adapter
                         {
                             listaPredHolder.ButtonEliminar.Click += (sender, e) =>
                             {
-                                var tmp = Items[listaPredHolder.AdapterPosition];
+                                var questionLocal = Items[listaPredHolder.AdapterPosition];
                                 listaPredHolder.Button.Text = Respuesta.Empty;
-                                tmp.SetAnswer(null);
-                                ResolveDependencies(tmp);
-                                if (tmp.IsInFormula)
+                                questionLocal.SetAnswer(null);
+                                ResolveDependencies(questionLocal);
+                                if (questionLocal.IsInFormula)
                                 {
-                                    OnExpressionItemChanged(new FormulaEventArgs(tmp.formula, tmp.FormulaIndexs));
+                                    OnExpressionItemChanged(new FormulaEventArgs(questionLocal.formula, questionLocal.FormulaIndexs));
                                 }
                             };
                         }
@@ -372,27 +372,27 @@ namespace SiProven.Droid.Adapter
                     }
                 case Pregunta.Type.Catalogo:
                     {
-                        var list = holder as ListOptionHolder;
-                        ToggleError(pregunta, list);
+                        var listHolder = holder as ListOptionHolder;
+                        ToggleError(pregunta, listHolder);
                         // A catalogue with no options cannot be opened. Options are filled by
                         // ResolveCatalogDependencies when a parent catalogue changes.
-                        list.Button.Enabled = pregunta.Opciones.Any();
-                        ResolveLabelHolderForList(list, pregunta);
-                        if (!list.Button.HasOnClickListeners)
+                        listHolder.Button.Enabled = pregunta.Opciones.Any();
+                        ResolveLabelHolderForList(listHolder, pregunta);
+                        if (!listHolder.Button.HasOnClickListeners)
                         {
-                            list.Button.Click += (object sender, EventArgs e) =>
+                            listHolder.Button.Click += (object sender, EventArgs e) =>
                             {
-                                var questionLocal = Items[list.AdapterPosition];
+                                var questionLocal = Items[listHolder.AdapterPosition];
                                 PredictiveSearchDialog.Open(Context as EncuestaTareaActivity, questionLocal, (s, args) =>
                                 {
                                     if (!args.IsMultiple)
                                     {
-                                        list.Button.Text = args.Opciones.First().nombre;
+                                        listHolder.Button.Text = args.Opciones.First().nombre;
                                         questionLocal.SetAnswer(args.Opciones.First().opcion_id.ToString());
                                     }
                                     else
                                     {
-                                        list.Button.Text = string.Join(", ", args.Opciones.Select(i => i.nombre).ToArray());
+                                        listHolder.Button.Text = string.Join(", ", args.Opciones.Select(i => i.nombre).ToArray());
                                         questionLocal.SetAnswer(string.Join(",", args.Opciones.Select(i => i.opcion_id).ToArray()));
                                     }
 
@@ -408,40 +408,40 @@ namespace SiProven.Droid.Adapter
                                 });
                             };
                         }
-                        if (!list.ButtonEliminar.HasOnClickListeners)
+                        if (!listHolder.ButtonEliminar.HasOnClickListeners)
                         {
-                            list.ButtonEliminar.Click += (object sender, EventArgs e) =>
+                            listHolder.ButtonEliminar.Click += (object sender, EventArgs e) =>
                             {
-                                var tmp = Items[list.AdapterPosition];
-                                list.Button.Text = Respuesta.Empty;
-                                tmp.SetAnswer(null);
-                                ResolveDependencies(tmp);
+                                var questionLocal = Items[listHolder.AdapterPosition];
+                                listHolder.Button.Text = Respuesta.Empty;
+                                questionLocal.SetAnswer(null);
+                                ResolveDependencies(questionLocal);
                                 // An empty selection clears the options and answers of every child
                                 // catalogue down the chain.
-                                ResolveCatalogDependencies(tmp, new int[] { });
-                                if (tmp.IsInFormula)
+                                ResolveCatalogDependencies(questionLocal, new int[] { });
+                                if (questionLocal.IsInFormula)
                                 {
-                                    OnExpressionItemChanged(new FormulaEventArgs(tmp.formula, tmp.FormulaIndexs));
+                                    OnExpressionItemChanged(new FormulaEventArgs(questionLocal.formula, questionLocal.FormulaIndexs));
                                 }
                             };
 
                         }
-                        ToggleActivation(pregunta, list);
+                        ToggleActivation(pregunta, listHolder);
                         break;
                     }
                 case Pregunta.Type.ListaDesplegable:
                     {
-                        var list = holder as ListOptionHolder;
-                        ToggleError(pregunta, list);
+                        var listHolder = holder as ListOptionHolder;
+                        ToggleError(pregunta, listHolder);
                         // Plain dropdowns have no clear button. Clearing is done by unchecking in
                         // the multi-choice dialog.
-                        Cls_Utils.Gone(list.ButtonEliminar);
-                        ResolveLabelHolderForList(list, pregunta);
-                        if (!list.Button.HasOnClickListeners)
+                        Cls_Utils.Gone(listHolder.ButtonEliminar);
+                        ResolveLabelHolderForList(listHolder, pregunta);
+                        if (!listHolder.Button.HasOnClickListeners)
                         {
-                            list.Button.Click += (object sender, EventArgs e) =>
+                            listHolder.Button.Click += (object sender, EventArgs e) =>
                             {
-                                var questionLocal = Items[list.AdapterPosition];
+                                var questionLocal = Items[listHolder.AdapterPosition];
                                 var labels = GetLabels(questionLocal.Opciones);
                                 if (labels != null)
                                 {
@@ -459,7 +459,7 @@ namespace SiProven.Droid.Adapter
                                             // answer immediately. Cancel does not roll back the
                                             // changes already stored.
                                             var option = GetAnswerLikeTags(questionLocal, questionLocal.Opciones[e1.Which].opcion_id, e1.IsChecked);
-                                            list.Button.Text = option.Labels;
+                                            listHolder.Button.Text = option.Labels;
                                             questionLocal.SetAnswer(option.Answer);
                                             ResolveDependencies(questionLocal);
                                             if (questionLocal.IsInFormula)
@@ -472,7 +472,7 @@ namespace SiProven.Droid.Adapter
                                     {
                                         alertDialog.SetSingleChoiceItems(labels, position, (s1, e1) =>
                                         {
-                                            list.Button.Text = labels[e1.Which];
+                                            listHolder.Button.Text = labels[e1.Which];
                                             questionLocal.SetAnswer(questionLocal.Opciones[e1.Which].opcion_id.ToString());
                                             ResolveDependencies(questionLocal);
                                             if (questionLocal.IsInFormula)
@@ -484,7 +484,7 @@ namespace SiProven.Droid.Adapter
                                     // On OK, a multiple answer is normalised again and the button
                                     // label is refreshed from it.
                                     alertDialog.SetCancelable(false).SetPositiveButton(Context.GetString(Android.Resource.String.Ok), (a, b) => {
-                                        if (questionLocal.IsMultiple) SetMultipleLabel(list.Button, questionLocal, questionLocal.Respuesta);
+                                        if (questionLocal.IsMultiple) SetMultipleLabel(listHolder.Button, questionLocal, questionLocal.Respuesta);
                                     })
                                     .SetNegativeButton(Context.GetString(Android.Resource.String.Cancel), (a, b) => { })
                                     .Show();
@@ -492,7 +492,7 @@ namespace SiProven.Droid.Adapter
 
                             };
                         }
-                        ToggleActivation(pregunta, list);
+                        ToggleActivation(pregunta, listHolder);
                         break;
                     }
                 case Pregunta.Type.ArchivoDescargable:
@@ -636,7 +636,7 @@ namespace SiProven.Droid.Adapter
         public OptionsTags GetAnswerLikeTags(Pregunta questionLocal, int? opcion_id, bool isChecked)
         {
             var selected = RetrieveOptionsFromRespuesta(questionLocal);
-            var opciones = new OptionsTags();
+            var tags = new OptionsTags();
             if (opcion_id.HasValue)
             {
                 var option = opcion_id.ToString();
@@ -652,16 +652,16 @@ namespace SiProven.Droid.Adapter
                     o => int.Parse(o),
                     i => i.opcion_id,
                     (o, i) => { return i.nombre; }).ToList();
-                opciones.Answer = string.Join(",", selected);
-                opciones.Labels = labels.Count > 0 ? string.Join(", ", labels.ToArray()) : Respuesta.Empty;
+                tags.Answer = string.Join(",", selected);
+                tags.Labels = labels.Count > 0 ? string.Join(", ", labels.ToArray()) : Respuesta.Empty;
             }
             else
             {
-                opciones.Answer = string.Empty;
-                opciones.Labels = Respuesta.Empty;
+                tags.Answer = string.Empty;
+                tags.Labels = Respuesta.Empty;
             }
-            opciones.Opciones = selected;
-            return opciones;
+            tags.Opciones = selected;
+            return tags;
         }
 
         /// <summary>
@@ -878,14 +878,14 @@ namespace SiProven.Droid.Adapter
         {
             if (!question.HasFormula) return;
             var currentOptions = GetCurrentOptions(question);
-            var _data = new Dictionary<ExpressionToken, bool>();
+            var conditionResults = new Dictionary<ExpressionToken, bool>();
             question.Expression.Tokens.ForEach(expression =>
             {
-                _data.Add(expression, expression.ComputeCondition(currentOptions));
+                conditionResults.Add(expression, expression.ComputeCondition(currentOptions));
             });
             // Tokens whose condition is false are applied before true ones. When two tokens target
             // the same question, a true result is applied last and so takes effect.
-            foreach (var item in _data.OrderBy(o => o.Value))
+            foreach (var item in conditionResults.OrderBy(o => o.Value))
             {
                 foreach (var p in Items.Where(p => p.pregunta_id.HasValue && item.Key.Values.Contains(p.pregunta_id.Value)))
                 {
@@ -1017,18 +1017,18 @@ namespace SiProven.Droid.Adapter
         /// </summary>
         int GetNumericPosition(Pregunta pregunta)
         {
-            int check = -1;
+            int answerId = -1;
             try
             {
                 if (!string.IsNullOrEmpty(pregunta.Respuesta))
                 {
-                    check = int.Parse(pregunta.Respuesta);
+                    answerId = int.Parse(pregunta.Respuesta);
                 }
-                if (check != -1) return pregunta.Opciones.FindIndex(o => check == o.opcion_id);
+                if (answerId != -1) return pregunta.Opciones.FindIndex(o => answerId == o.opcion_id);
 
             }
             catch { }
-            return check;
+            return answerId;
         }
 
         //Enable/disable

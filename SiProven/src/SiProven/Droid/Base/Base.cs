@@ -25,7 +25,7 @@ namespace SiProven.Droid.Base
 
 		protected CancellationTokenSource CancellationToken { get; set; }
 
-		public Android.App.AlertDialog Check { get; set; }
+		public Android.App.AlertDialog GpsAlert { get; set; }
 
 		public ProgressDialog Loader { get; set; }
 
@@ -63,7 +63,7 @@ namespace SiProven.Droid.Base
 					.SetCancelable(!persistCheck);
 				if (!persistCheck)
 					builder.SetPositiveButton(Resource.String.accept, (o, args) => { });
-				Check = builder.Show();
+				GpsAlert = builder.Show();
 			}
 		}
 
@@ -76,8 +76,8 @@ namespace SiProven.Droid.Base
 			{
 				// Dismiss may throw when the window is no longer attached, and such errors are
 				// ignored.
-				if (Check != null && Check.IsShowing)
-					Check.Dismiss();
+				if (GpsAlert != null && GpsAlert.IsShowing)
+					GpsAlert.Dismiss();
 			}
 			catch (Java.Lang.IllegalArgumentException) { }
 			catch (Exception) { }

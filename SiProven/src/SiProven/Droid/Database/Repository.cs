@@ -103,26 +103,26 @@ namespace SiProven.Droid.Database
 		/// </summary>
 		public static int InsertOrReplaceAll(SQLiteConnection connection, IEnumerable objects)
 		{
-			int accounts = 0;
+			int rowCount = 0;
 			connection.RunInTransaction(() =>
 			{
-				foreach (var account in objects)
-					accounts += connection.InsertOrReplace(account);
+				foreach (var item in objects)
+					rowCount += connection.InsertOrReplace(item);
 			});
-			return accounts;
+			return rowCount;
 		}
 
 		public Task<int> InsertOrReplaceAllAsync(IEnumerable objects)
 		{
 			return Task.Factory.StartNew(() =>
 					 {
-						 int accounts = 0;
+						 int rowCount = 0;
 						 Connection.RunInTransactionAsync((connection) =>
 							{
-								foreach (var account in objects)
-									accounts += connection.InsertOrReplace(account);
+								foreach (var item in objects)
+									rowCount += connection.InsertOrReplace(item);
 							}).Wait();
-						 return accounts;
+						 return rowCount;
 					 });
 		}
 

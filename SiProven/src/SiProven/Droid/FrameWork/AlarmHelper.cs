@@ -36,15 +36,15 @@ namespace SiProven.Droid.FrameWork
                 return;
             }
 
-            DateTime differenceTime = LastMonitorAlarmDate;
-            if (differenceTime == DateTime.MinValue)
+            DateTime lastMonitorAlarm = LastMonitorAlarmDate;
+            if (lastMonitorAlarm == DateTime.MinValue)
             {
                 // The timestamp is saved before the job starts, so another call within the next
                 // 300 seconds will not start it again.
                 await CheckPointAsync(EnumTipoAlarma.Monitoreo);
                 Job.MonitorJob.StartNow(true, false);
             }
-            else if ((int)DateTime.Now.Subtract(differenceTime).TotalSeconds > 300)
+            else if ((int)DateTime.Now.Subtract(lastMonitorAlarm).TotalSeconds > 300)
             {
                 await CheckPointAsync(EnumTipoAlarma.Monitoreo);
                 Job.MonitorJob.StartNow(true, false);
@@ -194,15 +194,15 @@ namespace SiProven.Droid.FrameWork
                 return;
             }
 
-            DateTime differenceTime = LastSyncAlarmDate;
+            DateTime lastSyncAlarm = LastSyncAlarmDate;
 
-            if (differenceTime == DateTime.MinValue)
+            if (lastSyncAlarm == DateTime.MinValue)
             {
                 Job.SyncJob.StartNow(true, false);
                 await CheckPointAsync(EnumTipoAlarma.Sincronizacion);
             }
             else if (
-                (int)DateTime.Now.Subtract(differenceTime).TotalSeconds >
+                (int)DateTime.Now.Subtract(lastSyncAlarm).TotalSeconds >
                     900
                 )
             {

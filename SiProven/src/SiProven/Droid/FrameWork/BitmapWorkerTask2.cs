@@ -170,14 +170,14 @@ namespace SiProven.Droid.FrameWork
             {
 
                 // Calculate ratios of height and width to requested height and width
-                int heightRatio = (int)(height / 2);
-                int widthRatio = (int)(width / 2);
+                int halfHeight = (int)(height / 2);
+                int halfWidth = (int)(width / 2);
 
                 // Choose the smallest ratio as inSampleSize value, this will guarantee
                 // a final image with both dimensions larger than or equal to the
                 // requested height and width.
-                while ((heightRatio / inSampleSize) > reqHeight
-                        && (widthRatio / inSampleSize) > reqWidth)
+                while ((halfHeight / inSampleSize) > reqHeight
+                        && (halfWidth / inSampleSize) > reqWidth)
                 {
                     inSampleSize *= 2;
                 }
@@ -234,9 +234,9 @@ namespace SiProven.Droid.FrameWork
         /// Works the other way, from degrees to an EXIF code. Only 90 is recognised, and everything
         /// else maps to Normal.
         /// </summary>
-        public static int GetExifOrientationDegrees(int orientation)
+        public static int GetExifOrientation(int degrees)
         {
-            switch (orientation)
+            switch (degrees)
             {
                 case 90:
                     return (int)Android.Media.Orientation.Rotate90;

@@ -225,13 +225,13 @@ namespace SiProven.Droid.FrameWork
         /// </summary>
         /// <param name="view"></param>
         /// <param name="resMsgId"></param>
-        /// <param name="longitude"></param>
+        /// <param name="duration"></param>
         /// <param name="resMsgActionId"></param>
         /// <param name="action"></param>
-        public static Snackbar SnackBar(View view, int resMsgId, int longitude = 0, int? resMsgActionId = null, Action<View> action = null)
+        public static Snackbar SnackBar(View view, int resMsgId, int duration = 0, int? resMsgActionId = null, Action<View> action = null)
         {
             var context = view.Context;
-            Snackbar snackbar = Snackbar.Make(view, context.GetString(resMsgId), longitude);
+            Snackbar snackbar = Snackbar.Make(view, context.GetString(resMsgId), duration);
             if (resMsgActionId != null && action != null)
             {
                 snackbar.SetAction(context.GetString(resMsgActionId.Value), action);
@@ -470,10 +470,10 @@ namespace SiProven.Droid.FrameWork
                 builder.SetIcon(GetDrawable(context, iconId, iconColor));
             }
 
-            AlertDialog dialogBuilder = builder.Show();
+            AlertDialog dialog = builder.Show();
             if (protectContent)
             {
-                dialogBuilder.Window.SetProtectedWindow();
+                dialog.Window.SetProtectedWindow();
             }
         }
 
@@ -557,10 +557,10 @@ namespace SiProven.Droid.FrameWork
             view.SetBackgroundResource(selectableItemBackground);
         }
 
-        public static void SetTextColor(this TextView textView, int argb)
+        public static void SetTextColor(this TextView textView, int colorResId)
         {
             // Here the value is a color resource id, resolved through the application context.
-            textView.SetTextColor(new Color(ContextCompat.GetColor(SiProVen.Current.ApplicationContext, argb)));
+            textView.SetTextColor(new Color(ContextCompat.GetColor(SiProVen.Current.ApplicationContext, colorResId)));
         }
 
         public static void SetBackgroundDrawable(this Window window, int argb)
@@ -704,10 +704,10 @@ namespace SiProven.Droid.FrameWork
             // The authority must match the FileProvider declared as "<package>.provider", and the
             // file must sit under one of that provider's paths, or GetUriForFile throws before the
             // try block runs.
-            global::Android.Net.Uri fileProvider = FileProvider.GetUriForFile(context, $@"{context.ApplicationContext.PackageName}.provider", file);
+            global::Android.Net.Uri fileUri = FileProvider.GetUriForFile(context, $@"{context.ApplicationContext.PackageName}.provider", file);
             Intent intent = new Intent(Intent.ActionView)
                             .SetFlags(ActivityFlags.NewTask | ActivityFlags.ClearTop)
-                            .SetDataAndType(fileProvider, mimeType)
+                            .SetDataAndType(fileUri, mimeType)
                             .AddFlags(ActivityFlags.GrantReadUriPermission);
             // This also catches the case where no app handles the MIME type; the user gets a toast
             // and the method returns false.
@@ -855,7 +855,7 @@ namespace SiProven.Droid.FrameWork
             }
         }
 
-        public static void SetColor(this ImageView image, int argb, bool clearFilter = false)
+        public static void SetColor(this ImageView image, int colorResId, bool clearFilter = false)
         {
             if (clearFilter)
             {
@@ -864,7 +864,7 @@ namespace SiProven.Droid.FrameWork
 
             // The color is always applied with Multiply, so clearing first only removes a filter
             // set another way.
-            image.SetColorFilter(new Color(ContextCompat.GetColor(SiProVen.Current, argb)), PorterDuff.Mode.Multiply);
+            image.SetColorFilter(new Color(ContextCompat.GetColor(SiProVen.Current, colorResId)), PorterDuff.Mode.Multiply);
         }
 
         public static bool IsThereAnAppToTakePictures(Context context)

@@ -135,9 +135,9 @@ namespace SiProven.Droid.FrameWork
 				var alert = builder.Create();
 
 				// The divider is set after Create so the ListView exists.
-				var divider = alert.ListView;
-				divider.Divider = new ColorDrawable(Color.LightGray);
-				divider.DividerHeight = 1;
+				var listView = alert.ListView;
+				listView.Divider = new ColorDrawable(Color.LightGray);
+				listView.DividerHeight = 1;
 				alert.Show();
 			}
 			else

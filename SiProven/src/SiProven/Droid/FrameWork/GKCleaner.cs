@@ -22,16 +22,16 @@ namespace SiProven.Droid.FrameWork
 			try
 			{
 				int current = await ActividadActualHelper.GetCurrentActivityAsync();
-				var temp = await Repository.Instance.Connection.Table<Actividad>().Where(v => v.fecha_real_final != null && v.fecha_real_final != string.Empty && v.sync == 1 && v.actividad_id != current).ToListAsync();
+				var actividades = await Repository.Instance.Connection.Table<Actividad>().Where(v => v.fecha_real_final != null && v.fecha_real_final != string.Empty && v.sync == 1 && v.actividad_id != current).ToListAsync();
 				// The second condition adds nothing once the first holds; a visit qualifies when
 				// its finish date is at least one calendar month before today, e.g. finished 14
 				// March qualifies from 14 April on. DateTime.Parse throws on a malformed date,
 				// which aborts the whole visit cleanup.
-				temp = temp.Where(v => 
+				actividades = actividades.Where(v => 
 					(DateTime.Parse(v.fecha_real_final, null, System.Globalization.DateTimeStyles.AdjustToUniversal).Date <= DateTime.Now.Date.AddMonths(-1))
 					&& (DateTime.Parse(v.fecha_real_final, null, System.Globalization.DateTimeStyles.AdjustToUniversal).Date < DateTime.Now.Date)
 				).ToList();
-				foreach (Actividad actividad in temp)
+				foreach (Actividad actividad in actividades)
 				{
 					List<ProcesoPDV> procesos = new List<ProcesoPDV>();
 					if (string.IsNullOrEmpty(actividad.procesos))
@@ -51,10 +51,10 @@ namespace SiProven.Droid.FrameWork
 					// device even though their visit is deleted.
 					procesos = procesos.Where(p => p.sync == 1).ToList();
 
-					var procesos_syncd = procesos.Where(p => p.is_plantilla == 0).ToList();
+					var procesos_sin_plantilla = procesos.Where(p => p.is_plantilla == 0).ToList();
 					var procesos_plantilla = procesos.Where(p => p.is_plantilla == 1).ToList();
-					var procesoss = new List<ProcesoPDV>();
-					procesoss.AddRange(procesos_syncd);
+					var procesos_a_limpiar = new List<ProcesoPDV>();
+					procesos_a_limpiar.AddRange(procesos_sin_plantilla);
 					// Each template process is expanded into one entry per ProcesoActividad row of
 					// this visit, so every instance's answers are found.
 					foreach (var _procesoTemplate in procesos_plantilla)
@@ -76,11 +76,11 @@ namespace SiProven.Droid.FrameWork
 								status = _procesoTemplate.status,
 								is_plantilla = ppa.is_plantilla
 							};
-							procesoss.Add(nppa);
+							procesos_a_limpiar.Add(nppa);
 						}
 					}
 
-					foreach (ProcesoPDV p in procesoss)
+					foreach (ProcesoPDV p in procesos_a_limpiar)
 					{
 						// Each question's file is removed before its row, because the answer holds
 						// the path and is gone once the row is deleted.
@@ -112,11 +112,11 @@ namespace SiProven.Droid.FrameWork
 					await Repository.Instance.Connection.DeleteAsync(actividad);
 				}
 			}
-			catch (Exception ex2)
+			catch (Exception ex)
 			{
 				// Any failure stops the remaining visits but not the record clearing and
 				// compaction below.
-				SiProVen.Debug(ex2.Message);
+				SiProVen.Debug(ex.Message);
 			}
 			try
 			{
@@ -124,9 +124,9 @@ namespace SiProven.Droid.FrameWork
 				await Repository.Instance.Connection.ExecuteAsync(QueryDispatcher.ErrorsCleaner, new object[0]);
 				await Repository.Instance.Connection.ExecuteAsync(QueryDispatcher.PendingsCleaner, new object[0]);
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				SiProVen.Debug(ex3.Message);
+				SiProVen.Debug(ex.Message);
 			}
 			try
 			{
@@ -134,9 +134,9 @@ namespace SiProven.Droid.FrameWork
 				// pass.
 				await Repository.Instance.Connection.ExecuteAsync(QueryDispatcher.Vacuum, new object[0]);
 			}
-			catch (Exception ex4)
+			catch (Exception ex)
 			{
-				SiProVen.Debug(ex4.Message);
+				SiProVen.Debug(ex.Message);
 			}
 		}
 

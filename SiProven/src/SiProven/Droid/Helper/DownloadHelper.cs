@@ -145,10 +145,10 @@ namespace SiProven.Droid.Helper
         /// Null means no local record; false covers every other state, including pending, running
         /// and a missing manager entry.
         /// </summary>
-        public async Task<bool?> IsComplete(global::SiProVen.Shared.Entities.Descarga pregunta)
+        public async Task<bool?> IsComplete(global::SiProVen.Shared.Entities.Descarga descarga)
         {
             var _descarga = await Repository.Instance.Connection
-                .FindAsync<global::SiProVen.Shared.Entities.Descarga>(f => f.filename.Equals(pregunta.filename));
+                .FindAsync<global::SiProVen.Shared.Entities.Descarga>(f => f.filename.Equals(descarga.filename));
 
             if (_descarga != null)
             {

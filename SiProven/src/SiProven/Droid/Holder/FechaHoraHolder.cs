@@ -30,14 +30,14 @@ namespace SiProven.Droid.Holder
 
         internal void Bind(Pregunta pregunta)
         {
-            string someValue = pregunta.GetAnswer();
+            string answer = pregunta.GetAnswer();
 
-            if (!string.IsNullOrEmpty(someValue))
+            if (!string.IsNullOrEmpty(answer))
             {
                 // Stored answers must match this exact format or ParseExact throws; for example a
                 // date is held as 05-03-2024 and a date-time as 05-03-2024 14:30:00.
                 string format = pregunta.TipoRespuesta == Pregunta.Type.Fecha ? "dd-MM-yyyy" : "dd-MM-yyyy HH:mm:ss";
-                DateTime time = DateTime.ParseExact(someValue, format, null);
+                DateTime time = DateTime.ParseExact(answer, format, null);
                 btnFecha.Text = time.ToString(pregunta.TipoRespuesta == Pregunta.Type.Fecha ? "ddd d MMM/yyyy" : "ddd d MMM/yyyy hh:mm tt");
             }
             else

@@ -94,8 +94,8 @@ namespace SiProven.Droid.Holder
 
             // rango_al is the maximum image count; 0 means no limit, so the upload button stays
             // visible. With a maximum of 3 and 3 images the button is hidden.
-            var minimum = global::SiProVen.Shared.Application.Cls_Utilities.ParseTo<int>(pregunta.rango_al);
-            if (pregunta.ImagenesValidas.Count < minimum || (minimum == 0))
+            var maximum = global::SiProVen.Shared.Application.Cls_Utilities.ParseTo<int>(pregunta.rango_al);
+            if (pregunta.ImagenesValidas.Count < maximum || (maximum == 0))
             {
                 _btnGallery.Visible();
             }
@@ -119,12 +119,12 @@ namespace SiProven.Droid.Holder
             {
                 AppPermissions.CheckCameraPermission(_adapter.Context, () =>
                 {
-                    var rutaLocal = _adapter.Items[position];
+                    var imagen = _adapter.Items[position];
                     // A stored image with no local path shows a message instead of opening the
                     // viewer.
-                    if (!string.IsNullOrEmpty(rutaLocal.imagen_ruta))
+                    if (!string.IsNullOrEmpty(imagen.imagen_ruta))
                     {
-                        ImageViewer.Open(_adapter.Context, rutaLocal.imagen_ruta, false);
+                        ImageViewer.Open(_adapter.Context, imagen.imagen_ruta, false);
                     }
                     else
                     {

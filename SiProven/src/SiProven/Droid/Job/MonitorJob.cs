@@ -54,10 +54,10 @@ namespace SiProven.Droid.Job
 
         public static void Schedule(Context context)
         {
-            var builder = context.CreateJobBuilderUsingJobId<MonitorJob>(JobUtil.Monitor)
+            var jobInfo = context.CreateJobBuilderUsingJobId<MonitorJob>(JobUtil.Monitor)
                     .SetPeriodic((long)TimeSpan.FromMinutes(5).TotalMilliseconds)
                     .Build();
-            (context.GetSystemService("jobscheduler").JavaCast<JobScheduler>()).Schedule(builder);
+            (context.GetSystemService("jobscheduler").JavaCast<JobScheduler>()).Schedule(jobInfo);
         }
 
         /// <summary>

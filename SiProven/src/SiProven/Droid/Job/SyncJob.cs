@@ -44,11 +44,11 @@ namespace SiProven.Droid.Job
 
         public static void Schedule(Context context)
         {
-            var builder = context.CreateJobBuilderUsingJobId<SyncJob>(JobUtil.Sync)
+            var jobInfo = context.CreateJobBuilderUsingJobId<SyncJob>(JobUtil.Sync)
                     .SetRequiredNetworkType(NetworkType.Any)
                     .SetPeriodic((long)TimeSpan.FromMinutes(15).TotalMilliseconds)
                     .Build();
-            (context.GetSystemService("jobscheduler").JavaCast<JobScheduler>()).Schedule(builder);
+            (context.GetSystemService("jobscheduler").JavaCast<JobScheduler>()).Schedule(jobInfo);
         }
 
         public static void Stop(Context context)

@@ -205,11 +205,11 @@ namespace SiProven.Droid.PopUp
 
         private void OnMultipleClick(object sender, EventArgs e)
         {
-            var check = OpcionesSeleccionadas;
-            if (check.Count > 0)
+            var selected = OpcionesSeleccionadas;
+            if (selected.Count > 0)
             {
                 var opciones = new List<Opcion>();
-                foreach (var item in check)
+                foreach (var item in selected)
                 {
                     // Matched by id against the question's full option list; a missing id adds
                     // null.

@@ -170,14 +170,14 @@ namespace SiProven.Droid.PopUp
                         {
                             // Looks for templates already saved for the same process and activity,
                             // to catch name reuse.
-                            var repo = await Repository.Instance.Connection.Table<ProcesoActividad>()
+                            var plantillasGuardadas = await Repository.Instance.Connection.Table<ProcesoActividad>()
                                 .Where(p => p.is_plantilla == 1
                                     && p.proceso_id == proceso.proceso_id
                                     && p.actividad_id == proceso.actividad_id)
                                 .ToListAsync();
                             // Exact, case-sensitive comparison: names differing only in case are
                             // not flagged.
-                            if (repo.Any(p => p.nombre_plantila.Equals(nuevoNombre)))
+                            if (plantillasGuardadas.Any(p => p.nombre_plantila.Equals(nuevoNombre)))
                             {
                                 Confirm(BaseActivity, Resource.String.text_confirmation,
                                     Resource.String.label_plantilla_Nombre_duplicado,
@@ -232,7 +232,7 @@ namespace SiProven.Droid.PopUp
         #endregion
 
 
-        #region BAggregateException
+        #region Comparadores
         /// <summary>
         /// Treats templates as equal when proceso_id matches, ignoring name and activity.
         /// </summary>

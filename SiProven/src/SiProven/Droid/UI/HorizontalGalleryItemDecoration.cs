@@ -12,9 +12,9 @@ namespace SiProven.Droid.UI
         /// <summary>
         /// The argument is a dimension resource id, resolved to pixels and truncated to int.
         /// </summary>
-        public HorizontalGalleryItemDecoration(int space)
+        public HorizontalGalleryItemDecoration(int dimenResId)
         {
-            this.space = (int)SiProVen.Current.Resources.GetDimension(space);
+            this.space = (int)SiProVen.Current.Resources.GetDimension(dimenResId);
         }
 
         public override void GetItemOffsets(Rect outRect, View view, RecyclerView parent, RecyclerView.State state)

@@ -78,9 +78,9 @@ namespace SiProven.Droid.UI
             bmHeight = bm.Height;
         }
 
-        public void setMaxZoom(float x)
+        public void setMaxZoom(float maxZoom)
         {
-            maxScale = x;
+            maxScale = maxZoom;
         }
 
         public bool OnTouch(View v, MotionEvent e)

@@ -48,12 +48,12 @@ namespace SiProven.Droid.Workers
         public static void ScheduleWork(string tag)
         {
             // Interval is 300 seconds, i.e. TimeSpan.FromMinutes(5) expressed in seconds.
-            var newsFeedWork = new PeriodicWorkRequest.Builder(typeof(MonitorWorker), (long)TimeSpan.FromMinutes(5).TotalSeconds, TimeUnit.Seconds)
+            var monitorWork = new PeriodicWorkRequest.Builder(typeof(MonitorWorker), (long)TimeSpan.FromMinutes(5).TotalSeconds, TimeUnit.Seconds)
                       .Build();
 
             // Keep leaves an existing unique work of the same name untouched, so repeated calls
             // don't restart its schedule.
-            WorkManager.Instance.EnqueueUniquePeriodicWork(tag, ExistingPeriodicWorkPolicy.Keep, newsFeedWork);
+            WorkManager.Instance.EnqueueUniquePeriodicWork(tag, ExistingPeriodicWorkPolicy.Keep, monitorWork);
         }
 
         static bool IsWorkScheduled(string tag)
