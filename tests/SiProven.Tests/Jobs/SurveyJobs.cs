@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SiProven.Tests.Jobs
 {
-    /// <summary>The survey of a process (J22-J28): open, answer every type, autosave, finish, read-only, media, viewer.</summary>
+    /// <summary>The survey of a process: open, answer every type, autosave, finish, read-only, media, viewer.</summary>
     public partial class JobTests
     {
         private static int Visit => ActividadActualHelper.GetCurrentActivity();

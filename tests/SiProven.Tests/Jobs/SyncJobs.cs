@@ -98,7 +98,7 @@ namespace SiProven.Tests.Jobs
             Assert.False(phone.SyncDb.FindAsync<Actividad>(SyncVisit + 1).Result.sync_check_in);
             Assert.True(phone.SyncDb.Table<ErrorRequest>().CountAsync().Result > errors);
 
-            // J40: back online, a debug user's sync sends the kept errors and the rest.
+            // Back online, a debug user's sync sends the kept errors and the rest.
             phone.SyncRun();
             Assert.Equal(0, phone.SyncDb.Table<ErrorRequest>().Where(e => e.sync == 0).CountAsync().Result);
             Assert.Contains(phone.SyncServerState()["errores"], e => (string)e["codigo"] == "InfoActividad");

@@ -11,7 +11,7 @@ using Monitor = SiProVen.Shared.Entities.Monitor;
 
 namespace SiProven.Tests.Jobs
 {
-    /// <summary>The Tools screen (J17-J21, J43): start and end the day, sync, forced upload, database upload.</summary>
+    /// <summary>The Tools screen: start and end the day, sync, forced upload, database upload.</summary>
     public partial class JobTests
     {
         private const string Activity = "INSERT INTO actividad (actividad_id, actividad_server_id, cuadrilla_id, punto_venta_id, status, sync, autorizada, completed, fecha_planeada, fecha_real_final) VALUES (?, 0, ?, ?, ?, ?, ?, 1, ?, ?)";

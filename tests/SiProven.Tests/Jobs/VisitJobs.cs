@@ -9,7 +9,7 @@ using Xunit;
 namespace SiProven.Tests.Jobs
 {
     /// <summary>
-    /// A visit (issue "Jobs: a visit"): today's seed visits 1001 (Super Norte - Centro), 1002
+    /// A visit: today's seed visits 1001 (Super Norte - Centro), 1002
     /// (Super Norte - Valle, its own process list) and 1003 (Mini Sur - Chapultepec); 1004 (Valle,
     /// yesterday) is left checked in with its processes unanswered for the survey steps.
     /// </summary>
@@ -166,7 +166,7 @@ namespace SiProven.Tests.Jobs
         [Fact]
         public void S37_TheCurrentVisitResumesFromTheMenuAndIsCancelledWithAReason()
         {
-            // Today's visit there, or the one added at the same point of sale (issue "Jobs: the main screen").
+            // Today's visit there, or the one added at the same point of sale.
             phone.OpenVisit("Mini Sur - Chapultepec");
             int id = ((CheckInActivity)Android.StandIn.Phone.CurrentActivity).ActividadId;
             phone.CheckInWithPhoto();
